@@ -1,0 +1,15 @@
+using System;
+
+namespace UpdateLib
+{
+    /// <summary>
+    /// 下载完成参数
+    /// </summary>
+    public class DownloadComplateEventArgs : EventArgs
+    {
+        /// <summary>
+        /// 更新包保存路径
+        /// </summary>
+        public string UpdatePackPath { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace UpdateLib
+{
+    public class UpdateSetting
+    {
+        public string UpdateUrl;
+        public int Scope;
+    }
+}

@@ -1,0 +1,65 @@
+using System.Windows.Threading;
+using System.Runtime.InteropServices;
+using NorriNor.Models;
+using NorriNor.Views;
+using System;
+using NorriNor.Helpers.IxvoVo;
+using NorriNor.EventHandlers;
+
+namespace NorriNor.Helpers
+{
+    public class NetWorkHelper
+    {
+        public delegate void NetWorkStausChangedHandler(NetWorkStatusChangedEventArg args);
+        public static event NetWorkStausChangedHandler NetWorkStausChangedEvent;
+        public static bool NetWorkIsRuning = true;
+        [DllImport("wininet.dll", EntryPoint = "InternetGetConnectedState")]
+        private extern static bool InternetGetConnectedState(int Description, int ReservedValue);
+
+        private static DispatcherTimer dispatcher;
+        public static bool PingNet()
+        {
+            var result = HttpHelper.Get(SoftwareInfoModel.Instance.GetSysConfigUrl + "/restapi/getViiCfg/0", "", "", "application/json");
+            return !string.IsNullOrEmpty(result);
+        }
+
+
+        public static void ReStart()
+        {
+            dispatcher.Stop();
+            dispatcher.Start();
+        }
+        public static void StartCheckNetwork()
+        {
+            dispatcher = new DispatcherTimer();
+            dispatcher.Interval = new TimeSpan(0, 0, 2);
+            dispatcher.Tick += new EventHandler(Dispatcher_Tick);
+            dispatcher.Start();
+        }
+
+        private static void Dispatcher_Tick(object sender, EventArgs e)
+        {
+            var isContent = PingNet();
+            if (isContent != NetWorkIsRuning)
+            {
+                NetWorkIsRuning = isContent;
+                NetWorkStausChangedEvent?.Invoke(new NetWorkStatusChangedEventArg()
+                {
+                    IsContect = isContent
+                });
+            }
+
+
+        }
+
+        public static void OnNetWorkStausChangedEvent(bool isContect)
+        {
+            NetWorkStausChangedEvent?.Invoke(new NetWorkStatusChangedEventArg()
+            {
+                IsContect = isContect
+            });
+        }
+
+    }
+
+}

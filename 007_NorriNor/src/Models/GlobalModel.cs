@@ -1,0 +1,14 @@
+namespace NorriNor.Models
+{
+    /// <summary>
+    /// Global version string; null until assigned.
+    /// </summary>
+    public class GlobalModel
+    {
+        public static string SoftWareVer
+        {
+            get;set;
+        }
+
+    }
+}

@@ -1,0 +1,9 @@
+namespace NorriNor.ViewModels.Services
+{
+    /// <summary>
+    /// Holds no members.
+    /// </summary>
+    public class CallRecordDetailsViewModelServices
+    {
+    }
+}

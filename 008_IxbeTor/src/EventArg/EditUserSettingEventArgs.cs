@@ -1,0 +1,13 @@
+namespace IxbeTor.EventArg
+{
+    /// <summary>
+    /// Outcome of a personal-info change pushed over TCP. Icon is the new avatar ID when it is
+    /// present.
+    /// </summary>
+    public class EditUserSettingEventArgs:System.EventArgs
+    {
+        public bool Result { get; set; }
+
+        public string Icon { get; set; }
+    }
+}

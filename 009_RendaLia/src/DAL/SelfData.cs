@@ -1,0 +1,22 @@
+using System;
+using RendaLia.Models;
+
+namespace RendaLia.DAL
+{
+    /// <summary>
+    /// Holds the signed-in user's profile; it stays null until something assigns it.
+    /// </summary>
+    class SelfData
+    {
+        /// <summary>
+        /// Created during type initialization because the Lazy value is read immediately.
+        /// </summary>
+        public static readonly SelfData Instance = new Lazy<SelfData>(() => new SelfData()).Value;
+
+        private SelfData()
+        {
+
+        }
+        public UserinfoModel SelfInfo { get; set; }
+    }
+}

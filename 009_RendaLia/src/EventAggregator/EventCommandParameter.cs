@@ -1,0 +1,22 @@
+using System;
+using System.Windows;
+
+namespace RendaLia.EventAggregator
+{
+    /// <summary>
+    /// Bundles the sender, the event args and an extra value for a single command invocation.
+    /// </summary>
+    public class EventCommandParameter
+    {
+        public DependencyObject Sender { get; set; }
+
+        private EventArgs _eventArgs;
+        public EventArgs EventArgs
+        {
+            get { return _eventArgs; }
+            set { _eventArgs = value; }
+        }
+
+        public object Parameter { get; set; }
+    }
+}

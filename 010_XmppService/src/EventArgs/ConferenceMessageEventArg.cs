@@ -1,0 +1,16 @@
+namespace XmppService.EventArgs
+{
+    /// <summary>
+    /// Content is a public field of type object; handlers cast it according to MessageType.
+    /// </summary>
+    public class ConferenceMessageEventArg : System.EventArgs
+    {
+        public XmppEnum.ConferenceMessageEnum MessageType
+        {
+            get;
+            set;
+        }
+
+        public object Content;
+    }
+}

@@ -1,0 +1,13 @@
+namespace XmppService.Model
+{
+    /// <summary>
+    /// sid ties this answer to its call session.
+    /// </summary>
+    class P2PAnswerSDPModel
+    {
+        public string mediaType { get; set; }
+        public string sdpType { get; set; }
+        public string sdp { get; set; }
+        public string sid { get; set; }
+    }
+}
