@@ -77,4 +77,19 @@ namespace MToolKit.MVVM.Framework
             return resolvedInstance;
         }
     }
+
+    /// <summary>
+    /// The one container of the program, reached statically by the view-model locator and filled
+    /// by the start-up code.
+    /// </summary>
+    public static class IocContainer
+    {
+        private static readonly IOCContainer s_container = new IOCContainer();
+
+        public static T Resolve<T>(string keyValue) => s_container.Resolve<T>(keyValue);
+
+        public static T Resolve<T>() => s_container.Resolve<T>();
+
+        public static void Register<TypetoResolve, ResolvedType>() => s_container.Register<TypetoResolve, ResolvedType>();
+    }
 }

@@ -1,6 +1,6 @@
 using System;
 
-namespace RendaLia.EventAggregator
+namespace MToolKit.MVVM.Framework
 {
 	/// <summary>
 	/// 全局事件管理类

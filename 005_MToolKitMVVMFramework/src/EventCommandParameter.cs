@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 
-namespace RendaLia.EventAggregator
+namespace MToolKit.MVVM.Framework
 {
     /// <summary>
     /// Bundles the sender, the event args and an extra value for a single command invocation.
