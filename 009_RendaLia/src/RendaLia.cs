@@ -9,6 +9,7 @@ using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Net;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Media.Imaging;
 using RendaLia.EventHandlers;
 using RendaLia.Struct;
@@ -128,7 +129,7 @@ namespace RendaLia
         /// <param name="hostPsw"></param>
         /// <param name="jid"></param>
         /// <returns></returns>
-        public static bool EditUserSetting(string IpAddress, string iconPath, string nickName, string joinPsw, string hostPsw, string jid)
+        public static async Task<bool> EditUserSetting(string IpAddress, string iconPath, string nickName, string joinPsw, string hostPsw, string jid)
         {
             MToolkit.Log.LogHelper.LogInfo("EditUserSetting");
             string base64 = null;
@@ -174,7 +175,7 @@ namespace RendaLia
             // text. If the retry throws, that exception reaches the caller.
             try
             {
-                return libary.SetPersonalInfo(IpAddress, jid, Vwt, personalInfo);
+                return await libary.SetPersonalInfo(IpAddress, jid, Vwt, personalInfo);
             }
             catch (Exception ex) {
                 if (ex.Message == "VWT已过期或失效")
@@ -184,7 +185,7 @@ namespace RendaLia
                     // completion is awaited, so the retry may still use the old Vwt.
                     Thread.Sleep(500);  
                 }
-                return libary.SetPersonalInfo(IpAddress, jid, Vwt, personalInfo);
+                return await libary.SetPersonalInfo(IpAddress, jid, Vwt, personalInfo);
             }
         }
 
@@ -192,12 +193,12 @@ namespace RendaLia
         /// 获取预约会议
         /// </summary>
         /// <returns></returns>
-        public static List<BookMeeting> GetBookMeetings(string address, string number, string jid)
+        public static async Task<List<BookMeeting>> GetBookMeetings(string address, string number, string jid)
         {
             try
             {
                 // The literal 1 is passed through to the library unchanged.
-                return libary.GetBookMeeting(address, number, 1, jid, Vwt);
+                return await libary.GetBookMeeting(address, number, 1, jid, Vwt);
               
             }
             catch (Exception ex) {
@@ -206,7 +207,7 @@ namespace RendaLia
                     GetWebToken();
                     Thread.Sleep(500);
                 }
-                return libary.GetBookMeeting(address, number, 1, jid, Vwt);
+                return await libary.GetBookMeeting(address, number, 1, jid, Vwt);
             }
         }
 
@@ -214,15 +215,21 @@ namespace RendaLia
         /// 获取头像
         /// </summary>
         /// <returns></returns>
-        public static System.Windows.Media.ImageSource GetIcon(string address, string avatarId)
+        public static async Task<System.Windows.Media.ImageSource> GetIcon(string address, string avatarId)
         {
             // Returns null when the library yields no image, and logs the failure.
-            BitmapImage bitmapImage = libary.GetIcon(address, avatarId);
-            if (bitmapImage == null)
+            byte[] icon = await libary.GetIconAsync(address, avatarId);
+            if (icon == null || icon.Length == 0)
             {
                 MToolkit.Log.LogHelper.LogInfo("LoadIcon Err");
                 return null;
             }
+            BitmapImage bitmapImage = new BitmapImage();
+            bitmapImage.BeginInit();
+            bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
+            bitmapImage.StreamSource = new MemoryStream(icon);
+            bitmapImage.EndInit();
+            bitmapImage.Freeze();
             return bitmapImage;
         }
         
@@ -230,7 +237,7 @@ namespace RendaLia
         /// 上传会议
         /// </summary>
         /// <returns></returns>
-        public static bool UploadBookMeeting(string roomName, string roomSubject, string startT, string endT, string roomId, string joinPsw, string hostPsw, string bookId, string jid, string address)
+        public static async Task<bool> UploadBookMeeting(string roomName, string roomSubject, string startT, string endT, string roomId, string joinPsw, string hostPsw, string bookId, string jid, string address)
         {
             BookMeeting model = new BookMeeting()
             {
@@ -247,7 +254,7 @@ namespace RendaLia
             // of being retried.
             try
             {
-                return libary.UploadBookMeeting(model, address, jid, Vwt);
+                return await libary.UploadBookMeeting(model, address, jid, Vwt);
             }
             catch (Exception ex)
             {
@@ -257,7 +264,7 @@ namespace RendaLia
                     Thread.Sleep(500);
                     // The retry after a token refresh is not caught, so a second failure is thrown
                     // to the caller.
-                    return libary.UploadBookMeeting(model, address, jid, Vwt);
+                    return await libary.UploadBookMeeting(model, address, jid, Vwt);
                 }
                 return false;
             }
@@ -267,11 +274,11 @@ namespace RendaLia
         /// 获取个人资料接口
         /// </summary>
         /// <returns></returns>
-        public static UserSetting GetUserSetting(string address, string jid)
+        public static async Task<IxbeTor.Models.UserSetting> GetUserSetting(string address, string jid)
         {
             try
             {
-                return libary.GetUserSetting(address, jid, Vwt);
+                return await libary.GetUserSetting(address, jid, Vwt);
             }
             catch (Exception ex)
             {
@@ -280,7 +287,7 @@ namespace RendaLia
                     GetWebToken();
                     Thread.Sleep(500);
                 }
-                return libary.GetUserSetting(address, jid, Vwt);
+                return await libary.GetUserSetting(address, jid, Vwt);
             }
         }
         /// <summary>
@@ -290,11 +297,11 @@ namespace RendaLia
         /// <param name="jid"></param>
         /// <param name="numbers"></param>
         /// <returns></returns>
-        public static string GetOtherInfoBatch(string address, string jid, string[] numbers)
+        public static async Task<string> GetOtherInfoBatch(string address, string jid, string[] numbers)
         {
             try
             {
-                return libary.GetOtherInfoBatch(address, jid, Vwt, numbers);
+                return await libary.GetOtherInfoBatch(address, jid, Vwt, numbers);
             }
             catch (Exception ex)
             {
@@ -304,7 +311,7 @@ namespace RendaLia
                     GetWebToken();
                     Thread.Sleep(500);
                 }
-                return libary.GetOtherInfoBatch(address, jid, Vwt, numbers);
+                return await libary.GetOtherInfoBatch(address, jid, Vwt, numbers);
             }
         }
 
@@ -315,11 +322,11 @@ namespace RendaLia
         /// <param name="bookId"></param>
         /// <param name="jid"></param>
         /// <returns></returns>
-        public static bool DeleteBookmeeting(string address, string bookId, string jid)
+        public static async Task<bool> DeleteBookmeeting(string address, string bookId, string jid)
         {
             try
             {
-                return libary.DeleteBookmeeting(address, bookId, jid, Vwt);
+                return await libary.DeleteBookmeeting(address, bookId, jid, Vwt);
             }
             catch (Exception ex)
             {
@@ -328,7 +335,7 @@ namespace RendaLia
                     GetWebToken();
                     Thread.Sleep(500);
                 }
-                return libary.DeleteBookmeeting(address, bookId, jid, Vwt);
+                return await libary.DeleteBookmeeting(address, bookId, jid, Vwt);
             }
         }
 

@@ -753,11 +753,11 @@ namespace RendaLia
 
             // Any dayType other than NO or OK is treated as expired. minType below follows the
             // same rule.
-            if (memberInfo.dayType == VIITALK_DAY_TYPE.VIITALK_DAY_TYPE_NO)
+            if (memberInfo.dayType == IXVOVO_DAY_TYPE.IXVOVO_DAY_TYPE_NO)
             {
                 MemberInfo.StatusDay = "非包天用户";
             }
-            else if (memberInfo.dayType == VIITALK_DAY_TYPE.VIITALK_DAY_TYPE_OK)
+            else if (memberInfo.dayType == IXVOVO_DAY_TYPE.IXVOVO_DAY_TYPE_OK)
             {
                 MemberInfo.StatusDay = "dayTypeOk";
             }
@@ -766,11 +766,11 @@ namespace RendaLia
                 MemberInfo.StatusDay = "包天用户过期";
             }
 
-            if (memberInfo.minType == VIITALK_MIN_TYPE.VIITALK_MIN_TYPE_NO)
+            if (memberInfo.minType == IXVOVO_MIN_TYPE.IXVOVO_MIN_TYPE_NO)
             {
                 MemberInfo.StatusMin = "非包分钟用户";
             }
-            else if (memberInfo.minType == VIITALK_MIN_TYPE.VIITALK_MIN_TYPE_OK)
+            else if (memberInfo.minType == IXVOVO_MIN_TYPE.IXVOVO_MIN_TYPE_OK)
             {
                 MemberInfo.StatusMin = "minTypeOk";
             }

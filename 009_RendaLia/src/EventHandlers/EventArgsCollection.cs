@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using RendaLia.Enums;
-using RendaLia.Models.Json.Conference;
 
 namespace RendaLia.EventHandlers
 {

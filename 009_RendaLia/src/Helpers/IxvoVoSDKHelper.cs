@@ -1,12 +1,8 @@
 using RendaLia.Enums;
 using RendaLia.Struct;
-using RendaLia.Structs;
 using System;
 using System.Runtime.InteropServices;
-using RendaLia.DAL;
-using RendaLia.Properties;
 using Newtonsoft.Json;
-using RendaLia.Helpers.XmppHelper;
 
 namespace RendaLia.Helpers
 {

@@ -36,7 +36,7 @@ namespace RendaLia.Services
                     // request to open it and leaves the decision to the UI.
                     EventAggregator<CONF_HostAskOpenDevice>.Instance.Publish(null, new CONF_HostAskOpenDevice()
                     {
-                        DeviceType = VIITALK_DEVICE_TYPE.VIITALK_DEVICE_MICPHONE
+                        DeviceType = IXVOVO_DEVICE_TYPE.IXVOVO_DEVICE_MICPHONE
                     });
                 }
             });

@@ -11,7 +11,7 @@ namespace RendaLia.Services
         {
             switch (type)
             {
-                case VIITALK_MEDIA_TYPE.VIITALK_MEDIA_AUDIO:
+                case IXVOVO_MEDIA_TYPE.IXVOVO_MEDIA_AUDIO:
                 {
                     // Mobile is stored when it is present; otherwise the number is used. The event
                     // still carries the raw number.
@@ -27,7 +27,7 @@ namespace RendaLia.Services
                 }
                 // Only a stream call clears m_is_confere. Media types not covered by this switch
                 // are ignored entirely.
-                case VIITALK_MEDIA_TYPE.VIITALK_MEDIA_STREAM:
+                case IXVOVO_MEDIA_TYPE.IXVOVO_MEDIA_STREAM:
                 {
                     RendaLiaDAL.m_p2pNum = string.IsNullOrEmpty(mobile) ? number : mobile;
                     RendaLiaDAL.m_is_audio = false;

@@ -57,7 +57,7 @@ namespace RendaLia.Services
 
             // Success is returned before the thread has parsed anything, so a parse failure never
             // reaches the engine.
-            return Enums.MTALKError.MTALKERR_SUCCESS;
+            return Enums.IXVOVOError.IXVOVOError_SUCCESS;
         };
     }
 }

@@ -4,7 +4,6 @@ using RendaLia.Struct;
 using System.Threading;
 using MToolkit.Log;
 using MToolKit.MVVM.Framework;
-using RendaLia.DAL;
 
 namespace RendaLia.Services
 {

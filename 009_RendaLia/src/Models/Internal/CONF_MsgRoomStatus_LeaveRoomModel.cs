@@ -1,7 +1,7 @@
 namespace RendaLia.Models.Internal
 {
     using System.Collections.Generic;
-    using RendaLia.Services;
+    using global::RendaLia.Services;
 
     internal class CONF_MsgRoomStatus_LeaveRoomModel
     {

@@ -1,9 +1,9 @@
 namespace RendaLia.Models.Internal
 {
     using System;
-    using RendaLia.EventHandlers;
-    using RendaLia.Enums;
-    using RendaLia.Services;
+    using global::RendaLia.EventHandlers;
+    using global::RendaLia.Enums;
+    using global::RendaLia.Services;
     internal class OnMessageCB_CallMediaChangeModel
     {
         public OnMessageCB_CallMediaChangeModel() { }

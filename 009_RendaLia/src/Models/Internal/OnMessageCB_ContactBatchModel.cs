@@ -2,8 +2,8 @@ namespace RendaLia.Models.Internal
 {
     using System;
     using System.Collections.Generic;
-    using RendaLia.EventHandlers;
-    using RendaLia.Services;
+    using global::RendaLia.EventHandlers;
+    using global::RendaLia.Services;
 
     internal class OnMessageCB_ContactBatchModel
     {

@@ -1,7 +1,7 @@
 namespace RendaLia.Models.Internal
 {
     using System;
-    using RendaLia.Services;
+    using global::RendaLia.Services;
     internal class OnMessageCB_ContactInfoModel
     {
         public string Name { get; set; } = "";

@@ -1,7 +1,7 @@
 namespace RendaLia.Models.Internal
 {
     using System;
-    using RendaLia.Services;
+    using global::RendaLia.Services;
     internal class OnMessageCB_ContactUpdateSingleModel
     {
         public OnMessageCB_ContactUpdateSingleModel(string contactVersion, string mTALK_CONTACT_TYPE, string mzNumber, string success)

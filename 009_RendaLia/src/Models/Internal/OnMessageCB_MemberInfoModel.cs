@@ -1,9 +1,9 @@
 namespace RendaLia.Models.Internal
 {
     using System;
-    using RendaLia.Models;
-    using RendaLia.EventHandlers;
-    using RendaLia.Services;
+    using global::RendaLia.Models;
+    using global::RendaLia.EventHandlers;
+    using global::RendaLia.Services;
 
     public class OnMessageCB_MemberInfoModel
     {

@@ -62,7 +62,7 @@ namespace NorriNor.Services.IxvoVo
 
             // The user state is set to room-call before sending, and the failure path below sets
             // it back to online, so a failed apply does not leave the user marked as in a call.
-            IxvoVoSDKHelper.MTalk_SetUserState(USER_STATE.STATE_ROOM_CALL);
+            IxvoVoSDKHelper.MTalk_SetUserState(USER_STATE.STATE_ROOM_CALL, null);
 
             StringBuilder sBuider = new StringBuilder();
             //createWay :创建方式
@@ -92,7 +92,7 @@ namespace NorriNor.Services.IxvoVo
             }
             else
             {
-                IxvoVoSDKHelper.MTalk_SetUserState(USER_STATE.STATE_ONLINE);
+                IxvoVoSDKHelper.MTalk_SetUserState(USER_STATE.STATE_ONLINE, null);
                 LogHelper.LogError("C2S_act_apply_room false");
                 LogHelper.LogError("C2S_act_apply_room End");
                 return false;
