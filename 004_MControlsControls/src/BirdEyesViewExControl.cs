@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Media;
 using System.Windows.Input;
 using MControls.Event;
-using MControls.MWindows;
 
 namespace MControls.Controls
 {

@@ -9,6 +9,11 @@ namespace MControls.Controls
     /// </summary>
     public class MToggleButton : ToggleButton
     {
+        static MToggleButton()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(MToggleButton), new FrameworkPropertyMetadata(typeof(MToggleButton)));
+        }
+
         #region Attach
 
 
