@@ -167,7 +167,6 @@ namespace UpdateLib
             if (!string.IsNullOrEmpty(url))
             {
                 combieUrl = url + "?app=" + appSource + "&ver=" + appVer + "&scope=" + updateSetting.Scope;
-                Clipboard.SetText(combieUrl);
             }
             else
             {

@@ -223,14 +223,14 @@ namespace IxbeTor
         {
             try
             {
-                // Poll with SelectRead returns true when data is waiting or the peer has closed.
-                // An idle open connection returns false after the 1 ms wait, so this check reports
-                // "connected" only when there is something to read or the peer has closed.
+                // Poll with SelectRead returns true when data is waiting or the peer has closed;
+                // readable with nothing available means closed. An idle open connection counts as
+                // connected.
                 var availablePoll = socket?.Poll(1000, SelectMode.SelectRead);
                 var connected = socket?.Connected;
                 // A null socket gives null for both values, so the result is false rather than an
                 // exception.
-                return availablePoll == true && connected == true;
+                return connected == true && !(availablePoll == true && socket.Available == 0);
             }
             catch (Exception)
             {
@@ -717,15 +717,13 @@ namespace IxbeTor
                 {
                     try
                     {
-                        // The loop ends when no data is waiting and the peer is still open,
-                        // because IsConnected needs Poll to report readability. The thread can
-                        // therefore stop on an idle connection.
+                        // The loop ends once the socket is closed on either side.
                         if (!IsConnected(clientSocket))
                         {
                             break;
                         }
-                        // Receive returns 0 once the peer closes. That gives an empty string, the
-                        // loop goes round again, and Poll still reports the socket as readable.
+                        // Receive returns 0 once the peer closes. That gives an empty string, and
+                        // the check above then ends the loop.
                         int num = clientSocket.Receive(buffer);
                         string str = Encoding.UTF8.GetString(buffer, 0, num);
                         var arr = str.Split(new string[] { "\n" }, StringSplitOptions.None);

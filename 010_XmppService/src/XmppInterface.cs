@@ -4,6 +4,29 @@ using XmppService.XmppEnum;
 
 namespace XmppService
 {
+    // The callback types of the table below: the native side calls them with the same calling
+    // convention and string charset as the imports in XmppHelper.
+    [UnmanagedFunctionPointer(CallingConvention.Cdecl, CharSet = CharSet.Unicode)]
+    internal delegate void OnXmppLogin(LoginStateEnum state, LoginErrorEnum error, string reason);
+
+    [UnmanagedFunctionPointer(CallingConvention.Cdecl, CharSet = CharSet.Unicode)]
+    internal delegate void OnXmppRecvCallInfo(string action, string from, string sid, string version, string content);
+
+    [UnmanagedFunctionPointer(CallingConvention.Cdecl, CharSet = CharSet.Unicode)]
+    internal delegate void OnXmppRecvConfInfo(string action, string room, string content);
+
+    [UnmanagedFunctionPointer(CallingConvention.Cdecl, CharSet = CharSet.Unicode)]
+    internal delegate void OnXmppRecvUserInfo(string action, string content);
+
+    [UnmanagedFunctionPointer(CallingConvention.Cdecl, CharSet = CharSet.Unicode)]
+    internal delegate void OnXmppRecvServerInfo(string action, string content);
+
+    [UnmanagedFunctionPointer(CallingConvention.Cdecl, CharSet = CharSet.Unicode)]
+    internal delegate void OnXmppOperatorSuccess(string content);
+
+    [UnmanagedFunctionPointer(CallingConvention.Cdecl, CharSet = CharSet.Unicode)]
+    internal delegate void OnXmppOperatorError(string content, string reason);
+
     /// <summary>
     /// 暴露给C#层调用的接口，包括初始化、登入登出以及方法
     /// </summary>

@@ -611,9 +611,8 @@ namespace XmppService.Helpers
             // becomes "-03:30".
             var zoneInfo = TimeZoneInfo.Local;
             var zone = zoneInfo.GetUtcOffset(DateTime.Now);
-            // The hours are written with a leading "-" for negative offsets only when they are at
-            // least one hour. At -0:30 the sign comes from the comparison, but h is 0.
-            int h = zone.Hours;
+            // The sign comes from the comparison, so hours and minutes are written without one.
+            int h = Math.Abs(zone.Hours);
             int m = Math.Abs(zone.Minutes);
             String yz = (zone < TimeSpan.Zero ? "-" : "+") + h.ToString("D2") + ":" + m.ToString("D2");
             JoinSRSRoomJsonModel jm = new JoinSRSRoomJsonModel()

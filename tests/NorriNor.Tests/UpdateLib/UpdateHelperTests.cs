@@ -1,0 +1,65 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using NorriNor.Tests.IxbeTor;
+using UpdateLib;
+using Xunit;
+
+namespace NorriNor.Tests.UpdateLib
+{
+    public class UpdateHelperTests
+    {
+        private static string NewFolder()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "norrinor-update-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        [Fact]
+        public void CheckUpdateStatusAsksTheUrlFromUpdateSetting_AndSaysWhetherTheServerAnswered()
+        {
+            string reply = "{\"ver\":\"2.0.0\"}";
+            using var server = new LocalHttpServer(request => (200, reply));
+            var dir = NewFolder();
+            File.WriteAllText(dir + UpdateHelper.UpdateSettingPath,
+                "<UpdateSetting><UpdateUrl>" + server.Address + "/upgrade?app=pc</UpdateUrl><Scope>2</Scope></UpdateSetting>");
+
+            Assert.True(UpdateHelper.CheckUpdateStatus(null, "pc", "IxvoVo", "1.2.3", dir));
+            Assert.Equal("/upgrade?app=pc&ver=1.2.3&scope=2", server.Requests.Last());
+
+            reply = "";
+            Assert.False(UpdateHelper.CheckUpdateStatus(null, "pc", "IxvoVo", "1.2.3", dir));
+        }
+
+        [Fact]
+        public async Task DownLoadFileWritesTheFileAndReportsProgressAndCompletion()
+        {
+            string package = new string('x', 100000);
+            using var server = new LocalHttpServer(request => (200, package));
+            var target = Path.Combine(NewFolder(), "update.zip");
+            var progress = new List<int>();
+            var done = new TaskCompletionSource<string>();
+            HttpHelper.OnProgressChanged onProgress = (s, e) => { lock (progress) progress.Add(e.CurrentValue); };
+            HttpHelper.OnDownloadComplate onDone = (s, e) => done.TrySetResult(e.UpdatePackPath);
+            HttpHelper.ProgressChanged += onProgress;
+            HttpHelper.DownloadComplate += onDone;
+            try
+            {
+                HttpHelper.DownLoadFile(server.Address + "/update.zip", target);
+
+                Assert.Same(done.Task, await Task.WhenAny(done.Task, Task.Delay(10000)));
+                Assert.Equal(target, done.Task.Result);
+                Assert.Equal(package, File.ReadAllText(target));
+                lock (progress) Assert.Equal(100, progress.Max());
+            }
+            finally
+            {
+                HttpHelper.ProgressChanged -= onProgress;
+                HttpHelper.DownloadComplate -= onDone;
+            }
+        }
+    }
+}
