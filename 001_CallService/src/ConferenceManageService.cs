@@ -1,8 +1,10 @@
 using Newtonsoft.Json;
 using System.Collections.Generic;
-using RendaLia.Enums;
+using CallService.DAL;
+using CallService.Enum;
+using XmppService.Helpers;
 
-namespace RendaLia
+namespace CallService
 {
     /// <summary>
     /// 会议管理：会议室设置、会议成员功能设置（开启、关闭某些功能）
@@ -83,6 +85,11 @@ namespace RendaLia
                     head = "act_presenter_cancel";
                     rcc = new RoomControlContent { obj = number };
                     break;
+                //设置聊天权限【type：chatPermission】
+                case RoomControlEnum.SetChatPermission:
+                    head = "act_chat_permission";
+                    rcc = new RoomControlContent { obj = number };
+                    break;
                 default:
                     break;
             }
@@ -92,12 +99,24 @@ namespace RendaLia
             string body = JsonConvert.SerializeObject(rcc, Formatting.None, setting);
             // Queued as a two-item list of command name then JSON body; the order matters to
             // whatever reads the queue.
-            Helpers.XmppSendInfoHelper.Instance.AddMessage(new List<string> { head, body });
+            XmppSendInfoHelper.Instance.AddMessage(new List<string> { SrsAction(head), body });
         }
 
         /// <summary>
         /// Property names are lower-case because they become the JSON keys sent on the wire.
         /// </summary>
+        /// <summary>
+        /// On an SRS server the action names carry "_srs" before their last part, as
+        /// act_cohost_srs_set or cmd_open_srs_video; the speaker commands have no SRS form.
+        /// </summary>
+        private static string SrsAction(string head)
+        {
+            if (!ConferenceData.Instance.IsSrsServer || head.Contains("speaker") || head.LastIndexOf('_') < 0)
+                return head;
+            int last = head.LastIndexOf('_');
+            return head.Substring(0, last) + "_srs" + head.Substring(last);
+        }
+
         internal class RoomControlContent
         {
             public string host { get; set; }
@@ -143,7 +162,7 @@ namespace RendaLia
             // here, unlike in RoomControl.
             MemberControlContent mcc = new MemberControlContent { toNumber = Number };
             string body = JsonConvert.SerializeObject(mcc);
-            Helpers.XmppSendInfoHelper.Instance.AddMessage(new List<string> { head, body });
+            XmppSendInfoHelper.Instance.AddMessage(new List<string> { SrsAction(head), body });
         }
 
         internal class MemberControlContent

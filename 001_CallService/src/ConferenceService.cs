@@ -1,209 +1,225 @@
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
-using RendaLia.DAL;
-using RendaLia.Helpers;
-using RendaLia.Helpers.MediaHelper;
-using RendaLia.Models;
-using RendaLia.Models.Json.Conference;
+using System.Linq;
+using CallService.Common;
+using CallService.DAL;
+using CallService.Enum;
+using CallService.MediaHelper;
+using CallService.Model;
+using CallService.ServiceHelper;
+using XmppService.EventAggregator;
+using XmppService.EventArgs;
+using XmppService.Helpers;
+using XmppService.XmppEnum;
 
-namespace RendaLia
+namespace CallService
 {
     /// <summary>
-    /// Static entry points for conference actions; all state lives in the ConferenceData,
-    /// CommonData and SelfData singletons, so only one conference is tracked at a time.
+    /// Static entry points for conference actions. Messages go out through XmppService's send
+    /// queue; all state lives in the ConferenceData, CommonData and SelfData singletons, so only
+    /// one conference is tracked at a time.
     /// </summary>
     public class ConferenceService
     {
         /// <summary>
-        /// Serialises the connection-creation methods so that index reads, mapping adds and index
-        /// increments happen together for each new connection.
+        /// Serialises the connection-creation methods so that mapping adds happen together for
+        /// each new connection.
         /// </summary>
         static object obj = new object();
 
         /// <summary>
-        /// 用户加入会议室
+        /// The numbers whose audio the room view wants to hear.
+        /// </summary>
+        internal static List<string> RequestedAudioNumbers { get; private set; } = new List<string>();
+
+        /// <summary>
+        /// 用户加入会议室. The reply arrives as a JoinroomResult conference message (JoinRoomResult).
         /// </summary>
         /// <param name="roomId">会议室ID</param>
         /// <param name="confpass">会议室密码</param>
         /// <param name="nickname">参会人昵称</param>
+        /// <param name="avatar">参会人头像</param>
         /// <param name="isCloseMic">是否关闭话筒</param>
         /// <param name="isCloseVideo">是否关闭视频</param>
+        /// <param name="isPlay">是否播放</param>
         /// <param name="useYuv">是否使用YUV格式</param>
-        public static void JoinRoom(string roomId, string confpass, string nickname, bool isCloseMic, bool isCloseVideo, out string reason
-            , bool useYuv = false)
+        /// <param name="isScreenOnly">只共享屏幕入会</param>
+        /// <param name="isWirelessScreenJoin">无线投屏入会</param>
+        public static void JoinRoom(string roomId, string confpass, string nickname, string avatar, bool isCloseMic, bool isCloseVideo,
+            bool isPlay, bool useYuv, bool isScreenOnly, bool isWirelessScreenJoin)
         {
             //重置会议状态
             CommonData.Instance.IsConference = true;
-            // Read later by the upload and video-download callback registrations, so it must be
-            // set before any connection is created.
+            XmppSendInfoHelper.Instance.IsConference = true;
             ConferenceData.Instance.UseYUV = useYuv;
+            ConferenceData.Instance.Roominfo = null;
 
-            JoinRoomJsonModel model=ConstructJoinRoomJsonModel(roomId, confpass, nickname, isCloseMic, isCloseVideo);
-            XmppHelper.XmppConferenceHelper<JoinRoomJsonModel>.SendConferenceInfo("act_join_room", roomId, model,out reason);
-
-            // Busy-waits with no sleep and no timeout until Roominfo is non-null; if no room reply
-            // ever arrives, this call never returns and holds a CPU core meanwhile.
-            bool isGetResult = false;
-            while (isGetResult==false)
+            if (ConferenceData.Instance.IsSrsServer)
             {
-                if (ConferenceData.Instance.Roominfo != null) isGetResult = true;
+                // The SRS join reads isCloseMic and isCloseVideo at 4 and 5, isPlay at 7,
+                // isScreenOnly at 8 and isWirelessScreenJoin at 9.
+                XmppSendInfoHelper.Instance.AddMessage(new List<string> { "act_join_srs_room", roomId, confpass, nickname,
+                    isCloseMic.ToString(), isCloseVideo.ToString(), avatar, isPlay.ToString(), isScreenOnly.ToString(), isWirelessScreenJoin.ToString() });
             }
-
-            // Roominfo is assumed to be non-null only once the join reply has been stored, so a
-            // value left over from an earlier room would end the wait at once.
-            RecvJoinroomInfo result = ConferenceData.Instance.Roominfo;
-            if (result.return_code)
+            else
             {
-                //创建本地连接
-                CreateSelfConnection(result.coturn.turn, result.coturn.stun, result.coturn.connectType, SelfData.Instance.SelfInfo.Number);
+                XmppSendInfoHelper.Instance.AddMessage(new List<string> { "act_join_room", roomId, confpass, nickname,
+                    isCloseMic.ToString(), isCloseVideo.ToString(), avatar });
             }
-           
-        }   
-        
-        private static void CreateSelfConnection(string coturn,string stun,int conn_type,string number)
+        }
+
+        /// <summary>
+        /// Keeps the join result as the current room and, on success, creates the local upload
+        /// connection with the room's coturn settings.
+        /// </summary>
+        internal static void JoinRoomResult(object sender, ConferenceMessageEventArg e)
+        {
+            if (e.MessageType != ConferenceMessageEnum.JoinroomResult)
+                return;
+            var room = JsonConvert.DeserializeObject<RoomInfoModel>(e.Content.ToString());
+            ConferenceData.Instance.Roominfo = room;
+            if (!room.Result)
+            {
+                CommonData.Instance.IsConference = false;
+                return;
+            }
+            CommonData.Instance.CurrentStatu = CurrentStatus.Conferenceing;
+            // Work that waited for the room, such as inviting a main screen, goes out now.
+            TaskManager.Instance.RunTasks();
+            if (room.Coturn != null && !ConferenceData.Instance.IsConfSelfWirelessShare)
+            {
+                CreateSelfConnection(room.Coturn.turn, room.Coturn.stun, room.Coturn.connectType, SelfData.Instance.SelfInfo.Number, false, room.RoomId);
+            }
+        }
+
+        /// <summary>
+        /// Creates the local upload connection of a room: camera (or, for a screen share, the
+        /// screen), tracks, devices, and the offer.
+        /// </summary>
+        public static void CreateSelfConnection(string coturn, string stun, int conn_type, string number, bool isScreen, string roomId)
         {
             lock (obj)
             {
                 // The TURN string must hold at least three comma-separated parts, used as the
                 // first, third and fourth arguments; fewer parts throw IndexOutOfRangeException.
                 string[] conns = coturn.Split(',');
-                int?peerconnectionid= ConversationHelper.Media_CreatePeerConnection(conns[0], stun, conns[1], conns[2], conn_type, number,true,false);
-                // A null id fails the lifted comparison, so both null and non-positive ids skip
-                // setup silently and nothing is added to the mapping.
+                int peerconnectionid = ConversationHelper.Media_CreatePeerConnection(conns[0], stun, conns[1], conns[2], conn_type, number, true, isScreen);
+                // Non-positive ids skip setup silently and nothing is added to the mapping.
                 if (peerconnectionid > 0)
                 {
-                    MediaCallBackHelper.RegistUpCallBack((int)peerconnectionid,ConferenceData.Instance.UseYUV);
+                    MediaCallBackHelper.RegistMediaCallBack(peerconnectionid, ConferenceData.Instance.UseYUV);
                     // The entry keyed by the user's own number is what DeviceService looks up to
                     // toggle and switch local devices during a conference.
-                    ConferenceData.Instance.PeerconnectionMapping.Add(new ConferenceData.PeerconnectionInfo()
+                    ConferenceData.Instance.PeerConnectionInfoList.First(p => p.PeerConnectionId == peerconnectionid).PeerNumber = number;
+                    if (isScreen)
                     {
-                        PeerConnectionId = (int)peerconnectionid,
-                        PeerNumber = SelfData.Instance.SelfInfo.Number
-                    });
-                    // The capture device, tracks, microphone and speaker are all set to device
-                    // index 0 before the offer is created, so the offer is built with those tracks
-                    // attached.
-                    DeviceHelper.Media_SetVideoCapturer((int)peerconnectionid, 0, IntPtr.Zero);
-                    ConversationHelper.Media_AddTracks((int)peerconnectionid, 1);
-                    DeviceHelper.Media_SetAudioMicrophoneDevice((int)peerconnectionid, 0);
-                    DeviceHelper.Media_SetAudioSpeakerDevice((int)peerconnectionid, 0);
-                    // The two flags are true here, while the video download passes false,true and
-                    // the audio download passes true,false, which matches their media types.
-                    bool x = ConversationHelper.Media_CreateOffer((int)peerconnectionid, true, true);
-                    LogsHelper.WriteLog("创建多方通话Offer");
+                        DeviceHelper.Media_SetVideoCapturer(peerconnectionid, 255, ShareData.Instance.ShareHwnd, null);
+                        if (!string.IsNullOrEmpty(ShareData.Instance.ScreenName))
+                            ShareScreenHelper.Media_SetScreenSourceId(peerconnectionid, ShareData.Instance.ScreenName);
+                        SetVideoSmoothnessFirst(peerconnectionid);
+                    }
+                    else
+                    {
+                        DeviceHelper.Media_SetVideoCapturer(peerconnectionid, 0, IntPtr.Zero, null);
+                    }
+                    ConversationHelper.Media_AddTracks(peerconnectionid, 1, 0);
+                    DeviceHelper.Media_SetAudioMicrophoneDevice(peerconnectionid, 0);
+                    DeviceHelper.Media_SetAudioSpeakerDevice(peerconnectionid, 0);
+                    if (isScreen && !ShareData.Instance.IsCollectPCSound)
+                        DeviceHelper.Media_SetAudioEnable(peerconnectionid, false);
+                    ConversationHelper.Media_CreateOffer(peerconnectionid, true, true);
+                    XmppService.LogsHelper.WriteLog("创建多方通话Offer " + roomId);
                 }
             }
         }
 
         /// <summary>
-        /// 创建视频下行连接
+        /// Screen content prefers a smooth frame rate to sharpness: the capture runs at the
+        /// desktop settings' size and frame rate.
         /// </summary>
-        internal static void CreateVideoDownLoadConnection(string coturn, string stun, int conn_type)
+        public static void SetVideoSmoothnessFirst(int peerConnectionId)
         {
-            // Video download connections are numbered from videoIndex up to Roominfo.level
-            // inclusive. For example, with level 2 and a start index of 0, the names are v0, v1
-            // and v2.
-            if (ConferenceData.Instance.videoIndex > ConferenceData.Instance.Roominfo.level)
+            var desktop = ConferenceData.Instance.P2pCollectDesktopData;
+            ConversationParamHelper.Media_SetMaxCapture(peerConnectionId, desktop.videoSizeWidth, desktop.videoSizeHeight, desktop.frame);
+        }
+
+        /// <summary>
+        /// 切换视频画面: the numbers (and sizes) whose video the room view shows.
+        /// </summary>
+        public static void RequestVideoStream(string requestStr, RequestVideoStreamType type = RequestVideoStreamType.Up)
+        {
+            if (ConferenceData.Instance.IsSrsServer)
             {
+                XmppSendInfoHelper.Instance.AddMessage(new List<string> { "act_req_srs_pg", ConferenceData.Instance.Roominfo?.RoomId, requestStr });
                 return;
             }
-            lock (obj)
-            {
-                string[] conns = coturn.Split(',');
-                // The "v" prefix marks video download entries in PeerconnectionMapping; the "a"
-                // prefix below marks audio download entries.
-                string number = "v" + ConferenceData.Instance.videoIndex;
-                int? peerconnectionid = ConversationHelper.Media_CreatePeerConnection(conns[0], stun, conns[1], conns[2], conn_type, number, true, false);
-                if (peerconnectionid > 0)
-                {
-                    MediaCallBackHelper.RegistVideoDownCallBack((int)peerconnectionid,ConferenceData.Instance.UseYUV);
-                    ConferenceData.Instance.PeerconnectionMapping.Add(new ConferenceData.PeerconnectionInfo()
-                    {
-                        PeerConnectionId = (int)peerconnectionid,
-                        PeerNumber = number
-                    });
-
-                    // The index is only incremented on success, so a failed creation is retried
-                    // with the same name on the next call.
-                    ConferenceData.Instance.videoIndex++;
-                    ConversationHelper.Media_CreateOffer((int)peerconnectionid, false, true);
-                }
-            }
-        }
-
-        /// <summary>
-        /// 创建音频下行连接
-        /// </summary>
-        internal static void CreateAudioDownLoadConnection(string coturn, string stun, int conn_type)
-        {
-            // The check runs outside the lock, so two concurrent calls can both pass it before
-            // either increments audioIndex.
-            if (ConferenceData.Instance.audioIndex > ConferenceData.Instance.Roominfo.roomInfo.room_status.publisherNumMax)
-            {
-                return;
-            }
-            lock (obj)
-            {
-                string[] conns = coturn.Split(',');
-                string number = "a" + ConferenceData.Instance.audioIndex;
-                int? peerconnectionid = ConversationHelper.Media_CreatePeerConnection(conns[0], stun, conns[1], conns[2], conn_type, number, true, false);
-                if (peerconnectionid > 0)
-                {
-                    MediaCallBackHelper.RegistAudioDownCallBack((int)peerconnectionid);
-                    ConferenceData.Instance.PeerconnectionMapping.Add(new ConferenceData.PeerconnectionInfo()
-                    {
-                        PeerConnectionId = (int)peerconnectionid,
-                        PeerNumber = number
-                    });
-                    // DeviceService.SetSpeakerEnable finds these entries by checking for "a"
-                    // anywhere in PeerNumber, not only as a prefix.
-                    ConferenceData.Instance.audioIndex++;
-                    ConversationHelper.Media_CreateOffer((int)peerconnectionid, true, false);
-                }
-            }
-        }
-
-        /// <summary>
-        /// 切换视频画面
-        /// </summary>
-        /// <param name="requestStr"></param>
-        /// <param name="type"></param>
-        public static void RequestVideoStream(string requestStr,Enums.RequestVideoStreamType type= Enums.RequestVideoStreamType.Up)
-        {
             // Any enum value not listed below is sent as "up".
             string typename = "up";
             switch (type)
             {
-                case Enums.RequestVideoStreamType.Up:
-                    typename = "up";
-                    break;
-                case Enums.RequestVideoStreamType.Add:
+                case RequestVideoStreamType.Add:
                     typename = "add";
                     break;
-                case Enums.RequestVideoStreamType.Delete:
+                case RequestVideoStreamType.Delete:
                     typename = "del";
                     break;
-                default:
-                    break;
             }
-            // The message is queued as a list of action, request string and type; it is not sent
-            // synchronously.
             XmppSendInfoHelper.Instance.AddMessage(new List<string> { "act_req_pg", requestStr, typename });
+        }
+
+        /// <summary>
+        /// Keeps the numbers whose audio the room view wants to hear.
+        /// </summary>
+        public static void RequestAudioStream(List<string> numbers)
+        {
+            RequestedAudioNumbers = numbers ?? new List<string>();
+        }
+
+        /// <summary>
+        /// The local user left the large view: only the small stream layer is reported.
+        /// </summary>
+        public static void ChangeSmallOrTiled()
+        {
+            XmppSendInfoHelper.Instance.AddMessage(new List<string> { "act_report_vnum", "false" });
+        }
+
+        /// <summary>
+        /// The local user is in the large view: every stream layer is reported.
+        /// </summary>
+        public static void ChangeLargeOrMain()
+        {
+            XmppSendInfoHelper.Instance.AddMessage(new List<string> { "act_report_vnum", "true" });
+        }
+
+        /// <summary>
+        /// The stream level a view asks for: "h" for the large view (type 0), "m" for a tile.
+        /// </summary>
+        public static string GetLevelByType(int type)
+        {
+            return type == 0 ? "h" : "m";
         }
 
         /// <summary>
         /// 邀请成员入会
         /// </summary>
-        /// <param name="numbers"></param>
         public static void InviteMembers(List<string> numbers)
         {
-            List<string> content = new List<string> { "act_invite_room" };
+            List<string> content = new List<string> { ConferenceData.Instance.IsSrsServer ? "act_invite_srs_room" : "act_invite_room" };
             // The invited numbers follow the action name in the message, one element each.
             content.AddRange(numbers);
             XmppSendInfoHelper.Instance.AddMessage(content);
         }
-        
+
+        /// <summary>
+        /// Invites a main-screen device into the current room.
+        /// </summary>
+        public static void InviteMainScreen(string number)
+        {
+            XmppSendInfoHelper.Instance.AddMessage(new List<string> { "act_invite_srs_room_mainScreen", number });
+        }
+
         /// <summary>
         /// 离开会议
         /// </summary>
@@ -211,14 +227,9 @@ namespace RendaLia
         {
             // The leave message is queued before the connections are closed, and the local
             // conference data is cleared last.
-            XmppSendInfoHelper.Instance.AddMessage(new List<string> { "act_leave_room" });
-            foreach (var item in ConferenceData.Instance.PeerconnectionMapping)
-            {
-                ConversationHelper.Media_ClosePeerConnection(item.PeerConnectionId);
-            }
-            // Clearing the data after the loop matters, because the loop reads the mapping that
-            // this clears.
-            ConferenceData.Instance.ClearConfData();
+            string action = ConferenceData.Instance.IsSrsServer ? "act_leave_srs_room" : "act_leave_room";
+            XmppSendInfoHelper.Instance.AddMessage(new List<string> { action, "NormalLeave", ConferenceData.Instance.Roominfo?.RoomId });
+            CloseConference();
         }
 
         /// <summary>
@@ -228,70 +239,70 @@ namespace RendaLia
         {
             // This mirrors LeaveConference but sends the close-room action, so the room is ended
             // for everyone rather than left.
-            XmppSendInfoHelper.Instance.AddMessage(new List<string> { "act_close_room" });
-            foreach (var item in ConferenceData.Instance.PeerconnectionMapping)
+            string action = ConferenceData.Instance.IsSrsServer ? "act_close_srs_room" : "act_close_room";
+            XmppSendInfoHelper.Instance.AddMessage(new List<string> { action, ConferenceData.Instance.Roominfo?.RoomId });
+            CloseConference();
+        }
+
+        private static void CloseConference()
+        {
+            // Clearing the data after the loop matters, because the loop reads the mapping that
+            // this clears.
+            foreach (var item in ConferenceData.Instance.PeerConnectionInfoList)
             {
                 ConversationHelper.Media_ClosePeerConnection(item.PeerConnectionId);
             }
             ConferenceData.Instance.ClearConfData();
+            CommonData.Instance.IsConference = false;
+            CommonData.Instance.CurrentStatu = CurrentStatus.Online;
         }
+
         /// <summary>
         /// 拒绝会议邀请
         /// </summary>
         public static void RejectInvite()
         {
-
-        }
-        
-        /// <summary>
-        /// Builds the join payload and attaches the local CPU and memory figures read from
-        /// LocalPCInfoData.
-        /// </summary>
-        private static JoinRoomJsonModel ConstructJoinRoomJsonModel(string roomId, string confpass, string nickname, bool isCloseMic, bool isCloseVideo)
-        {
-            JoinRoomJsonModel model = new JoinRoomJsonModel()
-            {
-                roomId = roomId,
-                password = confpass,
-                nickName = nickname,
-                isCloseMic = isCloseMic,
-                isCloseVideo = isCloseVideo,
-                cliInfs = new LocalDEeviceModel()
-                {
-                    source = "PC",
-                    cpu_model = LocalPCInfoData.Instance.CpuModel,
-                    cpu_num = LocalPCInfoData.Instance.CpuCores,
-                    cpu_freq = LocalPCInfoData.Instance.CpuFrequency,
-                    mem = LocalPCInfoData.Instance.Memory
-                }
-            };
-            return model;
+            XmppSendInfoHelper.Instance.AddMessage(new List<string> { ConferenceData.Instance.IsSrsServer ? "act_invite_srs_refuse" : "act_invite_refuse" });
         }
 
         /// <summary>
-        /// This is the same as the join model plus isPlay.
+        /// 会议聊天: the chat message as JSON.
         /// </summary>
-        private static JoinSRSRoomJsonModel ConstructJoinSRSRoomJsonModel(string roomId, string confpass, string nickname, bool isPlay,bool isCloseMic, bool isCloseVideo)
+        public static void SendChat(string json)
         {
-            JoinSRSRoomJsonModel model = new JoinSRSRoomJsonModel()
-            {
-                roomId = roomId,
-                password = confpass,
-                nickName = nickname,
-                isCloseMic = isCloseMic,
-                isCloseVideo = isCloseVideo,
-                isPlay = isPlay,
-                cliInfs = new LocalDEeviceModel()
-                {
-                    source = "PC",
-                    cpu_model = LocalPCInfoData.Instance.CpuModel,
-                    cpu_num = LocalPCInfoData.Instance.CpuCores,
-                    cpu_freq = LocalPCInfoData.Instance.CpuFrequency,
-                    mem = LocalPCInfoData.Instance.Memory
-                }
-            };
-            return model;
+            XmppSendInfoHelper.Instance.AddMessage(new List<string> { ConferenceData.Instance.IsSrsServer ? "act_srs_chat" : "act_chat", json });
         }
 
+        /// <summary>
+        /// 设置服务器类型
+        /// </summary>
+        public static void SetSrsServer(bool isSrs)
+        {
+            ConferenceData.Instance.IsSrsServer = isSrs;
+        }
+
+        /// <summary>
+        /// Takes the camera and desktop capture settings (p2pCollectCamera1, p2pCollectDesktop1)
+        /// from the server's PC A/V configuration.
+        /// </summary>
+        public static void SetPCAvCfgSettings(string response, string url)
+        {
+            if (string.IsNullOrEmpty(response))
+                return;
+            try
+            {
+                var settings = JToken.Parse(response);
+                var camera = settings.SelectToken("$..p2pCollectCamera1");
+                if (camera != null)
+                    ConferenceData.Instance.P2pCollectCameraData = camera.ToObject<P2pCollectCamera1>();
+                var desktop = settings.SelectToken("$..p2pCollectDesktop1");
+                if (desktop != null)
+                    ConferenceData.Instance.P2pCollectDesktopData = desktop.ToObject<P2pCollectDesktop1>();
+            }
+            catch (Exception ex)
+            {
+                XmppService.LogsHelper.WriteLog("SetPCAvCfgSettings " + url + ": " + ex.Message);
+            }
+        }
     }
 }

@@ -2,254 +2,196 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using RendaLia.DAL;
+using CallService.DAL;
+using CallService.Enum;
+using CallService.EventArgs;
+using CallService.MediaHelper;
+using XmppService.EventAggregator;
+using XmppService.Helpers;
 
-namespace RendaLia
+namespace CallService
 {
 	/// <summary>
-	/// Each device call targets the single P2P connection in a one-to-one call, or the user's own
-	/// upload connection in a conference, depending on CommonData.IsConference.
+	/// Camera, microphone and speaker: lists, defaults, switching and enabling, on the P2P call's
+	/// connection or, in a conference, on the user's own upload connection.
 	/// </summary>
 	public class DeviceService
 	{
-		/// <summary>
-		/// 获取扬声器列表
-		/// </summary>
-		/// <returns></returns>
+		private static AudioAECType aecType = AudioAECType.AUTO_AEC;
+
 		public static string[] GetSpeaker()
 		{
 			// The native call fills a comma-separated list into a buffer with a capacity of 1024
 			// characters.
 			StringBuilder temp= new StringBuilder(1024);
 			int count = 0;
-			bool b = Helpers.MediaHelper.DeviceHelper.Media_GetAudioSpeakerNames(temp, 1024, ref count);
-			// A false result returns null rather than an empty array; a name that contains a comma
-			// would be split into two entries.
-			if (b)
+			bool b = DeviceHelper.Media_GetAudioSpeakerNames(temp, 1024, ref count);
+			// A false result returns an empty list; a name that contains a comma would be split
+			// into two entries.
+			if (b && count > 0)
 			{
 				return temp.ToString().Split(',');
 			}
-			return null;            
+			return new string[0];
 		}
-		/// <summary>
-		/// 获取麦克风列表
-		/// </summary>
-		/// <returns></returns>
 		public static string[] GetMicrophone()
 		{
 			StringBuilder temp = new StringBuilder(1024);
 			int count = 0;
-			bool b = Helpers.MediaHelper.DeviceHelper.Media_GetAudioMicrophoneNames(temp, 1024, ref count);
-			if (b)
+			bool b = DeviceHelper.Media_GetAudioMicrophoneNames(temp, 1024, ref count);
+			if (b && count > 0)
 			{
 				return temp.ToString().Split(',');
 			}
-			return null;            
+			return new string[0];
 		}
-		/// <summary>
-		/// 获取摄像头列表
-		/// </summary>
-		/// <returns></returns>
-		public static string[] GetVideo()
+		public static string[] GetCamera()
 		{
 			StringBuilder temp = new StringBuilder(1024);
 			int count = 0;
-			bool b = Helpers.MediaHelper.DeviceHelper.Media_GetVideoDevices(temp, 1024, ref count);
-			if (b)
+			bool b = DeviceHelper.Media_GetVideoDevices(temp, 1024, ref count);
+			if (b && count > 0)
 			{
 				return temp.ToString().Split(',');
 			}
-			return null;           
+			return new string[0];
 		}
-		/// <summary>
-		/// 打开视频
-		/// </summary>
-		/// <param name="enable"></param>
-		/// <returns></returns>
-		public static bool SetVideoEnable(bool enable)
-		{
-			//根据会议状态区分
-            if (!CommonData.Instance.IsConference)
-            {
-                // The local track is toggled first, and the signalling message is queued whatever
-                // the toggle returned.
-                bool b= Helpers.MediaHelper.DeviceHelper.Media_SetVideoEnable(P2PData.Instance.PeerConntationId, enable);
 
-                if (enable)
-                {
-                    Helpers.XmppSendInfoHelper.Instance.AddMessage(new List<string> { "open-video" });
-                }
-                else
-                {
-                    Helpers.XmppSendInfoHelper.Instance.AddMessage(new List<string> { "close-video" });
-                }
-               return b;
-            }
-            else
-            {
-                // If no mapping entry matches the user's number, as before joining or after
-                // leaving, FirstOrDefault returns null and the property access throws
-                // NullReferenceException.
-                int conn_id = DAL.ConferenceData.Instance.PeerconnectionMapping
-                   .Where(x => x.PeerNumber == SelfData.Instance.SelfInfo.Number)
-                   .FirstOrDefault().PeerConnectionId;
-               bool b=Helpers.MediaHelper.DeviceHelper.Media_SetVideoEnable(conn_id, enable);
-                if (enable)
-                {
-                    // Conference messages use "act_" names with underscores, while one-to-one
-                    // calls use hyphenated names.
-                    Helpers.XmppSendInfoHelper.Instance.AddMessage(new List<string> { "act_open_video" });
-                }
-                else
-                {
-                    Helpers.XmppSendInfoHelper.Instance.AddMessage(new List<string> { "act_close_video" });
-                }
-                return b;
-            }
+		public static string GetDefaultSpeaker()
+		{
+			return DefaultAudioDeviceMonitor.Instance.GetDefaultRenderName();
 		}
+
+		public static string GetDefaultMicrophone()
+		{
+			return DefaultAudioDeviceMonitor.Instance.GetDefaultCaptureName();
+		}
+
 		/// <summary>
-		/// 打开麦克风
+		/// The connection the local devices feed: the P2P call's, or in a conference the entry
+		/// keyed by the user's own number (0 when there is none).
 		/// </summary>
-		/// <param name="enable"></param>
-		/// <returns></returns>
+		private static int SelfConnectionId()
+		{
+			if (!CommonData.Instance.IsConference)
+				return P2PData.Instance.PeerConntationId;
+			string number = SelfData.Instance.SelfInfo?.Number;
+			var self = ConferenceData.Instance.PeerConnectionInfoList.FirstOrDefault(x => x.PeerNumber == number);
+			return self?.PeerConnectionId ?? 0;
+		}
+
+		/// <summary>
+		/// Conference messages use "act_" names with underscores (with "_srs" on an SRS server),
+		/// while one-to-one calls use hyphenated names.
+		/// </summary>
+		private static void SendDeviceState(string device, bool enable)
+		{
+			string state = enable ? "open" : "close";
+			if (!CommonData.Instance.IsConference)
+				XmppSendInfoHelper.Instance.AddMessage(new List<string> { state + "-" + device });
+			else if (ConferenceData.Instance.IsSrsServer && device != "speaker")
+				XmppSendInfoHelper.Instance.AddMessage(new List<string> { "act_" + state + "_srs_" + device });
+			else
+				XmppSendInfoHelper.Instance.AddMessage(new List<string> { "act_" + state + "_" + device });
+		}
+
+		public static bool SetCameraEnable(bool enable)
+		{
+			// The local track is toggled first, and the signalling message is queued whatever
+			// the toggle returned.
+			bool b = DeviceHelper.Media_SetVideoEnable(SelfConnectionId(), enable);
+			SendDeviceState("video", enable);
+			return b;
+		}
 		public static bool SetMicrophoneEnable(bool enable)
 		{
-			//根据会议状态区分
-            if (!CommonData.Instance.IsConference)
-            {
-                // The one-to-one path returns the native result; the message is queued even when
-                // the call failed.
-                bool b= Helpers.MediaHelper.DeviceHelper.Media_SetAudioEnable(P2PData.Instance.PeerConntationId, enable);
-                if (enable)
-                {
-                    Helpers.XmppSendInfoHelper.Instance.AddMessage(new List<string> { "open-mic" });
-                }
-                else
-                {
-                    Helpers.XmppSendInfoHelper.Instance.AddMessage(new List<string> { "close-mic" });
-                }
-                return b;
-            }
-            else
-            {
-               int conn_id= DAL.ConferenceData.Instance.PeerconnectionMapping.Where(x => x.PeerNumber == SelfData.Instance.SelfInfo.Number).FirstOrDefault().PeerConnectionId;
-               bool b= Helpers.MediaHelper.DeviceHelper.Media_SetAudioEnable(conn_id, enable);
-                if (enable)
-                {
-                    Helpers.XmppSendInfoHelper.Instance.AddMessage(new List<string> { "act_open_mic" });
-                }
-                else
-                {
-                    Helpers.XmppSendInfoHelper.Instance.AddMessage(new List<string> { "act_close_mic" });
-                }
-                return b;
-            }
-            
+			bool b = DeviceHelper.Media_SetAudioEnable(SelfConnectionId(), enable);
+			SendDeviceState("mic", enable);
+			return b;
 		}
-		/// <summary>
-		/// 打开扬声器
-		/// </summary>
-		/// <param name="enable"></param>
-		/// <returns></returns>
 		public static bool SetSpeakerEnable(bool enable)
 		{
-            if (!CommonData.Instance.IsConference)
-            {
-                bool b= Helpers.MediaHelper.DeviceHelper.Media_SetSpeakerEnable(P2PData.Instance.PeerConntationId, enable);
-                if (enable)
-                {
-                    Helpers.XmppSendInfoHelper.Instance.AddMessage(new List<string> { "open-speaker" });
-                }
-                else
-                {
-                    Helpers.XmppSendInfoHelper.Instance.AddMessage(new List<string> { "close-speaker" });
-                }
-                return b;
-            }
-            else
-            {
-               // conn_id is not used below; the speaker is toggled on each audio download
-               // connection instead.
-               int conn_id = DAL.ConferenceData.Instance.PeerconnectionMapping.Where(x => x.PeerNumber == SelfData.Instance.SelfInfo.Number)
-                   .FirstOrDefault().PeerConnectionId;
-               // This matches any PeerNumber that contains "a", which can include the user's own
-               // number if it has that letter.
-               var p = DAL.ConferenceData.Instance.PeerconnectionMapping.Where(x => x.PeerNumber.Contains("a"));
-               foreach (var item in p)
-               {
-                   Helpers.MediaHelper.DeviceHelper.Media_SetSpeakerEnable(item.PeerConnectionId, enable);
+			bool b = DeviceHelper.Media_SetSpeakerEnable(SelfConnectionId(), enable);
+			SendDeviceState("speaker", enable);
+			return b;
+		}
 
-               }
-                if (enable)
-                {
-                    Helpers.XmppSendInfoHelper.Instance.AddMessage(new List<string> { "act_open_speaker" });
-                }
-                else
-                {
-                    Helpers.XmppSendInfoHelper.Instance.AddMessage(new List<string> { "act_close_speaker" });
-                }
-                // This always returns true, since the per-connection results are discarded.
-                return true;
-            }
-		}
 		/// <summary>
-		/// 切换扬声器
+		/// A screen share sends the PC's sound through its microphone track, or nothing.
 		/// </summary>
-		/// <param name="index"></param>
-		/// <returns></returns>
-		public static bool SwitchSpeaker(int index) 
+		public static bool ScreenSetMicrophoneEnable(bool enable)
 		{
-			//根据会议状态区分
-            if (!CommonData.Instance.IsConference)
-            {
-                // The index is a position in the list returned by GetSpeaker.
-                return Helpers.MediaHelper.DeviceHelper.Media_SetAudioSpeakerDevice(P2PData.Instance.PeerConntationId, index);
-            }
-            else
-            {
-               int conn_id= DAL.ConferenceData.Instance.PeerconnectionMapping.Where(x => x.PeerNumber == SelfData.Instance.SelfInfo.Number).FirstOrDefault().PeerConnectionId;
-               return Helpers.MediaHelper.DeviceHelper.Media_SetAudioSpeakerDevice(conn_id, index);
-            }
+			ShareData.Instance.IsCollectPCSound = enable;
+			string number = "109" + SelfData.Instance.SelfInfo?.Number;
+			var share = ConferenceData.Instance.PeerConnectionInfoList.FirstOrDefault(x => x.PeerNumber == number);
+			return DeviceHelper.Media_SetAudioEnable(share?.PeerConnectionId ?? P2PData.Instance.PeerConntationId, enable);
 		}
+
 		/// <summary>
-		/// 切换麦克风（根据会议状态区分）
+		/// The same for a wireless share: its P2P call, or its connection in the room.
 		/// </summary>
-		/// <param name="index"></param>
-		/// <returns></returns>
-		public static bool SwitchMicrophone(int index)
+		public static bool WirelessScreenSetMicrophoneEnable(bool enable)
 		{
-			//根据会议状态区分
-            if (!CommonData.Instance.IsConference)
-            {
-                return Helpers.MediaHelper.DeviceHelper.Media_SetAudioMicrophoneDevice(P2PData.Instance.PeerConntationId, index);
-            }
-            else
-            {
-                // This throws NullReferenceException when the user's own connection is not in the
-                // mapping.
-                int conn_id = DAL.ConferenceData.Instance.PeerconnectionMapping.Where(x => x.PeerNumber == SelfData.Instance.SelfInfo.Number).FirstOrDefault().PeerConnectionId;
-                return Helpers.MediaHelper.DeviceHelper.Media_SetAudioMicrophoneDevice(conn_id, index);
-            }
+			ShareData.Instance.IsCollectPCSound = enable;
+			int connectionId = ShareData.Instance.IsVideoCallShare ? P2PData.Instance.PeerConntationId : SelfConnectionId();
+			return DeviceHelper.Media_SetAudioEnable(connectionId, enable);
 		}
+
 		/// <summary>
-		/// 切换摄像头（根据会议状态区分）
+		/// The echo cancellation the next SetAudioAec applies (index of AudioAECType).
 		/// </summary>
-		/// <param name="index"></param>
-		/// <returns></returns>
+		public static void SetAecTypeProperty(int index)
+		{
+			aecType = (AudioAECType)index;
+		}
+
+		public static bool SetAudioAec()
+		{
+			return DeviceHelper.Media_SetAudioAec(SelfConnectionId(), (int)aecType);
+		}
+
+		public static void SwitchSpeaker(int index) 
+		{
+			// The index is a position in the list returned by GetSpeaker.
+			DeviceHelper.Media_SetAudioSpeakerDevice(SelfConnectionId(), index);
+		}
+		public static void SwitchMicrophone(int index)
+		{
+			DeviceHelper.Media_SetAudioMicrophoneDevice(SelfConnectionId(), index);
+		}
 		public static bool SwitchVideo(int index)
 		{
-			//根据会议状态区分
-            if (!CommonData.Instance.IsConference)
-            {
-                // Index 0 is the default camera; ShareScreenService uses 255 together with a
-                // window handle for screen capture.
-                return Helpers.MediaHelper.DeviceHelper.Media_SetVideoCapturer(P2PData.Instance.PeerConntationId, index, IntPtr.Zero);
-            }
-            else
-            {
-                int conn_id = DAL.ConferenceData.Instance.PeerconnectionMapping.Where(x => x.PeerNumber == SelfData.Instance.SelfInfo.Number).FirstOrDefault().PeerConnectionId;
-                return Helpers.MediaHelper.DeviceHelper.Media_SetVideoCapturer(conn_id, index, IntPtr.Zero);
-            }
+			// Index 0 is the default camera; ShareScreenService uses 255 together with a window
+			// handle for screen capture.
+			return DeviceHelper.Media_SetVideoCapturer(SelfConnectionId(), index, IntPtr.Zero);
+		}
+
+		/// <summary>
+		/// The system's default speaker or microphone changed: the lists go out again with their
+		/// defaults, and a running call follows the new defaults.
+		/// </summary>
+		internal static void autoAudioDeviceChange()
+		{
+			var speakers = GetSpeaker().ToList();
+			var microphones = GetMicrophone().ToList();
+			string defaultSpeaker = GetDefaultSpeaker();
+			string defaultMicrophone = GetDefaultMicrophone();
+			EventAggregator<DeviceChangedEventArg>.Instance.Publish(null, new DeviceChangedEventArg
+			{
+				DeviceType = MediaEnum.DeviceType.PlayDevice, DeviceList = speakers, DefaultDeviceName = defaultSpeaker
+			});
+			EventAggregator<DeviceChangedEventArg>.Instance.Publish(null, new DeviceChangedEventArg
+			{
+				DeviceType = MediaEnum.DeviceType.Microphone, DeviceList = microphones, DefaultDeviceName = defaultMicrophone
+			});
+			int connectionId = SelfConnectionId();
+			if (connectionId > 0)
+			{
+				if (speakers.Contains(defaultSpeaker))
+					DeviceHelper.Media_SetAudioSpeakerDevice(connectionId, speakers.IndexOf(defaultSpeaker), defaultSpeaker);
+				if (microphones.Contains(defaultMicrophone))
+					DeviceHelper.Media_SetAudioMicrophoneDevice(connectionId, microphones.IndexOf(defaultMicrophone), defaultMicrophone);
+			}
 		}
 	}
 }

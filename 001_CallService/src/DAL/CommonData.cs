@@ -1,15 +1,16 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
-using RendaLia.Models;
+using CallService.Model;
 
-namespace RendaLia.DAL
+namespace CallService.DAL
 {
 	#region  MTALK SDK所有公用的物理数据
 	/// <summary>
 	/// One process-wide instance holds the current presence status and whether a multi-party
 	/// conference is active.
 	/// </summary>
-	class CommonData
+	internal class CommonData
     {
 		/// <summary>
 		/// The constructor is private, so Instance is the only object of this type.
@@ -38,7 +39,7 @@ namespace RendaLia.DAL
 	/// One shared instance holds the current conference's room info, peer connection mappings and
 	/// member list.
 	/// </summary>
-	class ConferenceData
+	internal class ConferenceData
 	{
 
 		private ConferenceData() { }
@@ -51,36 +52,39 @@ namespace RendaLia.DAL
 		/// </summary>
 		public static readonly ConferenceData Instance = new Lazy<ConferenceData>(() => { return new ConferenceData(); }).Value;
 		/// <summary>
-		/// 房间号
+		/// 房间号: the join result of the current room
 		/// </summary>
-		public Models.Json.Conference.RecvJoinroomInfo Roominfo = null;
+		public RoomInfoModel Roominfo = null;
 		/// <summary>
-		/// 连接序列
+		/// Whether conferences go through the SRS media server (act_*_srs_* messages).
 		/// </summary>
-		public int videoIndex = 1;
+		public bool IsSrsServer = true;
 		/// <summary>
-		/// 音频序列
+		/// Set while this client shares its screen into a room as a wireless share.
 		/// </summary>
-		public int audioIndex = 1;
+		public bool IsConfSelfWirelessShare = false;
 		/// <summary>
-		/// Resets only the room info and the pc mappings. RoomMemberInfoModels, videoIndex,
-		/// audioIndex and UseYUV keep their values.
+		/// Camera capture size and frame rate for a P2P call (from the PC A/V settings).
+		/// </summary>
+		public P2pCollectCamera1 P2pCollectCameraData = new P2pCollectCamera1();
+		/// <summary>
+		/// Screen capture size, bit rate and frame rate (from the PC A/V settings).
+		/// </summary>
+		public P2pCollectDesktop1 P2pCollectDesktopData = new P2pCollectDesktop1();
+		/// <summary>
+		/// Resets the room info and the pc mappings. UseYUV keeps its value.
 		/// </summary>
 		public void ClearConfData()
 		{
 			Roominfo = null;
-			PeerconnectionMapping.Clear();
+			IsConfSelfWirelessShare = false;
+			PeerConnectionInfoList.Clear();
 		}
 
 		/// <summary>
 		/// pc映射
 		/// </summary>
-		public List<PeerconnectionInfo> PeerconnectionMapping = new List<PeerconnectionInfo>();
-
-		/// <summary>
-		/// 房间成员信息
-		/// </summary>
-		public List<Models.RoomMemberInfoModel> RoomMemberInfoModels = new List<Models.RoomMemberInfoModel>();
+		public List<PeerconnectionInfo> PeerConnectionInfoList = new List<PeerconnectionInfo>();
 
 		/// <summary>
 		/// pc映射数据源
@@ -95,6 +99,14 @@ namespace RendaLia.DAL
 			/// 对端号码
 			/// </summary>
 			public string PeerNumber { get; set; }
+			/// <summary>
+			/// True until the first text message of the data channel has been read.
+			/// </summary>
+			public bool IsFirstReceive { get; set; } = true;
+			/// <summary>
+			/// Values read from the data channel, such as "NotifyTS".
+			/// </summary>
+			public ConcurrentDictionary<string, uint> DataChannelDic { get; } = new ConcurrentDictionary<string, uint>();
 		}
 
 	}

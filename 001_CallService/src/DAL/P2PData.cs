@@ -1,14 +1,15 @@
 using System;
 using System.Collections.Generic;
-using RendaLia.Models;
-using RendaLia.Models.Json;
+using CallService.Model;
+using XmppService.Model;
+using UserinfoModel = CallService.Model.UserinfoModel;
 
-namespace RendaLia.DAL
+namespace CallService.DAL
 {
     /// <summary>
     /// State of the current one-to-one call, shared by the whole service through one instance.
     /// </summary>
-    class P2PData
+    internal class P2PData
     {
         /// <summary>
         /// The Lazy value is read at once, so the instance is created during type initialization.
@@ -21,6 +22,11 @@ namespace RendaLia.DAL
         private static readonly object obj = new object();
 
         public bool IsCall { get; set; } = false;
+
+        /// <summary>
+        /// True while the peer connection of an outgoing call is being built.
+        /// </summary>
+        public bool IsCreateing { get; set; } = false;
 
         /// <summary>
         /// Candidates received for the answer, kept in arrival order until they are taken one at a

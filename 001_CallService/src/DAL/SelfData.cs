@@ -1,12 +1,12 @@
 using System;
-using RendaLia.Models;
+using XmppService.Model;
 
-namespace RendaLia.DAL
+namespace CallService.DAL
 {
     /// <summary>
     /// Holds the signed-in user's profile; it stays null until something assigns it.
     /// </summary>
-    class SelfData
+    internal class SelfData
     {
         /// <summary>
         /// Created during type initialization because the Lazy value is read immediately.
@@ -17,6 +17,6 @@ namespace RendaLia.DAL
         {
 
         }
-        public UserinfoModel SelfInfo { get; set; }
+        public BaseUserinfoModel SelfInfo { get; set; }
     }
 }

@@ -87,4 +87,55 @@ namespace CallService.Enum
         VideoCall,
         Conference
     }
+    /// <summary>
+    /// 媒体相关枚举
+    /// </summary>
+    public class MediaEnum
+    {
+        /// <summary>
+        /// 设备类型, numbered as the device lists are kept: 0 camera, 1 microphone, 2 speaker
+        /// </summary>
+        public enum DeviceType
+        {
+            Camera = 0,
+            Microphone = 1,
+            PlayDevice = 2
+        }
+
+        /// <summary>
+        /// 降噪等级
+        /// </summary>
+        public enum MEDIA_NS_LEVEL
+        {
+            MEDIA_NS_LEVEL_LOW = 0,
+            MEDIA_NS_LEVEL_MODERATE = 1,
+            MEDIA_NS_LEVEL_HIGH = 2,
+            MEDIA_NS_LEVEL_VERYHIGH = 3
+        }
+
+        /// <summary>
+        /// 音量增益 AGC测量级别
+        /// </summary>
+        public enum MEDIA_AGC_LEVEL_ESTIMATOR
+        {
+            MEDIA_AGC_LEVEL_ESTIMATOR_RMS = 0,
+            MEDIA_AGC_LEVEL_ESTIMATOR_PEAK = 1
+        }
+
+        /// <summary>
+        /// 编码器类型; the first commit names none of its values
+        /// </summary>
+        public enum ENCODER_TYPE
+        {
+        }
+
+        /// <summary>
+        /// 编码模式
+        /// </summary>
+        public enum ENCODER_MODE
+        {
+            ENCODER_INNER = 0,
+            ENCODER_EXTERNAL = 1
+        }
+    }
 }

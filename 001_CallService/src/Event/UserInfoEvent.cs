@@ -29,16 +29,16 @@ namespace CallService.Event
         /// Only Userinfo and OtherUserinfo are handled; every other basic message type is ignored
         /// here.
         /// </summary>
-        private static void UserinfoMessage(object arg1, BasicMessageEventArgs arg2)
+        internal static void UserinfoMessage(object arg1, BasicMessageEventArgs arg2)
         {
             switch (arg2.MessageType)
             {
-                case BasicMessageEnum.Userinfo:
+                case BasicMessageEnum.SelfInfo:
                     // Our own profile replaces SelfInfo whole, so later reads of Turn, Stun,
                     // Number and Jid see this reply's values.
-                    SelfData.Instance.SelfInfo=JsonConvert.DeserializeObject<BaseUserinfoModel>(arg2.Content.ToString());
+                    SelfData.Instance.SelfInfo=JsonConvert.DeserializeObject<XmppService.Model.BaseUserinfoModel>(arg2.Content.ToString());
                     break;
-                case BasicMessageEnum.OtherUserinfo:
+                case BasicMessageEnum.OtherInfo:
                     // The literal "notExits" is matched exactly as sent, spelling included; any
                     // other text is parsed as JSON.
                     if (arg2.Content.ToString() == "notExits")
@@ -54,7 +54,7 @@ namespace CallService.Event
                             EventAggregator<VideoCallMessageEventArgs>.Instance.Publish(null,
                                 new VideoCallMessageEventArgs()
                                 {
-                                    MessageType = VideoCallMessageEnum.CannotCall,
+                                    MessageType = VideoCallMessageEnum.Hungup,
                                     Content = "notExits"
                                 });
                         }
@@ -363,11 +363,11 @@ namespace CallService.Event
                 // other result lets the call proceed.
                 if (diffResult==-1||diffResult==1)
                 {
-                    EventAggregator<VideoCallMessageEventArgs>.Instance.Publish(null,new VideoCallMessageEventArgs(){MessageType = VideoCallMessageEnum.NotSupportCall,Content = diffResult==-1?"Up":"Down"});
+                    EventAggregator<VideoCallMessageEventArgs>.Instance.Publish(null,new VideoCallMessageEventArgs(){MessageType = VideoCallMessageEnum.DiffVersion,Content = diffResult==-1?"Up":"Down"});
                 }
                 else if (P2PData.Instance.P2PCallObject.CflagDetail?.screenModel == "second")
                 {
-                    EventAggregator<VideoCallMessageEventArgs>.Instance.Publish(null,new VideoCallMessageEventArgs(){MessageType = VideoCallMessageEnum.CannotCall,Content = "device_busy"});
+                    EventAggregator<VideoCallMessageEventArgs>.Instance.Publish(null,new VideoCallMessageEventArgs(){MessageType = VideoCallMessageEnum.Hungup,Content = "device_busy"});
                 }
                 else
                 {
@@ -382,7 +382,7 @@ namespace CallService.Event
                     case UserinfoModel.PstEnum.online:
                         break;
                     case UserinfoModel.PstEnum.offline:
-                        EventAggregator<VideoCallMessageEventArgs>.Instance.Publish(null,new VideoCallMessageEventArgs(){MessageType = VideoCallMessageEnum.CannotCall,Content = "offline"});
+                        EventAggregator<VideoCallMessageEventArgs>.Instance.Publish(null,new VideoCallMessageEventArgs(){MessageType = VideoCallMessageEnum.Hungup,Content = "offline"});
                         break;
                     case UserinfoModel.PstEnum.call:
                         string tips = "busy";
@@ -394,13 +394,13 @@ namespace CallService.Event
                             // 对端设备支持多Client
                             tips = "device_busy";
                         }
-                        EventAggregator<VideoCallMessageEventArgs>.Instance.Publish(null,new VideoCallMessageEventArgs(){MessageType = VideoCallMessageEnum.CannotCall,Content = tips});
+                        EventAggregator<VideoCallMessageEventArgs>.Instance.Publish(null,new VideoCallMessageEventArgs(){MessageType = VideoCallMessageEnum.Hungup,Content = tips});
                         break;
                     case UserinfoModel.PstEnum.upgrade:
-                        EventAggregator<VideoCallMessageEventArgs>.Instance.Publish(null,new VideoCallMessageEventArgs(){MessageType = VideoCallMessageEnum.CannotCall,Content = "upgrade"});
+                        EventAggregator<VideoCallMessageEventArgs>.Instance.Publish(null,new VideoCallMessageEventArgs(){MessageType = VideoCallMessageEnum.Hungup,Content = "upgrade"});
                         break;
                     default:
-                        EventAggregator<VideoCallMessageEventArgs>.Instance.Publish(null,new VideoCallMessageEventArgs(){MessageType = VideoCallMessageEnum.CannotCall,Content = "busy"});
+                        EventAggregator<VideoCallMessageEventArgs>.Instance.Publish(null,new VideoCallMessageEventArgs(){MessageType = VideoCallMessageEnum.Hungup,Content = "busy"});
                         break;
                 }
                 

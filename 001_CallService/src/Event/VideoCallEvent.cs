@@ -8,6 +8,7 @@ using System;
 using XmppService.EventAggregator;
 using XmppService.EventArgs;
 using XmppService.Helpers;
+using XmppService.Model;
 using XmppService.XmppEnum;
 
 namespace CallService.Event
@@ -27,9 +28,9 @@ namespace CallService.Event
         {
             switch (arg2.MessageType)
             {
-                case VideoCallMessageEnum.PeerInfo:
+                case VideoCallMessageEnum.Answer:
                     break;
-                case VideoCallMessageEnum.CannotCall:
+                case VideoCallMessageEnum.Hungup:
                     break;
                 case VideoCallMessageEnum.InControl:
                     break;
@@ -37,7 +38,7 @@ namespace CallService.Event
                     break;
                 case VideoCallMessageEnum.Offer:
                     break;
-                case VideoCallMessageEnum.Answer:
+                case VideoCallMessageEnum.AcceptSDP:
                     var answerModel = JsonConvert.DeserializeObject<P2PAnswerSDPModel>(((object)arg2.Content).ToString());
                     // The answer SDP is applied to the current peer connection id; a failure ends
                     // the call.
@@ -72,11 +73,11 @@ namespace CallService.Event
                             };
                             var json = JsonConvert.SerializeObject(memberInfo);
                             EventAggregator<VideoCallMessageEventArgs>.Instance.Publish(null,
-                                new VideoCallMessageEventArgs() { MessageType = VideoCallMessageEnum.PeerInfo, Content = json });
+                                new VideoCallMessageEventArgs() { MessageType = VideoCallMessageEnum.Answer, Content = json });
                         }
                     }
                     break;
-                case VideoCallMessageEnum.Candidate:
+                case VideoCallMessageEnum.AcceptCandidata:
                     var candidate = JsonConvert.DeserializeObject<P2PCandidateContentModel>(((object) arg2.Content).ToString());
                     // As caller, candidates are added at once; as callee, they are queued until
                     // the answer side exists.
@@ -90,7 +91,7 @@ namespace CallService.Event
                         P2PData.Instance.AddAnswerCandidata(candidate);
                     }
                     break;
-                case VideoCallMessageEnum.Initiate:
+                case VideoCallMessageEnum.AcceptIncomingInfo:
                     P2PData.Instance.P2PAnswerObject = JsonConvert.DeserializeObject<P2PInitiateContentModel>(((object)arg2.Content).ToString());
                     // An incoming Initiate marks us as the callee, which changes how later
                     // candidates are handled.

@@ -20,7 +20,8 @@ namespace CallService.EventArgs
             ConnectFailed,
             StopReconnect,
             SetRemoteDescriptionFailed,
-            XmppFailed
+            XmppFailed,
+            ReconnectInternal
         }
     }
 

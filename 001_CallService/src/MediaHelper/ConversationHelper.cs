@@ -44,7 +44,7 @@ namespace CallService.MediaHelper
 		[DllImport("ixvovo_media.dll", EntryPoint = "Media_AddDataChannel", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
 		internal static extern bool Media_AddDataChannel(int peer_connection_id);
 
-		[DllImport("ixvovo_media.dll", EntryPoint = "Media_AddDataChannel", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
+		[DllImport("ixvovo_media.dll", EntryPoint = "Media_SendDataViaDataChannel", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
 		internal static extern bool Media_SendDataViaDataChannel(int peer_connection_id, string data);
 
         [DllImport("ixvovo_media.dll", CallingConvention = CallingConvention.Cdecl)]

@@ -6,7 +6,7 @@ namespace CallService.Model
     /// Participant record. The JsonProperty names fix the camelCase wire keys, so renaming a C#
     /// property does not change the JSON; changing a key string does.
     /// </summary>
-    class ConfMemberInfo
+    public class ConfMemberInfo
     {
         /// <summary>
         /// 与会者标识类型

@@ -5,7 +5,7 @@ namespace CallService.Model
     /// <summary>
     /// 加入房间结果
     /// </summary>
-    class JoinRoomResultModel
+    public class JoinRoomResultModel
     {
         /// <summary>
         /// 标识加入操作的结果 true -- 成功

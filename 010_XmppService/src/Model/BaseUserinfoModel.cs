@@ -6,7 +6,7 @@ namespace XmppService.Model
     /// The user's own profile and connection settings. Password is kept as plain text next to the
     /// STUN and TURN values.
     /// </summary>
-    internal class BaseUserinfoModel
+    public class BaseUserinfoModel
     {
         public string Number { get; set; }
         public string NickName { get; set; }

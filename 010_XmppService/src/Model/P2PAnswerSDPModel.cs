@@ -3,7 +3,7 @@ namespace XmppService.Model
     /// <summary>
     /// sid ties this answer to its call session.
     /// </summary>
-    class P2PAnswerSDPModel
+    public class P2PAnswerSDPModel
     {
         public string mediaType { get; set; }
         public string sdpType { get; set; }

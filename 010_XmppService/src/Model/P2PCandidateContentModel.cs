@@ -3,7 +3,7 @@ namespace XmppService.Model
     /// <summary>
     /// mid and index stay as text, matching SendCandidataModel.
     /// </summary>
-    class P2PCandidateContentModel
+    public class P2PCandidateContentModel
     {
         public string sdp { get; set; }
         public string mid { get; set; }

@@ -5,7 +5,7 @@ namespace XmppService.Model
     /// <summary>
     /// Call offer payload. Member names are the JSON keys, so renaming one changes the wire shape.
     /// </summary>
-    class P2PInitiateContentModel
+    public class P2PInitiateContentModel
     {
         public string nickName { get; set; }
         public string mzNumber { get; set; }

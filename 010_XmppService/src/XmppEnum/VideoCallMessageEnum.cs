@@ -63,6 +63,12 @@ namespace XmppService.XmppEnum
         /// <summary>
         /// 视频拜访Start自己分享
         /// </summary>
-        SelfShareStart=11
+        SelfShareStart=11,
+        /// <summary>
+        /// The remaining call events that CallService's handler lists
+        /// </summary>
+        InControl = 12,
+        AnswerWaitingTimeout = 13,
+        Offer = 14
     }
 }

@@ -1,0 +1,105 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
+using CallService;
+using CallService.DAL;
+using CallService.EventArgs;
+using NorriNor.Tests.XmppService;
+using XmppService.CallBackService;
+using XmppService.EventArgs;
+using XmppService.Helpers;
+using XmppService.XmppEnum;
+using Xunit;
+
+namespace NorriNor.Tests.CallService
+{
+    /// <summary>
+    /// CallService's handlers listen on XmppService's bus; messages are handed to XmppService's
+    /// incoming handlers as the native side hands them.
+    /// </summary>
+    [Collection("XmppBus")]
+    public class CallServiceTests
+    {
+        public CallServiceTests()
+        {
+            // The first use of CallService subscribes its handlers to the bus.
+            Assert.NotNull(P2PData.Instance);
+        }
+
+        [Fact]
+        public async Task IncomingCallReachesTheCallHandlerAndKeepsTheOffer()
+        {
+            P2PData.Instance.IsCall = true;
+            await XmppCallbackTests.Next<VideoCallMessageEventArgs>(x => x.MessageType == VideoCallMessageEnum.Incoming,
+                () => OnXmppRecvCallInfoCallback.callInfo("session-initiate", "1002@host/pc", "sid-7", "3",
+                    "{\"nickName\":\"Bob\",\"mzNumber\":\"1002\",\"turn\":\"turn:t,u,p\",\"stun\":\"stun:s\",\"connectType\":\"0\",\"sdpType\":\"offer\",\"sdp\":\"v=0\"}"));
+
+            Assert.False(P2PData.Instance.IsCall);
+            Assert.Equal("1002", P2PData.Instance.P2PAnswerObject.mzNumber);
+            Assert.Equal("v=0", P2PData.Instance.P2PAnswerObject.sdp);
+        }
+
+        [Fact]
+        public async Task JoinReplyBecomesTheCurrentRoom()
+        {
+            await XmppCallbackTests.Next<ConferenceMessageEventArg>(x => x.MessageType == ConferenceMessageEnum.JoinroomResult,
+                () => OnXmppRecvConInfoCallback.confInfo("answer_join_srs_room", "8001",
+                    "{\"return_code\":true,\"roomId\":\"8001\",\"roomInfo\":{\"room_status\":{\"roomId\":\"8001\",\"roomName\":\"Team\",\"host\":\"1001\"},\"participants_exist\":[]},\"myself_info\":{\"number\":\"1001\",\"nickName\":\"Ann\"}}"));
+
+            Assert.True(ConferenceData.Instance.Roominfo.Result);
+            Assert.Equal("8001", ConferenceData.Instance.Roominfo.RoomId);
+            Assert.Equal("Team", ConferenceData.Instance.Roominfo.RoomName);
+            Assert.Equal("1001", ConferenceData.Instance.Roominfo.HostNumber);
+        }
+
+        [Fact]
+        public async Task RefusedWirelessShareAnswerPublishesTheResultAndTheVersionGap()
+        {
+            var e = await XmppCallbackTests.Next<WirelessShareEventArg>(x => true,
+                () => OnXmppRecvConInfoCallback.confInfo("answer_share_screen_srs_join", "8002",
+                    "{\"return_code\":false,\"result_code\":\"roomLocked\",\"roomVersion\":\"2.1\",\"clientVersion\":\"2.0\"}"));
+
+            Assert.False(e.Result);
+            Assert.False(e.IsP2P);
+            Assert.Equal("roomLocked", e.Reason);
+            Assert.Equal("Up", e.DiffVersion);
+        }
+
+        [Fact]
+        public void JoinRoomQueuesTheSrsJoinWithTheItemsTheSenderReads()
+        {
+            // The send queue's lock is held, so the sender thread cannot take the message to the
+            // native library while it is checked and taken back out.
+            var lockObject = typeof(XmppSendInfoHelper).GetField("obj", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            var queue = (Queue<List<string>>)typeof(XmppSendInfoHelper).GetField("needToSendinfo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(XmppSendInfoHelper.Instance);
+            List<List<string>> sent;
+            Monitor.Enter(lockObject);
+            try
+            {
+                ConferenceService.SetSrsServer(true);
+                ConferenceService.JoinRoom("8003", "pw", "Ann", "face.png", true, false, false, false, true, false);
+                sent = queue.ToList();
+                queue.Clear();
+            }
+            finally
+            {
+                Monitor.Exit(lockObject);
+            }
+
+            var join = Assert.Single(sent);
+            Assert.Equal(10, join.Count);
+            Assert.Equal(new[] { "act_join_srs_room", "8003", "pw", "Ann" }, join.Take(4));
+            // isCloseMic 4, isCloseVideo 5, isPlay 7, isScreenOnly 8, isWirelessScreenJoin 9
+            Assert.True(Convert.ToBoolean(join[4]));
+            Assert.False(Convert.ToBoolean(join[5]));
+            Assert.False(Convert.ToBoolean(join[7]));
+            Assert.True(Convert.ToBoolean(join[8]));
+            Assert.False(Convert.ToBoolean(join[9]));
+            Assert.True(XmppSendInfoHelper.Instance.IsConference);
+            Assert.True(CommonData.Instance.IsConference);
+        }
+    }
+}
