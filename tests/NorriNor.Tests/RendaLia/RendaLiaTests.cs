@@ -118,7 +118,7 @@ namespace NorriNor.Tests.RendaLiaPart
             Facade.Vwt = "token-1";
             try
             {
-                IxbeTor.Models.UserSetting setting = await Facade.GetUserSetting("http://127.0.0.1:" + port + "/restapi/myinfo", "jid-1");
+                global::IxbeTor.Models.UserSetting setting = await Facade.GetUserSetting("http://127.0.0.1:" + port + "/restapi/myinfo", "jid-1");
                 string request = await server;
 
                 Assert.StartsWith("GET /restapi/myinfo ", request);
