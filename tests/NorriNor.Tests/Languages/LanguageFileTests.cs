@@ -1,0 +1,124 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Xml.Linq;
+using MToolKit.MVVM.Framework;
+using Xunit;
+
+namespace NorriNor.Tests.Languages
+{
+    /// <summary>
+    /// The app's texts: the /Lang/{language}.xaml dictionaries read through
+    /// ResourceHelper.LoadLanFromKey and the Language/{language}.xml packages read through
+    /// LanguageHelper. The keys are taken from the app's sources, so a key added to the code and
+    /// not to the files fails here.
+    /// </summary>
+    public class LanguageFileTests
+    {
+        private static readonly XNamespace Presentation = "http://schemas.microsoft.com/winfx/2006/xaml/presentation";
+        private static readonly XNamespace Xaml = "http://schemas.microsoft.com/winfx/2006/xaml";
+        private static readonly XNamespace Sys = "clr-namespace:System;assembly=mscorlib";
+
+        private static string RepoRoot()
+        {
+            var dir = new DirectoryInfo(AppContext.BaseDirectory);
+            while (dir != null && !File.Exists(Path.Combine(dir.FullName, "NorriNor.slnx")))
+                dir = dir.Parent;
+            Assert.NotNull(dir);
+            return dir.FullName;
+        }
+
+        private static string AppFolder => Path.Combine(RepoRoot(), "007_NorriNor");
+
+        private static HashSet<string> KeysInSources(string pattern)
+        {
+            var keys = new HashSet<string>();
+            foreach (var file in Directory.GetFiles(Path.Combine(AppFolder, "src"), "*.cs", SearchOption.AllDirectories))
+                foreach (Match m in Regex.Matches(File.ReadAllText(file), pattern))
+                    keys.Add(m.Groups[1].Value);
+            return keys;
+        }
+
+        /// <summary>The languages LoginViewModel offers, with the names it shows for them.</summary>
+        private static Dictionary<string, string> OfferedLanguages()
+        {
+            var source = File.ReadAllText(Path.Combine(AppFolder, "src", "ViewModels", "LoginViewModel.cs"));
+            return Regex.Matches(source, @"new LanguageMenuItemModel\(\)\{Key=""([a-z]{2}-[a-z]{2})"",Display=""([^""]+)""")
+                .ToDictionary(m => m.Groups[1].Value, m => m.Groups[2].Value);
+        }
+
+        [Fact]
+        public void EveryKeyTheCodeReads_StandsInEveryLangDictionary()
+        {
+            var languages = OfferedLanguages();
+            var required = KeysInSources(@"LoadLanFromKey\(\s*""([^""]+)""\s*\)");
+            Assert.True(required.Count > 250);
+            // Keys built at run time: "Common_" + language key (LoginViewModel,
+            // CommonSettingViewModelService), "MainView_" + WeekType or DayOfWeek name
+            // (AppointMeetingTextClipConverter).
+            required.UnionWith(languages.Keys.Select(k => "Common_" + k));
+            required.UnionWith(new[] { "Today", "Tomorrow" }.Concat(Enum.GetNames(typeof(DayOfWeek))).Select(n => "MainView_" + n));
+
+            var files = Directory.GetFiles(Path.Combine(AppFolder, "Lang"), "*.xaml");
+            Assert.Contains(files, f => Path.GetFileNameWithoutExtension(f) == "zh-cn");
+            Assert.Contains(files, f => Path.GetFileNameWithoutExtension(f) == "en-us");
+            foreach (var file in files)
+            {
+                var lang = Path.GetFileNameWithoutExtension(file);
+                Assert.True(languages.ContainsKey(lang), lang + " is not a language the app offers");
+                var root = XDocument.Load(file, LoadOptions.PreserveWhitespace).Root;
+                Assert.Equal(Presentation + "ResourceDictionary", root.Name);
+                var keys = new HashSet<string>();
+                foreach (var entry in root.Elements())
+                {
+                    var key = (string)entry.Attribute(Xaml + "Key");
+                    Assert.Equal(Sys + "String", entry.Name);
+                    // WPF refuses a dictionary that holds a key twice.
+                    Assert.True(keys.Add(key), lang + ": " + key + " twice");
+                    // The code strips texts with string.Replace, which throws on an empty one.
+                    Assert.False(string.IsNullOrWhiteSpace(entry.Value), lang + ": " + key + " is empty");
+                    // XAML trims the edges of a text unless it says xml:space="preserve".
+                    if (entry.Value != entry.Value.Trim())
+                        Assert.True((string)entry.Attribute(XNamespace.Xml + "space") == "preserve", lang + ": " + key + " loses its spaces");
+                }
+                var missing = required.Except(keys).OrderBy(k => k).ToList();
+                Assert.True(missing.Count == 0, lang + " lacks " + string.Join(", ", missing));
+            }
+        }
+
+        [Fact]
+        public void LanguageHelper_ReadsTheShippedPackages_WithEveryKeyTheCodeReads()
+        {
+            var languages = OfferedLanguages();
+            var required = KeysInSources(@"CurrentPackage\[""(Key_[^""]+)""\]");
+            Assert.True(required.Count > 20);
+
+            var folder = LanguageHelper.PackageFolder;
+            LanguageHelper.PackageFolder = Path.Combine(AppFolder, "Language");
+            try
+            {
+                var packages = LanguageHelper.ReadLanguagePackage();
+
+                Assert.Contains(packages, p => p.Key == "zh-cn");
+                Assert.Contains(packages, p => p.Key == "en-us");
+                foreach (var package in packages)
+                {
+                    Assert.True(languages.TryGetValue(package.Key, out var name), package.Key + " is not a language the app offers");
+                    Assert.Equal(name, package.Name);
+                    var missing = required.Where(k => !package.Texts.ContainsKey(k)).OrderBy(k => k).ToList();
+                    Assert.True(missing.Count == 0, package.Key + " lacks " + string.Join(", ", missing));
+                }
+
+                LanguageHelper.LoadLanguagePackage("en-us");
+                Assert.Equal("en-us", LanguageHelper.CurrentPackage.Key);
+                Assert.Equal(packages.Single(p => p.Key == "en-us").Texts["Key_MainView_Parties"], LanguageHelper.CurrentPackage["Key_MainView_Parties"]);
+            }
+            finally
+            {
+                LanguageHelper.PackageFolder = folder;
+            }
+        }
+    }
+}
