@@ -61,13 +61,12 @@ namespace NorriNor.Tests.Languages
             required.UnionWith(languages.Keys.Select(k => "Common_" + k));
             required.UnionWith(new[] { "Today", "Tomorrow" }.Concat(Enum.GetNames(typeof(DayOfWeek))).Select(n => "MainView_" + n));
 
+            // Choosing a language loads /Lang/{key}.xaml: each language offered has its file.
             var files = Directory.GetFiles(Path.Combine(AppFolder, "Lang"), "*.xaml");
-            Assert.Contains(files, f => Path.GetFileNameWithoutExtension(f) == "zh-cn");
-            Assert.Contains(files, f => Path.GetFileNameWithoutExtension(f) == "en-us");
+            Assert.Equal(languages.Keys.OrderBy(k => k), files.Select(f => Path.GetFileNameWithoutExtension(f)).OrderBy(k => k));
             foreach (var file in files)
             {
                 var lang = Path.GetFileNameWithoutExtension(file);
-                Assert.True(languages.ContainsKey(lang), lang + " is not a language the app offers");
                 var root = XDocument.Load(file, LoadOptions.PreserveWhitespace).Root;
                 Assert.Equal(Presentation + "ResourceDictionary", root.Name);
                 var keys = new HashSet<string>();
@@ -101,12 +100,10 @@ namespace NorriNor.Tests.Languages
             {
                 var packages = LanguageHelper.ReadLanguagePackage();
 
-                Assert.Contains(packages, p => p.Key == "zh-cn");
-                Assert.Contains(packages, p => p.Key == "en-us");
+                Assert.Equal(languages.Keys.OrderBy(k => k), packages.Select(p => p.Key).OrderBy(k => k));
                 foreach (var package in packages)
                 {
-                    Assert.True(languages.TryGetValue(package.Key, out var name), package.Key + " is not a language the app offers");
-                    Assert.Equal(name, package.Name);
+                    Assert.Equal(languages[package.Key], package.Name);
                     var missing = required.Where(k => !package.Texts.ContainsKey(k)).OrderBy(k => k).ToList();
                     Assert.True(missing.Count == 0, package.Key + " lacks " + string.Join(", ", missing));
                 }
