@@ -3,7 +3,7 @@ using System.Globalization;
 using System.Windows.Data;
 using NorriNor.Helpers;
 using NorriNor.Models;
-using static NorriNor.Enums.MainView;
+using NorriNor.Enums.MainView;
 
 namespace NorriNor.Converters
 {

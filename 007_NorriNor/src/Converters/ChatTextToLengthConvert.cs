@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Data;
-using NorriNor.Extensions.StaticExtensions;
 using NorriNor.Helpers;
 using NorriNor.ViewModels;
 

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using NorriNor.Config;
 using System.ComponentModel;
 
 namespace NorriNor.Converters

@@ -28,7 +28,7 @@ namespace NorriNor.Converters
             // none of them and falls into the hidden branch.
             if (recordingHeaderFlag == "录制")
             {
-                if (recordingState != RecordingStateEnum.Idle)
+                if (recordingState != RecordingStateEnum.NotRecording)
                     vis = Visibility.Collapsed;
             }
             else if (recordingHeaderFlag == "恢复录制")

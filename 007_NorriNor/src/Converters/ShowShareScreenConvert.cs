@@ -45,7 +45,7 @@ namespace NorriNor.Converters
                 {
                     // Otherwise, active whiteboard sharing hides the entry, and a slave or viewer
                     // never sees it.
-                    if (operation.CurrentState != OperationState.Normal)
+                    if (operation.CurrentState != OperationState.NormalMeeting)
                     {
                         if (operation.IsWhiteboardSharing)
                             return Visibility.Collapsed;

@@ -485,14 +485,14 @@ namespace NorriNor.Extensions
                 else
                 {
                     // Falls back to a PopupEx of the same name when no PointerPopup is found.
-                    var PopupEx = FindPopup<PopupEx>(frameworkElement, frameworkElement.Tag.ToString());
+                    var popupEx = FindPopup<PopupEx>(frameworkElement, frameworkElement.Tag.ToString());
 
-                    if (PopupEx != null)
+                    if (popupEx != null)
                     {
-                        PopupEx.PlacementTarget = frameworkElement;
-                        PopupEx.IsOpen = (bool)e.NewValue;
-                        if (PopupEx.Child is FrameworkElement ele)
-                            PopupEx.HorizontalOffset = (frameworkElement.ActualWidth - ele.ActualWidth) / 2;
+                        popupEx.PlacementTarget = frameworkElement;
+                        popupEx.IsOpen = (bool)e.NewValue;
+                        if (popupEx.Child is FrameworkElement ele)
+                            popupEx.HorizontalOffset = (frameworkElement.ActualWidth - ele.ActualWidth) / 2;
                     }
                 }
             }

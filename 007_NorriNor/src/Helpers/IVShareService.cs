@@ -1,5 +1,4 @@
 using CallService;
-using CallService.Interface;
 using CallService.Model;
 using MToolkit.Log;
 using System;

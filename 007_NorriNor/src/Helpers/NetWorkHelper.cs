@@ -1,7 +1,6 @@
 using System.Windows.Threading;
 using System.Runtime.InteropServices;
 using NorriNor.Models;
-using NorriNor.Views;
 using System;
 using NorriNor.Helpers.IxvoVo;
 using NorriNor.EventHandlers;

@@ -1,4 +1,3 @@
-using Aliyun.OSS;
 using System;
 using System.Collections.Generic;
 using System.Data;

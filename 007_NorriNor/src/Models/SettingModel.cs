@@ -1,4 +1,3 @@
-using MToolKit.MVVM.Model;
 
 
 

@@ -1,4 +1,3 @@
-using MToolKit.MVVM.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -12,7 +12,6 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
-using NorriNor.Engines;
 using NorriNor.EventHandlers;
 using NorriNor.Helpers;
 using NorriNor.Models;

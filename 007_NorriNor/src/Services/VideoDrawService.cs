@@ -1,7 +1,6 @@
 using System;
 using MToolkit.Log;
 using NorriNor.Helpers;
-using NorriNor.Messages;
 using NorriNor.Models;
 using System.Windows;
 using NorriNor.Models.VideoManager;

@@ -12,7 +12,7 @@ namespace NorriNor.Controls.Base
     {
         public static readonly DependencyProperty AlwaysScrollToEndProperty =
            DependencyProperty.RegisterAttached(
-           "AlwaysScrollToBottom", typeof(bool), typeof(ScrollViewerExtensions), new PropertyMetadata(false, AlwaysScrollToEndChanged));
+           "AlwaysScrollToEnd", typeof(bool), typeof(ScrollViewerToBottomExtensions), new PropertyMetadata(false, AlwaysScrollToEndChanged));
 
         private static void AlwaysScrollToEndChanged(
        DependencyObject sender, DependencyPropertyChangedEventArgs e)

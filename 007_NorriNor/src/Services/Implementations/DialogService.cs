@@ -2,7 +2,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using NorriNor.Controls.Base;
 using NorriNor.Helpers;
-using NorriNor.Messages;
 using NorriNor.Models;
 using NorriNor.Services.Interfaces;
 using NorriNor.ViewModels;

@@ -1,4 +1,3 @@
-using NorriNor.Services.P2PCallMessage;
 
 namespace NorriNor.Models.JsonModel.P2PCallMessage
 {

@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace NorriNor
+{
+    public partial class App : Application
+    {
+    }
+}
