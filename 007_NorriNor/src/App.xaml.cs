@@ -1,8 +1,46 @@
+using System;
+using System.Reflection;
 using System.Windows;
+using H.NotifyIcon;
+using MToolKit.MVVM.Framework;
+using NorriNor.EventCenter;
+using NorriNor.Helpers;
+using NorriNor.Models;
+using NorriNor.Services;
+using NorriNor.Views;
 
 namespace NorriNor
 {
     public partial class App : Application
     {
+        /// <summary>
+        /// The program's start: settings and texts first (view models read resources as they are
+        /// built), then the registrations, the service layer and the event hub, then the login
+        /// window. Closing the login window shuts the program down; logging in opens MainView.
+        /// </summary>
+        protected override void OnStartup(StartupEventArgs e)
+        {
+            base.OnStartup(e);
+
+            // Config\SoftwareInfo.dat names the language; its dictionary replaces the default one.
+            string language = SoftwareInfoModel.Instance.Language;
+            Resources.MergedDictionaries[0] = new ResourceDictionary { Source = new Uri("/Lang/" + language + ".xaml", UriKind.Relative) };
+            LanguageHelper.LoadLanguagePackage(language);
+            GlobalModel.SoftWareVer = Assembly.GetExecutingAssembly().GetName().Version.ToString();
+
+            AppStartup.RegisterTypes();
+            AppStartup.RegisterWindows();
+
+            XmppService.BaiscService.Init();
+            EventManager.ListenEvent();
+            LastSettingsDPLService.ReadLastNumber();
+            NotifyIconManager.Init();
+            NetWorkHelper.StartCheckNetwork();
+            ((TaskbarIcon)FindResource("TaskbarIcon")).ForceCreate();
+
+            var login = new LoginView();
+            WindowOprHelper.AddLogin("LoginView", login);
+            login.Show();
+        }
     }
 }

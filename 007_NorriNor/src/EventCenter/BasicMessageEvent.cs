@@ -9,8 +9,8 @@ using NorriNor.Consts;
 using XmppService.EventArgs;
 using NorriNor.Models.JsonModel.BasicMessage;
 using NorriNor.Models;
-using AddressBookModels;
 using XmppService;
+using XmppEnum = XmppService.XmppEnum;
 
 namespace NorriNor.EventCenter
 {
@@ -25,7 +25,7 @@ namespace NorriNor.EventCenter
             // Only RecvSelfInfo is acted on; every other message type is ignored.
             switch (args.MessageType)
             {
-                case XmppEnum.BasicMessageEnum.RecvSelfInfo:
+                case XmppEnum.BasicMessageEnum.SelfInfo:
                     // A null or malformed Content makes deserialization throw, or leads to a null
                     // model in GetSelfInfo.
                     GetSelfInfo(Newtonsoft.Json.JsonConvert.DeserializeObject<RecvSelfInfoModel>(args.Content.ToString()));
@@ -204,7 +204,7 @@ namespace NorriNor.EventCenter
                                     System.Windows.Media.ImageSource iconBitmapImage = null;
                                     if (!string.IsNullOrEmpty(recvSelfInfo.AvatarID))
                                     {
-                                        iconBitmapImage = await RendaLia.GetIcon(CommonKey.GetIconAddress, recvSelfInfo.AvatarID);
+                                        iconBitmapImage = await Services.RendaLia.GetIcon(CommonKey.GetIconAddress, recvSelfInfo.AvatarID);
                                     }
                                     // A failed or skipped download shows the default picture and
                                     // still ends the loop.

@@ -15,10 +15,10 @@ namespace NorriNor.EventCenter
             // Only the two known reasons show a notice; any other reason returns silently.
             switch (arg2.Reason)
             {
-                case CallService.Enum.CameraErrEnum.CamCaptureFailed:
+                case CallService.Enum.CameraErrEnum.Camera_Captrue_Fail:
                     Err= ResourceHelper.LoadLanFromKey("VideoView_CamCaptureFailed");
                     break;
-                case CallService.Enum.CameraErrEnum.OpenCamFailed:
+                case CallService.Enum.CameraErrEnum.Camera_Open_Fail:
                     Err = ResourceHelper.LoadLanFromKey("VideoView_OpenCamFailed");
                     break;
                 default:

@@ -88,7 +88,7 @@ namespace NorriNor.EventCenter
                 // An unknown drop while a call is still ringing only closes the ringing window;
                 // the return keeps the later checks from acting on the same event.
                 if (Helpers.WindowOprHelper.IsExist("CallingView") &&
-                    arg2.IceDisconnectType == IceDisconnectEventArg.DisconnectType.DisconnectByUnknow)
+                    arg2.IceDisconnectType == IceDisconnectEventArg.DisconnectType.ConnectFailed)
                 {
                     // Invoke blocks until the UI thread has closed the window and shown the
                     // notice.
@@ -123,7 +123,7 @@ namespace NorriNor.EventCenter
                             }
 
                         }
-                        else if (arg2.IceDisconnectType == IceDisconnectEventArg.DisconnectType.DisconnectByReconnectFail)//内部重连失败
+                        else if (arg2.IceDisconnectType == IceDisconnectEventArg.DisconnectType.StopReconnect)//内部重连失败
                         {
                             System.Windows.Application.Current.Dispatcher.Invoke(() =>
                             {
@@ -152,7 +152,7 @@ namespace NorriNor.EventCenter
                                 vmodel.UpdataCurrentMode();
                             });
                         }
-                        else if (arg2.IceDisconnectType == IceDisconnectEventArg.DisconnectType.DisconnectByXmppServer)//聊天服务器主动踢出 不在重连聊天服务器 退出界面 （arg.ReconnectionAttempts= 15---》3）
+                        else if (arg2.IceDisconnectType == IceDisconnectEventArg.DisconnectType.XmppFailed)//聊天服务器主动踢出 不在重连聊天服务器 退出界面 （arg.ReconnectionAttempts= 15---》3）
                         {
                             // Attempt 15 only warns; the window closes at attempt 30; other counts
                             // do nothing.
@@ -173,7 +173,7 @@ namespace NorriNor.EventCenter
                             }
                            
                         }
-                        else if (arg2.IceDisconnectType == IceDisconnectEventArg.DisconnectType.DisconnectByUnknow)
+                        else if (arg2.IceDisconnectType == IceDisconnectEventArg.DisconnectType.ConnectFailed)
                         {
                             System.Windows.Application.Current.Dispatcher.Invoke(() =>
                             {
@@ -189,7 +189,7 @@ namespace NorriNor.EventCenter
                     {
                         // In a two-party call, any reason other than a server kick closes the
                         // window at once.
-                        if (arg2.IceDisconnectType == IceDisconnectEventArg.DisconnectType.DisconnectByXmppServer)//聊天服务器主动踢出 不在重连聊天服务器 退出界面 （arg.ReconnectionAttempts= 15---》3）
+                        if (arg2.IceDisconnectType == IceDisconnectEventArg.DisconnectType.XmppFailed)//聊天服务器主动踢出 不在重连聊天服务器 退出界面 （arg.ReconnectionAttempts= 15---》3）
                         {
                             if (arg2.ReconnectionAttempts == 15)
                             {
@@ -318,7 +318,7 @@ namespace NorriNor.EventCenter
             // the video window was handled too.
             if (Helpers.WindowOprHelper.IsExist("WirelessShareView"))
             {
-                if (arg2.IceDisconnectType == IceDisconnectEventArg.DisconnectType.DisconnectByXmppServer)//聊天服务器主动踢出 不在重连聊天服务器 退出界面 （arg.ReconnectionAttempts= 15---》3）
+                if (arg2.IceDisconnectType == IceDisconnectEventArg.DisconnectType.XmppFailed)//聊天服务器主动踢出 不在重连聊天服务器 退出界面 （arg.ReconnectionAttempts= 15---》3）
                 {
                     // On a server kick the first warning at attempt 15 leaves the window open;
                     // every other event closes it.

@@ -10,7 +10,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Threading;
-using NorriNor.Common;
 using NorriNor.Consts;
 using NorriNor.Controls.Base;
 using NorriNor.EventHandlers;
@@ -20,8 +19,8 @@ using NorriNor.Models;
 using NorriNor.Services;
 using NorriNor.ViewModels;
 using NorriNor.ViewModels.Services;
-using NorriNor.Views.Main;
 using XmppService;
+using XmppEnum = XmppService.XmppEnum;
 using XmppService.EventAggregator;
 using XmppService.EventArgs;
 using XmppService.XmppEnum;
@@ -49,14 +48,11 @@ namespace NorriNor.EventCenter
             {
                 switch (arg2.State)
                 {
-                    case LoginStateEnum.Faild:
+                    case LoginStateEnum.Closed:
                         switch (arg2.Error)
                         {
-                            // 已登录成功用户被切了
-                            case LoginErrorEnum.AratOtherDevice:
-                                break;
                             // 全局手动退出，切换账户的退出打断
-                            case LoginErrorEnum.PrematureDisconneect:
+                            case LoginErrorEnum.None:
                                 LogHelper.LogInfo("Base_LoginStateChangedEventArg ===================Login Failed..........................................................");
                                 if (mainVm.isLogout)
                                 {
@@ -65,7 +61,7 @@ namespace NorriNor.EventCenter
                                 }
                                 break;
                             // 程序运行在后台的情况下自动退出
-                            case LoginErrorEnum.CancelLogin:
+                            case LoginErrorEnum.Cancel:
                                 StopAutoLogin();
                                 LogHelper.LogInfo("Base_LoginStateChangedEventArg ===================Login Failed..........................................................");
                                 if (WindowOprHelper.IsExist("VideoView"))
@@ -76,21 +72,22 @@ namespace NorriNor.EventCenter
                                 vm.ErrtipVisibility = Visibility.Visible;
                                 break;
                             // 用户名或密码错误
-                            case LoginErrorEnum.UserOrPasswordError:
+                            case LoginErrorEnum.Unauthorized:
                                 UserOrPwdErr(vm);
                                 break;
-                            case LoginErrorEnum.NetDisconnect:
-                            case LoginErrorEnum.LoginUrlError:
-                            case LoginErrorEnum.Timeout:
-                            case LoginErrorEnum.ServerError:
-                            case LoginErrorEnum.ServerResponseNull:
-                            case LoginErrorEnum.ServerOrNetworkBusy:
-                            case LoginErrorEnum.ConnectionFailed:
-                            case LoginErrorEnum.UnKnown:
-                            case LoginErrorEnum.FailToRegister:
-                            case LoginErrorEnum.HeartBreak:
-                            case LoginErrorEnum.ServerNotAvailable:
-                            case LoginErrorEnum.InsufficientSessions:
+                            case LoginErrorEnum.Xml:
+                            case LoginErrorEnum.Stream:
+                            case LoginErrorEnum.Version:
+                            case LoginErrorEnum.TLS:
+                            case LoginErrorEnum.Authorized:
+                            case LoginErrorEnum.Bind:
+                            case LoginErrorEnum.ConnetionClosed:
+                            case LoginErrorEnum.DocumentClosed:
+                            case LoginErrorEnum.Socket:
+                            case LoginErrorEnum.NetworkTimeout:
+                            case LoginErrorEnum.MissingUserName:
+                            case LoginErrorEnum.XmppThreadNewFailure:
+                            case LoginErrorEnum.PingTimeout:
                                 // Network-type failures are ignored while the home view reports
                                 // hibernation, so no error tip is shown and no reconnect loop is
                                 // started.
@@ -120,7 +117,7 @@ namespace NorriNor.EventCenter
                                     }
                                 }
                                 break;
-                            case LoginErrorEnum.DistanceLogin:
+                            case LoginErrorEnum.StreamConflict:
                                 App.Current.Dispatcher.Invoke(new Action(() =>
                                 {
                                     LogHelper.LogInfo("have IxvoVo app count:" + Process.GetProcessesByName("IxvoVo").Length);
@@ -146,11 +143,10 @@ namespace NorriNor.EventCenter
                                 }));
                                 break;
                         }
-                        // Runs for every failure case, including AratOtherDevice, which otherwise
-                        // does nothing.
+                        // Runs for every failure case.
                         WindowOprHelper.CloseWindow("LoginInView");
                         break;
-                    case LoginStateEnum.Success:
+                    case LoginStateEnum.Open:
                         // Stops any running reconnect loop first, so it sends no further logins
                         // once this session is up.
                         StopAutoLogin();
@@ -172,17 +168,17 @@ namespace NorriNor.EventCenter
                             isAutoLogin = false;
                             AutoLoginSuc(mainVm);
                         }
-                        RendaLia.GetWebToken();
+                        Services.RendaLia.GetWebToken();
 
                         // Presence is restored from which windows are open. A reconnect during a
                         // call or wireless share must not report the user as idle.
                         if (!WindowOprHelper.IsExist("VideoView") && !WindowOprHelper.IsExist("WirelessShareView"))
                         {
-                            BaiscService.SetUserState(XmppEnum.UserState.Idle);
+                            BaiscService.SetUserState(XmppEnum.UserState.Online);
                         }
                         else
                         {
-                            BaiscService.SetUserState(XmppEnum.UserState.InMeeting);
+                            BaiscService.SetUserState(XmppEnum.UserState.Upgrade);
                         }
                         ViewModelLocator.GetInstance().VideoVM.IsSrsServer = true;
 
@@ -212,8 +208,8 @@ namespace NorriNor.EventCenter
                 // AutoLoginSuc and LoginSuc.
                 MainViewModelService.ContectIsClose = 1;
                 mainVm.ContectNetworkVisibility = Visibility.Visible;
-                RendaLia.StopGetWebToken();
-                RendaLia.RestorySocket();
+                Services.RendaLia.StopGetWebToken();
+                Services.RendaLia.RestorySocket();
                 Converters.FileToIconConverter.ClearIcon();
 
                 // This timestamp must be set before the task starts, because AutoLogin measures
@@ -247,7 +243,7 @@ namespace NorriNor.EventCenter
                     {
                         PeerNumber = UserInfoDPLService.GetCurrentInfoModel().Number,
                         ReconnectionAttempts = 15,
-                        IceDisconnectType = IceDisconnectEventArg.DisconnectType.DisconnectedTimeout
+                        IceDisconnectType = IceDisconnectEventArg.DisconnectType.XmppFailed
                     }, null);
                 }
                 else if ((now - _lastLoginAttemptTime).TotalMilliseconds > 32000 && !isExitPrompted)
@@ -259,7 +255,7 @@ namespace NorriNor.EventCenter
                     {
                         PeerNumber = UserInfoDPLService.GetCurrentInfoModel().Number,
                         ReconnectionAttempts = 30,
-                        IceDisconnectType = IceDisconnectEventArg.DisconnectType.DisconnectedTimeout
+                        IceDisconnectType = IceDisconnectEventArg.DisconnectType.XmppFailed
                     }, null);
 
                 }
@@ -332,7 +328,7 @@ namespace NorriNor.EventCenter
                 LogHelper.LogInfo("=====================Login sucess............................................");
                 MainViewModelService.ContectIsClose = 0;
                 mainVm.ContectNetworkVisibility = Visibility.Collapsed;
-                RendaLia.InitTCP(CommonKey.DataReportAddress);
+                Services.RendaLia.InitTCP(CommonKey.DataReportAddress);
                 if (AutoLoginThread != null)
                 {
                     // Only signals cancellation. The worker has to check CancellationPending
@@ -427,7 +423,7 @@ namespace NorriNor.EventCenter
                 // Clearing must come after Save, or the saved record would hold emptied fields.
                 UserInfoDPLService.ClearAllUserInfo();
                 CallRecordDPLService.ClearLastRecord("");
-                RendaLia.StopGetWebToken();
+                Services.RendaLia.StopGetWebToken();
                 ContactPoolModel.GetInstance().Clear();
                 vm.BindingContact.Clear();
                 ViewModelLocator.GetInstance().JoinRoomVM.CallRecordList.Clear();
@@ -446,7 +442,7 @@ namespace NorriNor.EventCenter
                 MainViewModelService.LocalUserContact = new LocalUserContactModel();
                 MainViewModelService.LocalEnterpriseContact = new LocalEnterpriseContactModel();
                 CommonKey.ClearAll();
-                RendaLia.RestorySocket();
+                Services.RendaLia.RestorySocket();
                 // The login window is created and flagged before MainView closes, so closing the
                 // main window is handled as a logout rather than an app exit.
                 WindowOprHelper.CreateWindow("LoginView");

@@ -15,7 +15,7 @@ using NorriNor.Services;
 using NorriNor.ViewModels;
 using NorriNor.ViewModels.Services;
 using XmppService.EventArgs;
-using static XmppService.XmppEnum;
+using XmppService.XmppEnum;
 
 namespace NorriNor.EventCenter
 {
@@ -34,39 +34,39 @@ namespace NorriNor.EventCenter
             {
                 switch (e.MessageType)
                 {
-                    case OptionalMessageEnum._RecvContactAdd:
+                    case OptionalMessageEnum.ContactAdd:
                         {
                             ContactAdd(JsonConvert.DeserializeObject<RecvContactChangeModel>(e.Content.ToString()));
                         }
                         break;
-                    case OptionalMessageEnum._RecvContactUpdate:
+                    case OptionalMessageEnum.ContactUpdate:
                         {
                             ContactUpdate(JsonConvert.DeserializeObject<RecvContactChangeModel>(e.Content.ToString()));
                         }
                         break;
-                    case OptionalMessageEnum._RecvContactDelete:
+                    case OptionalMessageEnum.ContactDelete:
                         {
                             ContactDelete(JsonConvert.DeserializeObject<RecvContactChangeModel>(e.Content.ToString()));
                         }
                         break;
-                    case OptionalMessageEnum._RecvContacts:
+                    case OptionalMessageEnum.GetContacts:
                         {
                             GetContacts(JsonConvert.DeserializeObject<RecvContactsModel>(e.Content.ToString()));
                         }
                         break;
-                    case OptionalMessageEnum._Vwt:
+                    case OptionalMessageEnum.GetWebToken:
                         {
-                            GetWebToken(JsonConvert.DeserializeObject<WebTokenInfoModel>(e.Content.ToString()).Vwt);
+                            GetWebToken(JsonConvert.DeserializeObject<XmppService.Model.WebTokenInfoModel>(e.Content.ToString()).Vwt);
                         }
                         break;
-                    case OptionalMessageEnum._SysConfig:
+                    case OptionalMessageEnum.GetConfiguration:
                         {
                             // The raw content is passed through here, because GetConfigInfo
                             // deserializes it itself.
                             GetConfigInfo(e.Content);
                         }
                         break;
-                    case OptionalMessageEnum._NoticeRBookInfo:
+                    case OptionalMessageEnum.GetNoticeRBook:
                         {
                             GetNoticeRBookInfo(JsonConvert.DeserializeObject<NoticeRBookInfo>(e.Content.ToString()));
                         }
@@ -234,7 +234,7 @@ namespace NorriNor.EventCenter
                             if (!string.IsNullOrEmpty(CommonKey.MyIfBatch))
                             {
                                 num = 5;
-                                var resultInfo = await RendaLia.GetOtherInfoBatch(CommonKey.MyIfBatch, UserInfoDPLService.Jid, strNumber);
+                                var resultInfo = await Services.RendaLia.GetOtherInfoBatch(CommonKey.MyIfBatch, UserInfoDPLService.Jid, strNumber);
                                 string resultInfo1 = resultInfo;
                                 if (!string.IsNullOrEmpty(resultInfo1))
                                 {
@@ -316,7 +316,7 @@ namespace NorriNor.EventCenter
             // Both services get the same token, so calls made through either one carry the current
             // session.
             UserInfoDPLService.Vwt = webToken;
-            RendaLia.Vwt = webToken;
+            Services.RendaLia.Vwt = webToken;
         }
         #endregion
 
@@ -367,8 +367,8 @@ namespace NorriNor.EventCenter
             // whatever DataReportAddress already held.
             Task.Factory.StartNew(() =>
             {
-                RendaLia.UninitSocket();
-                RendaLia.InitTCP(CommonKey.DataReportAddress);
+                Services.RendaLia.UninitSocket();
+                Services.RendaLia.InitTCP(CommonKey.DataReportAddress);
             });
             // The lambda is async inside an Action, so Invoke returns at the first await. The
             // booked-meeting load then finishes later on the UI thread.

@@ -37,12 +37,12 @@ namespace NorriNor.EventCenter
         {
             try
             {
-                // While a wireless share window is open, every message except Hangup and Accept is
+                // While a wireless share window is open, every message except Hungup and Answer is
                 // dropped, so incoming calls, device changes and share events are ignored for that
                 // time.
                 if (WindowOprHelper.IsExist("WirelessShareView"))
                 {
-                    if (arg2.MessageType != VideoCallMessageEnum.Hangup && arg2.MessageType != VideoCallMessageEnum.Accept)
+                    if (arg2.MessageType != VideoCallMessageEnum.Hungup && arg2.MessageType != VideoCallMessageEnum.Answer)
                     {
                         return;
                     }
@@ -53,19 +53,19 @@ namespace NorriNor.EventCenter
                     case VideoCallMessageEnum.Incoming:
                         P2PIncoming(arg2);
                         break;
-                    case VideoCallMessageEnum.Accept:
+                    case VideoCallMessageEnum.Answer:
                         P2PAccept(arg2);
                         break;
-                    case VideoCallMessageEnum.Hangup:
+                    case VideoCallMessageEnum.Hungup:
                         P2PHungup(arg2);
                         break;
                     case VideoCallMessageEnum.DeviceChange:
                         P2PDeviceChange(arg2);
                         break;
-                    case VideoCallMessageEnum.ChangeState:
+                    case VideoCallMessageEnum.ScreenStateChange:
                         P2PShareStateChange(arg2);
                         break;
-                    case VideoCallMessageEnum.VersionDiff:
+                    case VideoCallMessageEnum.DiffVersion:
                         {
                             // Invoke is synchronous, so the server callback thread blocks until
                             // the calling window is closed and the notice is shown.
@@ -95,13 +95,13 @@ namespace NorriNor.EventCenter
                         }
 
                         break;
-                    case VideoCallMessageEnum.ConfIncomingAcceptEvent:
+                    case VideoCallMessageEnum.ThirdPartyDeal:
                         CONF_IncomingAcceptByThirdEvent(arg2.Content.ToString());
                         break;
                     case VideoCallMessageEnum.ScreenChange:
                         P2PScreenChange(arg2);
                         break;
-                    case VideoCallMessageEnum.ShareResult:
+                    case VideoCallMessageEnum.SelfShareStart:
                         {
                             // If the content is not valid JSON for ShareScreenResult, Deserialize
                             // returns null or throws. A null model throws on .Result, and the
@@ -168,7 +168,7 @@ namespace NorriNor.EventCenter
                         {
                             WindowOprHelper.CreateWindowWithoutLocation("ShareView");
                             vm.IsShareDesktop = true;
-                            ShareScreenService.Start(IntPtr.Zero, selectshare.SelectWindow.TitleText);
+                            Services.ShareScreenService.Start(IntPtr.Zero, selectshare.SelectWindow.TitleText);
                         }
                         else
                         {
@@ -179,12 +179,12 @@ namespace NorriNor.EventCenter
                                 // earlier match can be reused.
                                 WindowAPIHelper.EnumWindows(testwin, 0);
                                 WindowOprHelper.CreateWindowWithVirtualDesktop("ShareView", foxmailHwnd);
-                                ShareScreenService.Start(foxmailHwnd, "");
+                                Services.ShareScreenService.Start(foxmailHwnd, "");
                             }
                             else
                             {
                                 WindowOprHelper.CreateWindowWithVirtualDesktop("ShareView", selectshare.SelectWindow.Handle);
-                                ShareScreenService.Start(selectshare.SelectWindow.Handle, "");
+                                Services.ShareScreenService.Start(selectshare.SelectWindow.Handle, "");
                             }
                             vm.IsShareDesktop = false;
                         }
@@ -454,7 +454,7 @@ namespace NorriNor.EventCenter
                 WindowOprHelper.CloseWindow("NTipView");
                 WindowOprHelper.CloseWindow("CallingView");
                 WindowOprHelper.ShowWindow("MainView");
-                ShareScreenService.Stop();
+                Services.ShareScreenService.Stop();
             }));
         }
 

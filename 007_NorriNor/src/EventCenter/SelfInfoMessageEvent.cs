@@ -17,7 +17,7 @@ namespace NorriNor.EventCenter
                 case XmppService.XmppEnum.SelfInfoTypeEnum.NickName:
                     UpDateNickName(arg2.Content);
                     break;
-                case XmppService.XmppEnum.SelfInfoTypeEnum.ConferencePwd:
+                case XmppService.XmppEnum.SelfInfoTypeEnum.ConfPws:
                     UpDateConfPws(arg2.Content);
                     break;
                 case XmppService.XmppEnum.SelfInfoTypeEnum.Avator:

@@ -1,5 +1,4 @@
 using CallService.EventArgs;
-using MToolKit.MVVM.Service;
 using System.Windows;
 using NorriNor.Controls;
 using NorriNor.Helpers;

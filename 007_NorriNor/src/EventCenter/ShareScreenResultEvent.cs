@@ -1,4 +1,3 @@
-using CallServiceAgent;
 using CallService.EventArgs;
 using NorriNor.Services;
 using NorriNor.ViewModels;
@@ -7,9 +6,7 @@ using System;
 using System.Text;
 using NorriNor.EventHandlers;
 using NorriNor.ViewModels.Services;
-using NorriNor.Resources.Controls;
 using NorriNor.Consts;
-using NorriNor.Resources.Controls.Message;
 using System.Windows;
 using XmppService;
 
@@ -54,7 +51,7 @@ namespace NorriNor.EventCenter
                         // here, and non-P2P sessions switch to MultiToSingle first.
                         if (ShareDataService.Instance.CurrentDisplayMode == DisplayMode.MultiToSingle)
                         {
-                            EventAggregator.EventAggregator<BoolEventArg>.Instance.Publish(null, new BoolEventArg() { Boolean = true }, "MultipleToOnePreprocess");
+                            XmppService.EventAggregator.EventAggregator<BoolEventArg>.Instance.Publish(null, new BoolEventArg() { Boolean = true }, "MultipleToOnePreprocess");
                         }
                         else
                         {
@@ -75,7 +72,7 @@ namespace NorriNor.EventCenter
                             WindowAPIHelper.EnumWindows(testwin, 0);
                             if (ShareDataService.Instance.CurrentDisplayMode == DisplayMode.MultiToSingle)
                             {
-                                EventAggregator.EventAggregator<BoolEventArg>.Instance.Publish(null, new BoolEventArg() { Boolean = true }, "MultipleToOnePreprocess");
+                                XmppService.EventAggregator.EventAggregator<BoolEventArg>.Instance.Publish(null, new BoolEventArg() { Boolean = true }, "MultipleToOnePreprocess");
                             }
                             else
                             {
@@ -91,7 +88,7 @@ namespace NorriNor.EventCenter
                         {
                             if (ShareDataService.Instance.CurrentDisplayMode == DisplayMode.MultiToSingle)
                             {
-                                EventAggregator.EventAggregator<BoolEventArg>.Instance.Publish(null, new BoolEventArg() { Boolean = true }, "MultipleToOnePreprocess");
+                                XmppService.EventAggregator.EventAggregator<BoolEventArg>.Instance.Publish(null, new BoolEventArg() { Boolean = true }, "MultipleToOnePreprocess");
                             }
                             else
                             {

@@ -1,5 +1,4 @@
 using CallService;
-using CallService.Tools;
 using MToolkit.Log;
 using System;
 using System.IO;
@@ -14,7 +13,6 @@ using NorriNor.Models.Conference;
 using NorriNor.Services;
 using NorriNor.ViewModels;
 using XmppService.EventAggregator;
-using XmppService.XMPP;
 
 namespace NorriNor.Helpers
 {
@@ -32,7 +30,7 @@ namespace NorriNor.Helpers
         private static object _lock = new object();
         /// <summary>
         /// The last video request sent, with its trailing comma removed, such as
-        /// "1001:640x360,1002:320x180". It is "" after a NoView request.
+        /// "1001:640x360,1002:320x180". It is "" after an empty request (no video).
         /// </summary>
         public static string RequestNumberString = "";
 
@@ -266,7 +264,7 @@ namespace NorriNor.Helpers
                     else
                     {
                         // Any other mode requests no video at all.
-                        CallService.ConferenceService.RequestVideoStream("", CallService.Enum.RequestVideoStreamType.NoView);
+                        CallService.ConferenceService.RequestVideoStream("", CallService.Enum.RequestVideoStreamType.Up);
                         RequestNumberString = "";
                     }
                     Request(numbers);
@@ -293,7 +291,7 @@ namespace NorriNor.Helpers
 
         /// <summary>
         /// Each entry is appended with a trailing comma, so the last character is cut. For example,
-        /// "1001:640x360," is sent as "1001:640x360". An empty builder sends NoView and clears
+        /// "1001:640x360," is sent as "1001:640x360". An empty builder sends an empty request and clears
         /// RequestNumberString.
         /// </summary>
         private static void Request(System.Text.StringBuilder numbers)
@@ -312,7 +310,7 @@ namespace NorriNor.Helpers
             else
             {
                 RequestNumberString = "";
-                CallService.ConferenceService.RequestVideoStream("", CallService.Enum.RequestVideoStreamType.NoView);
+                CallService.ConferenceService.RequestVideoStream("", CallService.Enum.RequestVideoStreamType.Up);
             }
         }
 
