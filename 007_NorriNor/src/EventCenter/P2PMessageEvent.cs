@@ -447,9 +447,9 @@ namespace NorriNor.EventCenter
             // window and stops any screen share.
             Application.Current.Dispatcher.Invoke(new Action(() =>
             {
-                if (WindowOprHelper.IsExist("TipVIew"))
+                if (WindowOprHelper.IsExist("TipView"))
                 {
-               WindowOprHelper.CloseWindow("TipVIew");
+               WindowOprHelper.CloseWindow("TipView");
                 }
                 WindowOprHelper.CloseWindow("NTipView");
                 WindowOprHelper.CloseWindow("CallingView");

@@ -31,7 +31,6 @@ namespace NorriNor.EventCenter
             {
                 SelectShareViewModleService.WinClose();
                 WindowOprHelper.CloseWindow("ShareScreenView");
-                WindowOprHelper.CloseWindow("ShareScreenWindow");
                 WindowOprHelper.HideWindow("MainView");
                 CallingInfoService.SetIsP2P(arg1.IsP2P);
                 VideoViewModelService.sessionId = arg1.SSID;

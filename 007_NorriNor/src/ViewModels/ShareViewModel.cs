@@ -483,7 +483,7 @@ namespace NorriNor.ViewModels
             // Runs on the UI dispatcher because WinClose and other callers may not be on the UI
             // thread.
             Application.Current.Dispatcher.Invoke(() => {
-                WindowOprHelper.CloseWindow("TipVIew");
+                WindowOprHelper.CloseWindow("TipView");
                 WindowOprHelper.CloseWindow("NTipView");
                 WindowOprHelper.CloseWindow("SelectShareView");
                 WindowOprHelper.CloseWindow("WhiteBoardBarView");

@@ -406,7 +406,7 @@ namespace NorriNor.ViewModels
         {
             Application.Current.Dispatcher.Invoke((Action)(() =>
             {
-                WindowOprHelper.CloseWindow("TipVIew");
+                WindowOprHelper.CloseWindow("TipView");
                 WindowOprHelper.CloseWindow("NTipView");
                 WindowOprHelper.CloseWindow("SelectShareView");
                 WindowOprHelper.CloseWindow("WhiteBoardBarView");

@@ -98,7 +98,7 @@ namespace NorriNor.ViewModels.Services
                         }
                     }
 
-                    if (win.Title == "TipVIew")
+                    if (win.Title == "TipView")
                     {
                         win.Close();
 
