@@ -49,7 +49,7 @@ namespace NorriNor.Helpers
             {
                 if (members.Count > 0 && Application.Current != null)
                 {
-                    RoomMemberInfoChangedHelper.isDrawing = true;
+                    // Invoke holds the sender until the frame is drawn, so frames never overlap.
                     Application.Current.Dispatcher.Invoke(() =>
                     {
                         foreach (var member in members)
@@ -65,7 +65,6 @@ namespace NorriNor.Helpers
             }
             finally
             {
-                RoomMemberInfoChangedHelper.isDrawing = false;
                 Marshal.FreeHGlobal(frame.Data_argb);
             }
         }
