@@ -3,7 +3,6 @@ using System.Reflection;
 using System.Windows;
 using H.NotifyIcon;
 using MToolKit.MVVM.Framework;
-using NorriNor.EventCenter;
 using NorriNor.Helpers;
 using NorriNor.Models;
 using NorriNor.Services;
@@ -32,7 +31,7 @@ namespace NorriNor
             AppStartup.RegisterWindows();
 
             XmppService.BaiscService.Init();
-            EventManager.ListenEvent();
+            EventCenter.EventManager.ListenEvent();
             LastSettingsDPLService.ReadLastNumber();
             NotifyIconManager.Init();
             NetWorkHelper.StartCheckNetwork();

@@ -30,6 +30,8 @@ namespace NorriNor.Models.Conference
         private bool isCloseSpeaker;
         private bool isCloseVideo;
         private bool showMore;
+        private string shareType;
+        private double audioEnergy;
         private ImageSource imageFrame;
         private ImageSource mouseImageFrame;
         private Rect mouseImageRect;
@@ -97,6 +99,16 @@ namespace NorriNor.Models.Conference
         /// 会控中显示更多操作
         /// </summary>
         public bool ShowMore { get { return showMore; } set { showMore = value; RaisePropertyChanged("ShowMore"); } }
+
+        /// <summary>
+        /// 共享方式，无线投屏为"WirelessShare"
+        /// </summary>
+        public string ShareType { get { return shareType; } set { shareType = value; RaisePropertyChanged("ShareType"); } }
+
+        /// <summary>
+        /// 音量大小，用于显示说话的音量
+        /// </summary>
+        public double AudioEnergy { get { return audioEnergy; } set { audioEnergy = value; RaisePropertyChanged("AudioEnergy"); } }
 
         /// <summary>
         /// 视频画面
