@@ -28,7 +28,9 @@ namespace NorriNor
             GlobalModel.SoftWareVer = Assembly.GetExecutingAssembly().GetName().Version.ToString();
 
             AppStartup.RegisterTypes();
-            AppStartup.RegisterWindows();
+            // The window and user-control keys, one list a group of screens.
+            RegisterViewsA();
+            RegisterViewsB();
 
             XmppService.BaiscService.Init();
             EventCenter.EventManager.ListenEvent();

@@ -1,18 +1,16 @@
 using System;
 using System.Collections.ObjectModel;
 using MToolKit.MVVM.Framework;
-using NorriNor.Helpers;
 using NorriNor.Models.Conference;
 using NorriNor.Services.Implementations;
 using NorriNor.Services.Interfaces;
 using NorriNor.ViewModels;
-using NorriNor.Views;
 
 namespace NorriNor
 {
     /// <summary>
-    /// What the program registers before its first window: the container's types and the window
-    /// and user-control keys of WindowOprHelper.
+    /// The container registrations the program makes before its first window (the window and
+    /// user-control keys of WindowOprHelper are App.RegisterViews*).
     /// </summary>
     public static class AppStartup
     {
@@ -44,19 +42,6 @@ namespace NorriNor
             {
                 register();
             }
-        }
-
-        /// <summary>
-        /// 注册窗口和用户控件：键为代码中使用的类名
-        /// </summary>
-        public static void RegisterWindows()
-        {
-            // Windows (created by WindowOprHelper.Create*), one line a key.
-            WindowOprHelper.Register<WhiteBoardView>(nameof(WhiteBoardView));
-            WindowOprHelper.Register<WhiteBoardTipView>(nameof(WhiteBoardTipView));
-
-            // User controls (WindowOprHelper.GetUserControl), one line a key.
-            WindowOprHelper.Register<VideoSettingView>(nameof(VideoSettingView));
         }
     }
 }
