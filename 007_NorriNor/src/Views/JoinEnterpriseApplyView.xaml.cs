@@ -1,3 +1,4 @@
+using System;
 using System.Windows;
 using NorriNor.Helpers;
 
@@ -15,7 +16,13 @@ namespace NorriNor.Views
 
         private void OkButton_Click(object sender, RoutedEventArgs e)
         {
-            WindowOprHelper.CloseWindow(nameof(JoinEnterpriseApplyView));
+            Close();
+        }
+
+        private void Window_Closed(object sender, EventArgs e)
+        {
+            // Removed here however the window closes, so the next application can open it again.
+            WindowOprHelper.RemoveWindowInstance(nameof(JoinEnterpriseApplyView));
         }
     }
 }
