@@ -403,7 +403,7 @@ namespace NorriNor.EventCenter
                 WindowOprHelper.CloseWindow("AppointmentMeetingView");
                 WindowOprHelper.CloseWindow("AppointmentDetailView");
                 WindowOprHelper.CloseWindow("BookRoomSelectTimeView");
-                WindowOprHelper.CloseWindow("ShareScreenView");
+                WindowOprHelper.CloseWindow("ShareScreenWindow");
                 WindowOprHelper.CloseWindow("JoinEnterpriseApplyView");
                 WindowOprHelper.CloseWindow("JoinEnterpriseView");
                 WindowOprHelper.CloseWindow("PastMeetingDetailsWindow");

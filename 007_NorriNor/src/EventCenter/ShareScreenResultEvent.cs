@@ -30,7 +30,7 @@ namespace NorriNor.EventCenter
             Application.Current.Dispatcher.Invoke(() =>
             {
                 SelectShareViewModleService.WinClose();
-                WindowOprHelper.CloseWindow("ShareScreenView");
+                WindowOprHelper.CloseWindow("ShareScreenWindow");
                 WindowOprHelper.HideWindow("MainView");
                 CallingInfoService.SetIsP2P(arg1.IsP2P);
                 VideoViewModelService.sessionId = arg1.SSID;

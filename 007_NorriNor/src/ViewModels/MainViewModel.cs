@@ -803,7 +803,7 @@ namespace NorriNor.ViewModels
                 {
                     // The share screen is hidden before the selection view opens, so the two do
                     // not overlap.
-                    WindowOprHelper.HideWindow("ShareScreenView");
+                    WindowOprHelper.HideWindow("ShareScreenWindow");
                     WindowOprHelper.CreateWindow("SelectShareView");
                 });
             }

@@ -263,7 +263,7 @@ namespace NorriNor.ViewModels
                 }
                 else
                 {
-                    WindowOprHelper.CloseWindow("ShareScreenView");
+                    WindowOprHelper.CloseWindow("ShareScreenWindow");
                 }
             });
             GotoContactCommand = new DelegateCommand<object>(_ => { ContactControlVisibility = Visibility.Visible; });
@@ -343,7 +343,7 @@ namespace NorriNor.ViewModels
 
         private void WinClosing(object j)
         {
-            WindowOprHelper.RemoveWindowInstance("ShareScreenView");
+            WindowOprHelper.RemoveWindowInstance("ShareScreenWindow");
         }
 
         public ICommand SelectContactCommand { get; set; }

@@ -1119,7 +1119,7 @@ namespace NorriNor.ViewModels.Services
             if (User32Helper.CloseOtherWindow())
             {
                 ViewModelLocator.GetInstance().SelectShareVm.ShowCollectPCSoundVisibility = System.Windows.Visibility.Visible;
-                WindowOprHelper.CreateWindow("ShareScreenView");
+                WindowOprHelper.CreateWindow("ShareScreenWindow");
             }
         }
 

@@ -17,7 +17,7 @@ namespace NorriNor.ViewModels.Services
     {
         public static void MouseLeftButtonDown()
         {
-            WindowOprHelper.MoveWindow("ShareScreenView");
+            WindowOprHelper.MoveWindow("ShareScreenWindow");
         }
 
         public static void Loaded()
@@ -52,7 +52,7 @@ namespace NorriNor.ViewModels.Services
 
         public static void Close()
         {
-            WindowOprHelper.CloseWindow("ShareScreenView");
+            WindowOprHelper.CloseWindow("ShareScreenWindow");
         }
 
         public static void ShareScreen()
@@ -88,7 +88,7 @@ namespace NorriNor.ViewModels.Services
             // Clears the selection so the next share does not reuse it, then hands over to the
             // share-source picker.
             vm.SelecteRec = null;
-            WindowOprHelper.HideWindow("ShareScreenView");
+            WindowOprHelper.HideWindow("ShareScreenWindow");
             WindowOprHelper.CreateWindow("SelectShareView");
 
         }
@@ -223,9 +223,9 @@ namespace NorriNor.ViewModels.Services
             }
             // If the share window still exists, the error shows there for two seconds; otherwise
             // it goes to the main window's fade tip.
-            if (WindowOprHelper.IsExist("ShareScreenView"))
+            if (WindowOprHelper.IsExist("ShareScreenWindow"))
             {
-                WindowOprHelper.ShowWindow("ShareScreenView");
+                WindowOprHelper.ShowWindow("ShareScreenWindow");
                 ShareScreenViewModel vm = ViewModelLocator.GetInstance().ShareScreenVM;
                 vm.ShareScreenErrTextVisibility = true;
                 vm.ShareScreenErrText = strErr;
