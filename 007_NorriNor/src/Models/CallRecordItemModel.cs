@@ -26,6 +26,14 @@ namespace NorriNor.Models
             }
         }
 
+        /// <summary>
+        /// The number and name as CallRecordDPLService keeps them (a room, contact or share
+        /// number).
+        /// </summary>
+        public string Number { get; set; }
+
+        public string Name { get; set; }
+
         private string displayName;
         public string DisplayName
         {

@@ -1,7 +1,6 @@
 using MToolKit.MVVM.Framework;
 using System.Windows.Input;
 using NorriNor.Helpers;
-using NorriNor.Res;
 using NorriNor.ViewModels.Services;
 
 namespace NorriNor.ViewModels

@@ -10,7 +10,6 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Input;
 using NorriNor.Helpers;
-using NorriNor.Log;
 using NorriNor.Services;
 using NorriNor.ViewModels.Services;
 
@@ -315,7 +314,7 @@ namespace NorriNor.ViewModels
                         // old index may no longer exist.
                         AudioMicrophoneIndex = 0;
                         break;
-                    case MediaEnum.DeviceType.Speaker:
+                    case MediaEnum.DeviceType.PlayDevice:
                         AudioSpeakersCollection.Clear();
                         foreach (var item in arg2.DeviceList)
                         {

@@ -1,6 +1,5 @@
 using CallService;
 using CallService.Enum;
-using MToolKit.Log;
 using MToolKit.MVVM.Framework;
 using System;
 using System.Windows;
@@ -10,9 +9,6 @@ using System.Windows.Threading;
 using NorriNor.Helpers;
 using NorriNor.Models;
 using NorriNor.Services;
-using NorriNor.View.BindingViews;
-using NorriNor.View.SettingViews;
-using NorriNor.ViewModels.BindingViewModels;
 using NorriNor.ViewModels.Services;
 using NorriNor.Views;
 

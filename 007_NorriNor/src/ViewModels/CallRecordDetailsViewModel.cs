@@ -177,7 +177,7 @@ namespace NorriNor.ViewModels
             // The details window is closed before the call starts, as the summary above states.
             win.Close();
             //拨打视频电话
-            MainViewModelService.VideoCall(obj);
+            MainViewModelService.VideoCall(CurrentContact.MzNumber);
         }
 
         private void EditContact(EventCommandParameter obj)

@@ -4,11 +4,10 @@ using MToolkit.Log;
 using System;
 using System.Windows;
 using NorriNor.Helpers;
+using NorriNor.Views;
 using NorriNor.Models;
 using NorriNor.Services;
 using NorriNor.ViewModels.Services;
-using NorriNor.Views.DialogWindow;
-using NorriNor.Views.DialogWindowView;
 
 namespace NorriNor.ViewModels
 {

@@ -3,7 +3,6 @@ using System;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
-using IxvoVo;
 using NorriNor.Helpers;
 using NorriNor.Models;
 using NorriNor.Services;

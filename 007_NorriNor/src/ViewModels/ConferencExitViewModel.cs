@@ -1,5 +1,4 @@
 using MToolKit.MVVM.Framework;
-using MToolKit.Util;
 using System.Runtime.Serialization.Formatters;
 using System.Security.Policy;
 using System.Windows;

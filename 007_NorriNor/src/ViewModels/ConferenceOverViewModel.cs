@@ -1,5 +1,4 @@
 using MToolKit.MVVM.Framework;
-using MToolKit.Util;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;

@@ -1,11 +1,7 @@
 using MToolKit.MVVM.Framework;
-using MToolKit.Util;
-using State;
 using System.Windows;
 using System.Windows.Input;
-using ViiTALK_NlogLib;
 using NorriNor.Helpers;
-using VOIP_ServiceLib.Common.LoginTypes;
 using NorriNor.ViewModels.Services;
 
 namespace NorriNor.ViewModels

@@ -1,9 +1,6 @@
 using MToolKit.MVVM.Framework;
-using MToolKit.Util;
-using State;
 using System;
 using System.Windows.Input;
-using ViiTALK_NlogLib;
 using NorriNor.Helpers;
 using NorriNor.ViewModels.Services;
 

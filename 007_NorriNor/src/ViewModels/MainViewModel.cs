@@ -11,12 +11,10 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using CallService;
 using CallService.EventArgs;
-using Hardcodet.Wpf.TaskbarNotification;
 using MControls;
 using Microsoft.Win32;
 using MToolKit.MVVM.Framework;
 using NodaTime;
-using Aliyun.OSS.Common;
 using NorriNor.Controls.Base;
 using NorriNor.Consts;
 using NorriNor.EventCenter;
@@ -27,8 +25,6 @@ using NorriNor.Services;
 using NorriNor.ViewModels.Services;
 using XmppService.EventArgs;
 using NorriNor.EventHandlers;
-using NorriNor.Utils;
-using NorriNor.View;
 using IxbeTor.EventArg;
 using IxbeTor.Models;
 using MToolkit.Log;
@@ -815,7 +811,7 @@ namespace NorriNor.ViewModels
         /// </summary>
         private async void ReloadRoomBooks(object arg1, RoomBookChangedEventArgs args)
         {
-            var meetings = await RendaLia.GetBookMeetingsAsync(CommonKey.RoomBook, UserInfoDPLService.UserAccount.Number, UserInfoDPLService.Jid);
+            var meetings = await NorriNor.Services.RendaLia.GetBookMeetingsAsync(CommonKey.RoomBook, UserInfoDPLService.UserAccount.Number, UserInfoDPLService.Jid);
             var bookModels = MainViewModelService.ToProcessAppointmentInformation(meetings);
             AppointMeetingInfos = bookModels.ToObservableCollection();
         }
@@ -1050,7 +1046,7 @@ namespace NorriNor.ViewModels
                 // All shared-state fields are set before WirelessShare is called, so handlers
                 // triggered by the share see the values for this contact.
                 ShareDataService.Instance.CurrentDisplayMode = EventHandlers.DisplayMode.SingleToSingle;
-                ShareScreenService.WirelessShare(noSpaceConNum,
+                CallService.ShareScreenService.WirelessShare(noSpaceConNum,
                     IntPtr.Zero, UserInfoDPLService.GetCurrentInfoModel().ConfNickName,
                     false, false, "", false, "", true,false);
 
@@ -1075,7 +1071,7 @@ namespace NorriNor.ViewModels
                 ContactAvatarInfoModel conListReply = new ContactAvatarInfoModel();
                 // The contact's own meeting number, nickname and join password come from the
                 // server, not from the local contact entry.
-                var mycontact = await RendaLia.GetOtherInfoBatch(CommonKey.MyIfBatch, UserInfoDPLService.Jid, new string[] { oNumber });
+                var mycontact = await NorriNor.Services.RendaLia.GetOtherInfoBatch(CommonKey.MyIfBatch, UserInfoDPLService.Jid, new string[] { oNumber });
 
                 if (!string.IsNullOrEmpty(mycontact))
                 {
@@ -1101,7 +1097,7 @@ namespace NorriNor.ViewModels
                         // The system's IANA time zone id is sent along with the share-link
                         // request.
                         string timezone = DateTimeZoneProviders.Tzdb.GetSystemDefault().Id;
-                        string shareCode = RendaLia.GetShareLink(CommonKey.ShareCodeApply, meetingTheme, meetingNumber, joinPwd, "", "", userName_ + ResourceHelper.LoadLanFromKey("Conference_InviteText"),timezone);
+                        string shareCode = NorriNor.Services.RendaLia.GetShareLink(CommonKey.ShareCodeApply, meetingTheme, meetingNumber, joinPwd, "", "", userName_ + ResourceHelper.LoadLanFromKey("Conference_InviteText"),timezone);
 
                         // 获取分享链接地址
                         if (!string.IsNullOrEmpty(shareCode))
@@ -1356,7 +1352,7 @@ namespace NorriNor.ViewModels
             // nothing.
             if (box.DialogResult.Value)
             {
-                bool exit = await RendaLia.ExitBookmeetingAsync(CommonKey.ExitBook,
+                bool exit = await NorriNor.Services.RendaLia.ExitBookmeetingAsync(CommonKey.ExitBook,
                                     info.BookId,
                                     UserInfoDPLService.GetCurrentInfoModel().Number,
                                     UserInfoDPLService.Jid);
@@ -1428,7 +1424,7 @@ namespace NorriNor.ViewModels
             }
             else
             {
-                var img = await RendaLia.GetIcon(CommonKey.GetIconAddress, CommonKey.MyInfo);
+                var img = await NorriNor.Services.RendaLia.GetIcon(CommonKey.GetIconAddress, CommonKey.MyInfo);
                 // If the server returns no icon, the default image is used so the avatar is never
                 // blank.
                 if (img == null)
@@ -1436,7 +1432,7 @@ namespace NorriNor.ViewModels
                     img = Application.Current.FindResource("MainDefalutPic") as BitmapImage;
                 }
                 PicBitmapImage = img;
-                var setting = await RendaLia.GetUserSetting(CommonKey.MyInfo, UserInfoDPLService.Jid);
+                var setting = await NorriNor.Services.RendaLia.GetUserSetting(CommonKey.MyInfo, UserInfoDPLService.Jid);
                 // The nickname and passwords are copied into the current info model, so later
                 // meetings and shares use the saved values.
                 if (setting != null)

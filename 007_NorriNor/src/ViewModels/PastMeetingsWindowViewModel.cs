@@ -663,7 +663,7 @@ namespace NorriNor.ViewModels
                 {
                     // The server is sent the new value, and IsSync is flipped only after the
                     // server accepts it.
-                    bool res = await RendaLia.EditUserSettingAsync(CommonKey.MyIfSet, UserInfoDPLService.Jid, null, null, null, null, !IsSync);
+                    bool res = await NorriNor.Services.RendaLia.EditUserSettingAsync(CommonKey.MyIfSet, UserInfoDPLService.Jid, null, null, null, null, !IsSync);
                     if (!res) return;
 
                     IsSync = !IsSync;
@@ -729,7 +729,7 @@ namespace NorriNor.ViewModels
 
             try
             {
-                UserSetting model = await RendaLia.GetUserSetting(CommonKey.MyInfo, UserInfoDPLService.Jid);
+                UserSetting model = await NorriNor.Services.RendaLia.GetUserSetting(CommonKey.MyInfo, UserInfoDPLService.Jid);
                 if (model != null)
                 {
                     var mainView = ViewModelLocator.GetInstance().MainVM;
@@ -800,7 +800,7 @@ namespace NorriNor.ViewModels
                             var pastmeeting = pastMeetingModels.FirstOrDefault(p => p.SessionId == info.SessionId);
                             if (pastmeeting == null)
                             {
-                                var pastMeeting = info.To<PastMeetingModel>();
+                                var pastMeeting = DTOMapper.To<PastMeetingModel>(info);
                                 var jointime = TimeStampConverter.UnixTimeStampToLocalDateTimeMilliseconds(info.JoinTime);
                                 pastMeeting.JoinTimeDate = jointime.ToString("yyyy-MM-dd");
                                 pastMeeting.JoinTimeDateTime = jointime.ToString("yyyy-MM-dd HH:mm:ss");

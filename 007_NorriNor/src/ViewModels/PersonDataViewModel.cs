@@ -1,6 +1,5 @@
 using NorriNor.Helpers;
 using NorriNor.Services;
-using NorriNor.Skins.MyButton;
 using NorriNor.ViewModels.Services;
 using MToolKit.MVVM.Framework;
 using System;

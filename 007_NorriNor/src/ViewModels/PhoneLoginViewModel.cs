@@ -7,7 +7,6 @@ using NorriNor.ViewModels.Services;
 using System.Windows;
 using System.Windows.Input;
 using System.Collections.ObjectModel;
-using NorriNor.Views.ConferenceControlView;
 
 namespace NorriNor.ViewModels
 {

@@ -6,8 +6,6 @@ using System.Windows.Controls;
 using MToolKit.MVVM.Framework;
 using NorriNor.ViewModels.Services;
 using NorriNor.Helpers;
-using NorriNor.CallService;
-using NorriNor.LogPath;
 using System.Diagnostics;
 using NorriNor.Models;
 

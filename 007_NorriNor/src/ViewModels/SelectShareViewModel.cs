@@ -5,8 +5,7 @@ using NorriNor.ViewModels.Services;
 using NorriNor.Models;
 using System.Windows;
 using System.Collections.ObjectModel;
-using XmppService.EventAggregator;
-using NorriNor.CallService.EventArgs;
+using CallService.EventArgs;
 
 namespace NorriNor.ViewModels
 {

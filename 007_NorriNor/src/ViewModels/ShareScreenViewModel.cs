@@ -1,13 +1,13 @@
 using MToolKit.MVVM.Framework;
 using System.Windows;
 using System.Windows.Input;
+using NorriNor.Models;
 using NorriNor.Services;
 using System.Windows.Threading;
 using NorriNor.ViewModels.Services;
 using System.Collections.ObjectModel;
 using NorriNor.Helpers;
 using NorriNor.Helpers.IxvoVo;
-using NorriNor.Stores;
 using CallService;
 using MToolkit.Log;
 

@@ -1,4 +1,3 @@
-using Aliyun.OSS;
 using CallService;
 using CallService.EventArgs;
 using MControls;
@@ -12,6 +11,7 @@ using System.Windows.Threading;
 using NorriNor.Helpers;
 using NorriNor.Services;
 using NorriNor.ViewModels.Services;
+using NorriNor.ViewModels.WhiteBoard;
 
 namespace NorriNor.ViewModels
 {

@@ -1,9 +1,6 @@
-using Hardcodet.Wpf.TaskbarNotification;
 using MToolKit.MVVM;
-using MToolKit.Net;
 using System.Windows;
 using System.Windows.Controls;
-using NorriNor.CoreObjcs;
 using NorriNor.Services;
 using NorriNor.Services.Interfaces;
 

@@ -6,8 +6,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using NorriNor.Helpers;
 using NorriNor.Helpers.IxvoVo;
-using NorriNor.Resources;
-using NorriNor.Stores;
 using NorriNor.ViewModels.Services;
 
 namespace NorriNor.ViewModels

@@ -16,7 +16,6 @@ using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using CallService.Enum;
 using CallService.EventArgs;
-using Controls.WhiteBoard;
 using FlutterSharp.Framework;
 using FlutterSharp.Framework.Services;
 using Microsoft.DwayneNeed.Interop;
@@ -30,10 +29,10 @@ using NorriNor.Extensions;
 using NorriNor.Helpers;
 using NorriNor.Models;
 using NorriNor.Models.Conference;
-using NorriNor.Models.WhiteBoard;
 using NorriNor.Services;
 using NorriNor.Services.Interfaces;
 using NorriNor.ViewModels.Services;
+using NorriNor.ViewModels.WhiteBoard;
 using NorriNor.Views;
 using XmppService.Model;
 using static NorriNor.Helpers.WindowOprHelper;
@@ -863,7 +862,7 @@ namespace NorriNor.ViewModels
         /// <summary>
         /// 房间ID
         /// </summary>
-        public string RoomId { get { return roomId; } set { roomId = value; RaisePropertyChanged("RoomID"); } }
+        public string RoomId { get { return roomId; } set { roomId = value; RaisePropertyChanged("RoomId"); } }
         /// <summary>
         /// 共享中文本提示
         /// </summary>
@@ -1564,7 +1563,7 @@ namespace NorriNor.ViewModels
                 string recordStyle = Mode == VideoStyleEnum.SizeChart ? "speaker" : "gallery";
                 //录制的对象，布局模式
                 var divideInfoArray = RoomMemberInfoChangedHelper.GetRecordingInfoArray(this);
-                CallService.RecordingService.RecordTheOperation(RecordStyleEnum.Start, recordStyle, divideInfoArray);
+                CallService.RecordingService.RecordTheOperation(RecordStyleEnum.StartRecord, recordStyle, divideInfoArray);
             }
             #endregion
         }
@@ -1578,7 +1577,7 @@ namespace NorriNor.ViewModels
 
             if (RecordingType == 0)
             {
-                CallService.RecordingService.RecordTheOperation(RecordStyleEnum.Pause, "", null);
+                CallService.RecordingService.RecordTheOperation(RecordStyleEnum.SuspendRecord, "", null);
             }
         }
 
@@ -1589,7 +1588,7 @@ namespace NorriNor.ViewModels
 
             if (RecordingType == 0)
             {
-                CallService.RecordingService.RecordTheOperation(RecordStyleEnum.Resume, "", null);
+                CallService.RecordingService.RecordTheOperation(RecordStyleEnum.RecoveryRecord, "", null);
             }
         }
 
@@ -1601,7 +1600,7 @@ namespace NorriNor.ViewModels
 
             if (RecordingType == 0)
             {
-                CallService.RecordingService.RecordTheOperation(RecordStyleEnum.Stop, "", null);
+                CallService.RecordingService.RecordTheOperation(RecordStyleEnum.StopRecord, "", null);
             }
         }
 
@@ -1691,7 +1690,7 @@ namespace NorriNor.ViewModels
                         if (_windowCts == null || _windowCts.IsCancellationRequested)
                             return;
 
-                        EventAggregator<PathClipChangedEventArg>.Instance.Push(this, new PathClipChangedEventArg()
+                        EventAggregator<PathClipChangedEventArg>.Instance.Publish(this, new PathClipChangedEventArg()
                         {
                             PathClipType = "ShowRestartBtn",
                             ImagePath = imagePath
@@ -1700,7 +1699,8 @@ namespace NorriNor.ViewModels
                 };
 
                 HostElement = whiteBoardHost;
-                _flutterSharp = new FlutterSharp(HostElement);
+                VideoViewModelService.AddWinEventHook();
+                _flutterSharp = new FlutterSharp.Framework.FlutterSharp(HostElement);
                 var task = _flutterSharp.LaunchWithTools(onStartUp: CreateToolsUnderFlutter);
                 // Task.Start throws InvalidOperationException on a task that is not in the Created
                 // state. A launch task that has already started is therefore replaced with a fresh
@@ -1735,6 +1735,15 @@ namespace NorriNor.ViewModels
                     });
                 }));
             });
+        }
+
+        /// <summary>
+        /// Run by the engine once it has started: the drawing engine's calls come back as
+        /// whiteboard messages.
+        /// </summary>
+        private void CreateToolsUnderFlutter()
+        {
+            WindowHelper.CreateToolsUnderFlutter(_flutterSharp);
         }
 
         /// <summary>
@@ -2298,7 +2307,7 @@ namespace NorriNor.ViewModels
                 ResourceHelper.LoadLanFromKey("Common_Comfirm"),
                 ResourceHelper.LoadLanFromKey("Common_Cancel"),
                 "VideoView");
-                this.ExitAction = result.GetValueOrDefault() ? ExitAction.ExitConference : ExitAction.Cancel;
+                this.ExitAction = result.GetValueOrDefault() ? ExitAction.HangUp : ExitAction.Cancel;
                 if (this.ExitAction == ExitAction.Cancel)
                 {
                     RequireCloseConfirmation = false;
@@ -2949,7 +2958,7 @@ namespace NorriNor.ViewModels
                     recordStyle = Mode == VideoStyleEnum.SizeChart ? "speaker" : "gallery";
                 //录制的对象，布局模式
                 var divideInfoArray = RoomMemberInfoChangedHelper.GetRecordingInfoArray(this);
-                CallService.RecordingService.RecordTheOperation(RecordStyleEnum.Update, recordStyle, divideInfoArray);
+                CallService.RecordingService.RecordTheOperation(RecordStyleEnum.UpdateRecord, recordStyle, divideInfoArray);
             }
             #endregion
         }

@@ -1,6 +1,5 @@
 using MToolKit.MVVM.Framework;
 using System.Windows;
-using NorriNor.ViewModels.SelectChooseToRunStart;
 
 namespace NorriNor.ViewModels
 {
@@ -372,9 +371,9 @@ namespace NorriNor.ViewModels
         /// bypasses the container. Callers own the instance and must keep it, because a second call
         /// does not return the same object.
         /// </summary>
-        public WhiteBoard.WhiteBoardViewModel GetWhiteBoardViewModel(string ownerMzNumber, string sid, string nickName, string mzNumber, int roleType, bool allowOther, bool showNickName)
+        public WhiteBoardViewModel GetWhiteBoardViewModel(string ownerMzNumber, string sid, string nickName, string mzNumber, int roleType, bool allowOther, bool showNickName)
         {
-            var whiteBoard = new WhiteBoard.WhiteBoardViewModel(ownerMzNumber, sid, nickName, mzNumber, roleType, allowOther, showNickName);
+            var whiteBoard = new WhiteBoardViewModel(ownerMzNumber, sid, nickName, mzNumber, roleType, allowOther, showNickName);
             return whiteBoard;
         }
         /// <summary>

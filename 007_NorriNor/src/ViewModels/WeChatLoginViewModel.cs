@@ -7,6 +7,7 @@ using System.Windows.Threading;
 using NorriNor.EventHandlers;
 using NorriNor.Helpers;
 using NorriNor.Helpers.IxvoVo;
+using RendaLia.Helpers;
 using NorriNor.ViewModels.Services;
 
 namespace NorriNor.ViewModels

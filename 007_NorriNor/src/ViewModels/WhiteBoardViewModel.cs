@@ -5,11 +5,10 @@ using System;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows;
+using System.Windows.Forms.Integration;
 using System.Windows.Input;
 using NorriNor.EventHandlers;
 using NorriNor.Helpers;
-using NorriNor.Models.WhiteBoard;
-using NorriNor.Objects;
 using NorriNor.Views;
 
 namespace NorriNor.ViewModels
@@ -80,6 +79,13 @@ namespace NorriNor.ViewModels
                 EventAggregator<WhiteBoardArg>.Instance.Event += WhiteBoardHandle;
                 Application.Current.Dispatcher.Invoke(new Action(() =>
                 {
+                    // The engine is made once, in a host of the size the view asks for; the view
+                    // finds its window through HostElement.
+                    if (_flutterSharp != null)
+                        return;
+                    HostElement = new WindowsFormsHost { Width = size[0], Height = size[1] };
+                    _flutterSharp = new FlutterSharp.Framework.FlutterSharp(HostElement);
+                    WindowHelper.CreateWhiteBoardTask(_flutterSharp, () => WindowHelper.CreateToolsUnderFlutter(_flutterSharp)).Start();
                 }));
             });
 

@@ -13,6 +13,7 @@ using NorriNor.EventHandlers;
 using NorriNor.Helpers;
 using NorriNor.Services;
 using NorriNor.ViewModels.Services;
+using EventType = NorriNor.Helpers.EventType;
 
 namespace NorriNor.ViewModels
 {
@@ -487,7 +488,7 @@ namespace NorriNor.ViewModels
                     if (!VideoViewModelService.IsShowWBTip)
                     {
                         VideoViewModelService.IsShowWBTip = true;
-                        WindowOprHelper.CreateWindowWithOwner("WhiteBoardTipView", "WhiteBoardBarView");
+                        WindowOprHelper.CreateWindowWithOwner("WhiteBoardTipView", "WhiteBoardBarView", null);
                     }
                 }
             }

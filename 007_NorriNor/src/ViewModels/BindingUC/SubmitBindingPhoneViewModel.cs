@@ -4,7 +4,6 @@ using System.Windows.Threading;
 using MToolKit.MVVM;
 using MToolKit.MVVM.Framework;
 using NorriNor.Models;
-using NorriNor.Src.IxvoVo.Models;
 using NorriNor.Services;
 using NorriNor.Helpers;
 using NorriNor.Helpers.IxvoVo;

@@ -5,6 +5,7 @@ using System.Windows.Input;
 
 using Newtonsoft.Json;
 using NorriNor.Models;
+using NorriNor.Models.JsonModel;
 using NorriNor.Helpers.IxvoVo;
 using NorriNor.Services;
 using NorriNor.Helpers;
@@ -99,7 +100,7 @@ namespace NorriNor.ViewModels.BindingUC
             // values shown.
             string content = await HttpHelper.PostAsync(requestUri, requestContent, null, null, 3, null, default, "取消绑定邮箱");
 
-            JsonModel.BindingAccountModel json = JsonConvert.DeserializeObject<JsonModel.BindingAccountModel>(content);
+            BindingAccountModel json = JsonConvert.DeserializeObject<BindingAccountModel>(content);
             BindingViewModel bindingVM = ViewModelLocator.GetInstance().BindingViewModel;
 
             // A null body, any code other than 200, or a false status is treated as failure, and

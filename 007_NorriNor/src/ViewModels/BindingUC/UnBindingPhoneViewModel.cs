@@ -5,6 +5,7 @@ using System.Windows.Input;
 
 using Newtonsoft.Json;
 using NorriNor.Models;
+using NorriNor.Models.JsonModel;
 using NorriNor.Helpers.IxvoVo;
 using NorriNor.Services;
 using NorriNor.Helpers;
@@ -92,7 +93,7 @@ namespace NorriNor.ViewModels.BindingUC
 
             string content = await HttpHelper.PostAsync(requestUri, requestContent, null, null, 3, null, default, "解除绑定手机号");
 
-            JsonModel.BindingAccountModel json = JsonConvert.DeserializeObject<JsonModel.BindingAccountModel>(content);
+            BindingAccountModel json = JsonConvert.DeserializeObject<BindingAccountModel>(content);
             BindingViewModel bindingVM = ViewModelLocator.GetInstance().BindingViewModel;
 
             // Any failure, including a null body or a non-200 code, leaves Mobile unchanged and

@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Input;
 using NorriNor.Helpers.IxvoVo;
+using RendaLia.Helpers;
 using MToolKit.MVVM.Framework;
 using Newtonsoft.Json;
 using NorriNor.Consts;

@@ -6,9 +6,9 @@ using System.Windows;
 using System.Windows.Input;
 using NorriNor.Helpers;
 using NorriNor.Helpers.IxvoVo;
+using RendaLia.Helpers;
 using NorriNor.Models;
 using NorriNor.Models.JsonModel;
-using NorriNor.Models.IxvoVo;
 
 namespace NorriNor.ViewModels.PrivateCloud
 {

@@ -1,12 +1,10 @@
 using System;
 using System.Windows;
 using NorriNor.Controls.Base;
-using NorriNor.Entities;
 using NorriNor.Helpers;
 using NorriNor.Models;
 using NorriNor.ViewModels;
 using NorriNor.Views;
-using NorriNor.Views.Base;
 
 namespace NorriNor.ViewModels.Services
 {

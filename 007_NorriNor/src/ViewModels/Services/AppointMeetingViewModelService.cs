@@ -269,7 +269,7 @@ namespace NorriNor.ViewModels.Services
         {
             // Refreshes the name and join/host passwords held in memory from the server; on
             // failure the cached values stay as they are.
-            UserSetting model = await RendaLia.GetUserSetting(CommonKey.MyInfo, UserInfoDPLService.Jid);
+            UserSetting model = await NorriNor.Services.RendaLia.GetUserSetting(CommonKey.MyInfo, UserInfoDPLService.Jid);
             if (model == null)
             {
                 LogHelper.LogError("AppointmentMeetingView Load Personinfo ERR");
@@ -412,7 +412,7 @@ namespace NorriNor.ViewModels.Services
                         joinpsw = vm.IsNeedPwd ? vm.MeetingPwd : "";
                         if (vm.IsNeedPwd != UserInfoDPLService.GetCurrentInfoModel().IsNeedRoomPWD)
                         {
-                            bool res = await RendaLia.EditUserSettingAsync(CommonKey.MyIfSet, null, null, joinpsw, "", UserInfoDPLService.Jid);
+                            bool res = await NorriNor.Services.RendaLia.EditUserSettingAsync(CommonKey.MyIfSet, null, null, joinpsw, "", UserInfoDPLService.Jid);
                             if (!res)
                             {
                                 vm.LoadingVisibility = Visibility.Collapsed;
@@ -434,7 +434,7 @@ namespace NorriNor.ViewModels.Services
                             {
                                 if (vm.MeetingPwd != UserInfoDPLService.GetCurrentInfoModel().JoinPwd)
                                 {
-                                    bool res = await RendaLia.EditUserSettingAsync(CommonKey.MyIfSet, null, null, joinpsw, "", UserInfoDPLService.Jid);
+                                    bool res = await NorriNor.Services.RendaLia.EditUserSettingAsync(CommonKey.MyIfSet, null, null, joinpsw, "", UserInfoDPLService.Jid);
                                     if (!res)
                                     {
                                         vm.LoadingVisibility = Visibility.Collapsed;
@@ -457,7 +457,7 @@ namespace NorriNor.ViewModels.Services
                     // BookId and no room id, so the room does not change.
                     if (vm.CurrentMeetingInfo == null)
                     {
-                        bool issuccess = await RendaLia.UploadBookMeetingAsync("0", roomName, vm.MeetingTheme, startT, endT, roomId, joinpsw, "", null, UserInfoDPLService.Jid, CommonKey.RoombookSet, timeZone, timeZoneId, null);
+                        bool issuccess = await NorriNor.Services.RendaLia.UploadBookMeetingAsync("0", roomName, vm.MeetingTheme, startT, endT, roomId, joinpsw, "", null, UserInfoDPLService.Jid, CommonKey.RoombookSet, timeZone, timeZoneId, null);
                         if (!issuccess)
                         {
                             vm.LoadingVisibility = Visibility.Collapsed;
@@ -467,7 +467,7 @@ namespace NorriNor.ViewModels.Services
                     }
                     else
                     {
-                        bool issuccess = await RendaLia.UploadBookMeetingAsync("0", roomName, vm.MeetingTheme, startT, endT, null, joinpsw, "", vm.CurrentMeetingInfo.BookId, UserInfoDPLService.Jid, CommonKey.RoombookSet, timeZone, timeZoneId, null);
+                        bool issuccess = await NorriNor.Services.RendaLia.UploadBookMeetingAsync("0", roomName, vm.MeetingTheme, startT, endT, null, joinpsw, "", vm.CurrentMeetingInfo.BookId, UserInfoDPLService.Jid, CommonKey.RoombookSet, timeZone, timeZoneId, null);
                         if (!issuccess)
                         {
                             vm.LoadingVisibility = Visibility.Collapsed;

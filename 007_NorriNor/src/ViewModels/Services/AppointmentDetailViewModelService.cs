@@ -42,7 +42,7 @@ namespace NorriNor.ViewModels.Services
             vm.MeetingTimeZone = TimeZoneHelper.GetMeetingTimeZone(vm.CurrentMeetingInfo.TimeZoneId);
             // The "no password" text is sent as an empty password, so the link never carries the
             // placeholder text.
-            vm.LinkAddress = CommonKey.ShareAddress + RendaLia.GetShareLink(CommonKey.ShareCodeApply, vm.CurrentMeetingInfo.MeetingName, vm.CurrentMeetingInfo.MeetingNumber, passwordDis, meetingdate + " " + startTime, endmeetingdate + " " + endTime, UserInfoDPLService.GetCurrentInfoModel().NickName + ResourceHelper.LoadLanFromKey("Conference_InviteText"), vm.CurrentMeetingInfo.TimeZoneId);
+            vm.LinkAddress = CommonKey.ShareAddress + NorriNor.Services.RendaLia.GetShareLink(CommonKey.ShareCodeApply, vm.CurrentMeetingInfo.MeetingName, vm.CurrentMeetingInfo.MeetingNumber, passwordDis, meetingdate + " " + startTime, endmeetingdate + " " + endTime, UserInfoDPLService.GetCurrentInfoModel().NickName + ResourceHelper.LoadLanFromKey("Conference_InviteText"), vm.CurrentMeetingInfo.TimeZoneId);
         }
         /// <summary>
         /// 窗体关闭

@@ -13,8 +13,6 @@ using NorriNor.Helpers;
 using NorriNor.Models;
 using NorriNor.Services;
 using NorriNor.Views;
-using NorriNor.Views.Conference;
-using NorriNor.Views.Loading;
 using IxbeTor.Models;
 using WPFMediaKit.DirectShow.Controls;
 
@@ -217,7 +215,7 @@ namespace NorriNor.ViewModels.Services
 
             Console.WriteLine(DateTime.Now.ToString("HH:mm:ss:fff") + " GetRoom start");
 
-            allMeetingRomInfo = await RendaLia.GetRoomBookInfo(CommonKey.RoomBookInfo, UserInfoDPLService.UserAccount.Number, UserInfoDPLService.Jid);
+            allMeetingRomInfo = await NorriNor.Services.RendaLia.GetRoomBookInfo(CommonKey.RoomBookInfo, UserInfoDPLService.UserAccount.Number, UserInfoDPLService.Jid);
 
             Console.WriteLine(DateTime.Now.ToString("HH:mm:ss:fff") + " GetRoom pass");
             vm.LoadingVisibility = Visibility.Collapsed;
@@ -876,7 +874,7 @@ namespace NorriNor.ViewModels.Services
 
             vm.LoadingVisibility = Visibility.Visible;
 
-            await RendaLia.UploadBookMeetingAsync(Convert.ToString(1), null, vm.MeetingThemeText, start, end, roomid, pass, "", bookid, UserInfoDPLService.Jid, CommonKey.RoombookSet, vm.TimeZone, vm.TimeZoneId, devices);
+            await NorriNor.Services.RendaLia.UploadBookMeetingAsync(Convert.ToString(1), null, vm.MeetingThemeText, start, end, roomid, pass, "", bookid, UserInfoDPLService.Jid, CommonKey.RoombookSet, vm.TimeZone, vm.TimeZoneId, devices);
 
             vm.LoadingVisibility = Visibility.Collapsed;
         }

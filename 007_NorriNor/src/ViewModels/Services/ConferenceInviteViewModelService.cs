@@ -117,9 +117,9 @@ namespace NorriNor.ViewModels.Services
                 confInviteVM.HasSelectedCount = confInviteVM.RoomInviteNumbers.Count.ToString();
                 confInviteVM.UserName = UserInfoDPLService.GetCurrentInfoModel().NickName;
 
-                string number = vm.RoomInfo.RoomId;
+                string roomNumber = vm.RoomInfo.RoomId;
                 confInviteVM.MeetingTheme = string.IsNullOrEmpty(vm.RoomTheme) ? vm.RoomInfo.RoomName : vm.RoomTheme;
-                confInviteVM.MeetingNumber = number;
+                confInviteVM.MeetingNumber = roomNumber;
                 string pwd = vm.RoomInfo.PWD;
                 // The display field shows a localized placeholder, but the share link below
                 // receives the raw, possibly empty password.
@@ -127,7 +127,7 @@ namespace NorriNor.ViewModels.Services
                 var timeZone = NodaTime.DateTimeZoneProviders.Tzdb.GetSystemDefault().Id;
                 // The system time zone ID is passed so the link can present times for the
                 // inviter's zone.
-                var linkStr = RendaLia.GetShareLink(CommonKey.ShareCodeApply, confInviteVM.MeetingTheme,
+                var linkStr = NorriNor.Services.RendaLia.GetShareLink(CommonKey.ShareCodeApply, confInviteVM.MeetingTheme,
                          confInviteVM.MeetingNumber, pwd, "", "", confInviteVM.UserName + ResourceHelper.LoadLanFromKey("Conference_InviteText"), timeZone);
                 // On an empty result LinkAddress keeps its previous value, which may be from an
                 // earlier meeting.

@@ -7,7 +7,6 @@ using NorriNor.Extensions;
 using NorriNor.Helpers;
 using NorriNor.Models;
 using NorriNor.Models.Conference;
-using NorriNor.Response;
 using NorriNor.Services;
 using NorriNor.ViewModels;
 using NorriNor.Views;
@@ -234,14 +233,14 @@ namespace NorriNor.ViewModels.Services
 
             if (!vm.IsJoinLock)
             {
-                ConferenceManageService.RoomControl(RoomControlEnum.lockRoom, "");
+                ConferenceManageService.RoomControl(RoomControlEnum.EnableJoinLock, "");
                 // The flag flips right after the request is sent, without waiting for the server
                 // to confirm.
                 vm.IsJoinLock = !vm.IsJoinLock;
             }
             else
             {
-                ConferenceManageService.RoomControl(RoomControlEnum.unlockRoom, "");
+                ConferenceManageService.RoomControl(RoomControlEnum.DisEnableJoinLock, "");
                 vm.IsJoinLock = !vm.IsJoinLock;
             }
         }
@@ -261,7 +260,7 @@ namespace NorriNor.ViewModels.Services
             {
                 if (member.IsCloseVideo)
                 {
-                    ConferenceManageService.MemberControl(MemberControlEnum.OpenMemberVideo, member.Number);
+                    ConferenceManageService.MemberControl(MemberControlEnum.OpenVideo, member.Number);
 
                     // Opening someone else's video only asks them, so the tip says the request was
                     // sent.
@@ -270,7 +269,7 @@ namespace NorriNor.ViewModels.Services
                 }
                 else
                 {
-                    ConferenceManageService.MemberControl(MemberControlEnum.CloseMemberVideo, member.Number);
+                    ConferenceManageService.MemberControl(MemberControlEnum.CloseVideo, member.Number);
                 }
             }
             else
@@ -313,7 +312,7 @@ namespace NorriNor.ViewModels.Services
             {
                 if (roomMember.IsCloseMic)
                 {
-                    ConferenceManageService.MemberControl(MemberControlEnum.OpenMemberMic, roomMember.Number);
+                    ConferenceManageService.MemberControl(MemberControlEnum.OpenMicrophone, roomMember.Number);
 
                     ConferenceManageViewModel vm = ViewModelLocator.GetInstance().ConfManageVM;
                     vm.TipMessage = ResourceHelper.LoadLanFromKey("ConfManage_SendMsg");
@@ -321,7 +320,7 @@ namespace NorriNor.ViewModels.Services
                 }
                 else
                 {
-                    ConferenceManageService.MemberControl(MemberControlEnum.CloseMemberMic, roomMember.Number);
+                    ConferenceManageService.MemberControl(MemberControlEnum.CloseMicrophone, roomMember.Number);
                 }
 
             }
@@ -404,12 +403,12 @@ namespace NorriNor.ViewModels.Services
 
         public static void SetRoomCloseMic()
         {
-            ConferenceManageService.RoomControl(RoomControlEnum.roomcloseMic, "");
+            ConferenceManageService.RoomControl(RoomControlEnum.MuteAll, "");
         }
 
         public static void UnLockRoomCloseMic()
         {
-            ConferenceManageService.RoomControl(RoomControlEnum.roomOpenMic, "");
+            ConferenceManageService.RoomControl(RoomControlEnum.UnmuteAll, "");
 
             ConferenceManageViewModel vm = ViewModelLocator.GetInstance().ConfManageVM;
             vm.TipMessage = ResourceHelper.LoadLanFromKey("ConfManage_SendMsg");
@@ -435,7 +434,7 @@ namespace NorriNor.ViewModels.Services
                 }
                 else
                 {
-                    ConferenceManageService.MemberControl(MemberControlEnum.OutMember, number);
+                    ConferenceManageService.MemberControl(MemberControlEnum.LeaveRoom, number);
 
                 }
             }
@@ -458,7 +457,7 @@ namespace NorriNor.ViewModels.Services
 
         internal static void SetAdmin(MemberInfoModel obj)
         {
-            ConferenceManageService.RoomControl(RoomControlEnum.SetAdmin, obj.Number);
+            ConferenceManageService.RoomControl(RoomControlEnum.SetCoHost, obj.Number);
 
             ConferenceManageViewModel vm = ViewModelLocator.GetInstance().ConfManageVM;
 
@@ -489,10 +488,10 @@ namespace NorriNor.ViewModels.Services
             if (presenter != null)
             {
                 if ("109" + obj.Number != presenter.Number)
-                    ConferenceManageService.MemberControl(MemberControlEnum.OutMember, presenter.Number);
+                    ConferenceManageService.MemberControl(MemberControlEnum.LeaveRoom, presenter.Number);
             }
 
-            ConferenceManageService.RoomControl(RoomControlEnum.SetMemberPresenter, obj.Number);
+            ConferenceManageService.RoomControl(RoomControlEnum.SetPresenter, obj.Number);
 
             ConferenceManageViewModel vm = ViewModelLocator.GetInstance().ConfManageVM;
 
@@ -503,7 +502,7 @@ namespace NorriNor.ViewModels.Services
 
         internal static void CancelPresent(MemberInfoModel obj)
         {
-            ConferenceManageService.RoomControl(RoomControlEnum.CancelMemberPresenter, obj.Number);
+            ConferenceManageService.RoomControl(RoomControlEnum.CancelPresenter, obj.Number);
 
             ConferenceManageViewModel vm = ViewModelLocator.GetInstance().ConfManageVM;
             vm.TipMessage = ResourceHelper.LoadLanFromKey("ConfManage_SetSuc");

@@ -1,4 +1,3 @@
-using NorriNor.ViewModels.Base;
 
 namespace NorriNor.ViewModels.Services
 {

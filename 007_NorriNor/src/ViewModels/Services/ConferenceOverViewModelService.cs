@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Threading;
-using NorriNor.ViewModels.Base;
 
 namespace NorriNor.ViewModels.Services
 {

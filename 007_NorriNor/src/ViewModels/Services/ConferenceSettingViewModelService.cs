@@ -5,7 +5,6 @@ using NorriNor.Helpers;
 using NorriNor.Models;
 using NorriNor.Models.JsonModel;
 using NorriNor.Services;
-using NorriNor.ViewModels.Base;
 using NorriNor.ViewModels.Services;
 using IxbeTor.Models;
 
@@ -29,7 +28,7 @@ namespace NorriNor.ViewModels.Services
 
             var pwd = vm.IsneedPwd ? vm.ConferencePwd : "";
 
-            bool res = await RendaLia.EditUserSettingAsync(CommonKey.MyIfSet, null, null, pwd, "", UserInfoDPLService.Jid);
+            bool res = await NorriNor.Services.RendaLia.EditUserSettingAsync(CommonKey.MyIfSet, null, null, pwd, "", UserInfoDPLService.Jid);
             if (!res) return;
 
             vm.PwsUnvaliedTipVisibility = Visibility.Visible;
@@ -49,7 +48,7 @@ namespace NorriNor.ViewModels.Services
         // 重新请求用户数据
         private static async void ReLoadPersonData()
         {
-            var model = await RendaLia.GetUserSetting(CommonKey.MyInfo, UserInfoDPLService.Jid);
+            var model = await NorriNor.Services.RendaLia.GetUserSetting(CommonKey.MyInfo, UserInfoDPLService.Jid);
 
             if (model == null)
             {

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Forms;
 using NorriNor.Helpers;
-using NorriNor.ViewModels.Base;
 
 namespace NorriNor.ViewModels.Services
 {

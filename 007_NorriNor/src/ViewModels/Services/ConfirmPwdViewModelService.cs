@@ -3,9 +3,9 @@ using Newtonsoft.Json;
 using System;
 using System.Windows;
 using NorriNor.Helpers.IxvoVo;
+using RendaLia.Helpers;
 using NorriNor.Models;
 using NorriNor.Models.JsonModel;
-using NorriNor.ViewModels.Base;
 
 namespace NorriNor.ViewModels.Services
 {

@@ -55,7 +55,7 @@ namespace NorriNor.ViewModels.Services
             if (viewModel.EmailIsVaild)
             {
                 string lang = "zh_CN";
-                if (SoftwareInfoModel.Instance.Language == "en_us")
+                if (SoftwareInfoModel.Instance.Language == "en-us")
                 {
                     lang = "en";
                 }

@@ -6,7 +6,6 @@ using System.Windows.Media.Imaging;
 using NorriNor.Controls.Base;
 using NorriNor.Helpers;
 using NorriNor.Services;
-using NorriNor.ViewModels.Base;
 using static NorriNor.Helpers.WindowOprHelper;
 
 namespace NorriNor.ViewModels.Services
@@ -79,7 +78,7 @@ namespace NorriNor.ViewModels.Services
             }
 
             //修改用户的头像和昵称
-            bool setState = await RendaLia.EditUserSettingAsync(Consts.CommonKey.MyIfSet, iconpath, vm.NickName, "", "", UserInfoDPLService.Jid);
+            bool setState = await NorriNor.Services.RendaLia.EditUserSettingAsync(Consts.CommonKey.MyIfSet, iconpath, vm.NickName, "", "", UserInfoDPLService.Jid);
 
             if (!setState)
             {

@@ -1,11 +1,10 @@
 using NorriNor.Helpers;
 using NorriNor.Helpers.IxvoVo;
+using RendaLia.Helpers;
 using NorriNor.Models;
 using NorriNor.Models.JsonModel;
-using NorriNor.Models.ViiTALK;
 using NorriNor.Services.IxvoVo;
 using NorriNor.Views;
-using NorriNor.Views.Account;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using System;

@@ -2,11 +2,8 @@ using NorriNor.Helpers;
 using NorriNor.Helpers.IxvoVo;
 using NorriNor.Models;
 using NorriNor.Models.JsonModel;
-using NorriNor.Response;
 using NorriNor.Services;
 using NorriNor.Views;
-using NorriNor.Views.Settings;
-using MToolKit.Log;
 using System;
 using System.Windows;
 using Newtonsoft.Json;
@@ -43,9 +40,9 @@ namespace NorriNor.ViewModels.Services
             ForgotPasswordViewModel forgotPasswordVM = ViewModelLocator.GetInstance().ForgotPasswordVM;
             LoginViewModel loginVM = ViewModelLocator.GetInstance().LoginVM;
 
-            // Only "en_us" maps to English. Every other language asks the server for Chinese text.
+            // Only "en-us" maps to English. Every other language asks the server for Chinese text.
             string lang = "zh_CN";
-            if (SoftwareInfoModel.Instance.Language == "en_us")
+            if (SoftwareInfoModel.Instance.Language == "en-us")
             {
                 lang = "en";
             }

@@ -36,6 +36,8 @@ namespace NorriNor.ViewModels.Services
         }
         public static  void WinLoad() {
             var vm = ViewModelLocator.GetInstance().JoiningRoomVm;
+            // A new join: an earlier one given up no longer counts.
+            vm.IsCancel = false;
             LogHelper.LogInfo("Joining Room Tip:" + vm.JoinTip);
             vm.Joinroomtimer = null;
             vm.Joinroomtimer = new System.Windows.Threading.DispatcherTimer();

@@ -1,15 +1,11 @@
-using MToolkit.MVVM;
 using Newtonsoft.Json;
 using NorriNor.Enums;
 using NorriNor.Helpers;
 using NorriNor.Models;
 using NorriNor.Models.JsonModel;
-using NorriNor.Models.ViiTALK;
 using NorriNor.Services;
 using NorriNor.ViewModels;
-using NorriNor.ViewModels.RegisterView;
 using NorriNor.Views;
-using NorriNor.Views.Main.AccountView;
 using System;
 using System.Windows;
 using System.Windows.Controls;

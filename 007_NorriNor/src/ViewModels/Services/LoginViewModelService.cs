@@ -3,7 +3,6 @@ using NorriNor.Services;
 using NorriNor.Views;
 
 using NorriNor.Models;
-using NorriNor.Relations;
 
 
 namespace NorriNor.ViewModels.Services

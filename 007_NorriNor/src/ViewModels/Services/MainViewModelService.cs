@@ -1,12 +1,9 @@
 using CallService;
-using CallService.Callbacks;
-using Hardcodet.Wpf.TaskbarNotification;
 using MToolkit.Log;
 using MToolKit.MVVM.Framework;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NorriNor.Controls.Base;
-using NorriNor.Util;
 using IxbeTor.EventArg;
 using IxbeTor.Models;
 using System;
@@ -158,7 +155,7 @@ namespace NorriNor.ViewModels.Services
                         WindowOprHelper.CloseWindow("AppointmentMeetingView");
                         WindowOprHelper.CloseWindow("BookRoomSelectTimeView");
                     });
-                    List<BookMeeting> meetings = await RendaLia.GetBookMeetingsAsync(CommonKey.RoomBook, UserInfoDPLService.UserAccount.Number, UserInfoDPLService.Jid);
+                    List<BookMeeting> meetings = await NorriNor.Services.RendaLia.GetBookMeetingsAsync(CommonKey.RoomBook, UserInfoDPLService.UserAccount.Number, UserInfoDPLService.Jid);
 
                     await AsyncLock.WaitAsync();
                     try
@@ -258,7 +255,7 @@ namespace NorriNor.ViewModels.Services
                         user[i] = oldcontacts[i].MzNumber;
                     }
 
-                    var info = await RendaLia.GetOtherInfoBatch(CommonKey.MyIfBatch, UserInfoDPLService.Jid, user);
+                    var info = await NorriNor.Services.RendaLia.GetOtherInfoBatch(CommonKey.MyIfBatch, UserInfoDPLService.Jid, user);
                     if (!string.IsNullOrEmpty(info))
                     {
                         ContactAvatarInfoModel root = JsonConvert.DeserializeObject<ContactAvatarInfoModel>(info);
@@ -1060,6 +1057,15 @@ namespace NorriNor.ViewModels.Services
         }
         #endregion
 
+        /// <summary>
+        /// Whether the server answered the last network check.
+        /// </summary>
+        public static bool CheckNetworkStatus()
+        {
+            return NetWorkHelper.NetWorkIsRuning;
+        }
+
+
         #region 呼叫相关
         /// <summary>
         /// 通话
@@ -1168,7 +1174,7 @@ namespace NorriNor.ViewModels.Services
                 endDate = endresult.Date.ToString("yyyy/MM/dd", CultureInfo.InvariantCulture);
             else
                 endDate = (DateTime.Now.Year.ToString() + "/" + model.MeetingDate).Replace('-', '/');
-            string url = RendaLia.GetShareLink(CommonKey.ShareCodeApply, model.MeetingName, model.MeetingNumber, pw, startDate + " " + StartTime, endDate + " " + endTime, vm.UserName + ResourceHelper.LoadLanFromKey("Conference_InviteText"), model.TimeZoneId);
+            string url = NorriNor.Services.RendaLia.GetShareLink(CommonKey.ShareCodeApply, model.MeetingName, model.MeetingNumber, pw, startDate + " " + StartTime, endDate + " " + endTime, vm.UserName + ResourceHelper.LoadLanFromKey("Conference_InviteText"), model.TimeZoneId);
             if (string.IsNullOrEmpty(url))
             {
                 Application.Current.Dispatcher.Invoke(() =>
@@ -1367,7 +1373,7 @@ namespace NorriNor.ViewModels.Services
         {
             try
             {
-                List<BookMeeting> meetings = await RendaLia.GetBookMeetingsAsync(CommonKey.RoomBook, UserInfoDPLService.UserAccount.Number, UserInfoDPLService.Jid);
+                List<BookMeeting> meetings = await NorriNor.Services.RendaLia.GetBookMeetingsAsync(CommonKey.RoomBook, UserInfoDPLService.UserAccount.Number, UserInfoDPLService.Jid);
 
                 await AsyncLock.WaitAsync();
                 try
@@ -1647,7 +1653,7 @@ namespace NorriNor.ViewModels.Services
             box.ShowDialog();
             if (box.DialogResult.Value)
             {
-                var result = await RendaLia.DeleteBookmeetingAsync(CommonKey.DelBook, info.BookId, UserInfoDPLService.Jid);
+                var result = await NorriNor.Services.RendaLia.DeleteBookmeetingAsync(CommonKey.DelBook, info.BookId, UserInfoDPLService.Jid);
                 if (result)
                 {
                     await GetBookConfInfosAsync(ViewModelLocator.GetInstance().MainVM);

@@ -113,7 +113,7 @@ namespace NorriNor.ViewModels.Services
 
                 vm.Icon = image;
 
-                bool result = await RendaLia.EditUserSettingAsync(CommonKey.MyIfSet, tempPath, vm.NickName, null, null, UserInfoDPLService.Jid);
+                bool result = await NorriNor.Services.RendaLia.EditUserSettingAsync(CommonKey.MyIfSet, tempPath, vm.NickName, null, null, UserInfoDPLService.Jid);
                 if (result == false)
                 {
                     Thread t = new Thread(() =>
@@ -148,7 +148,7 @@ namespace NorriNor.ViewModels.Services
 
             vm.NickNameErrvisibility = Visibility.Collapsed;
             vm.CanEditNickName = false;
-            bool result = await RendaLia.EditUserSettingAsync(CommonKey.MyIfSet, vm.SelectedPicPath, vm.NickName, null, null, UserInfoDPLService.Jid);
+            bool result = await NorriNor.Services.RendaLia.EditUserSettingAsync(CommonKey.MyIfSet, vm.SelectedPicPath, vm.NickName, null, null, UserInfoDPLService.Jid);
             if (result == false)
             {
                 Thread t = new Thread(() =>
@@ -163,7 +163,7 @@ namespace NorriNor.ViewModels.Services
                 return;
             }
             //刷新用户信息
-            UserSetting model = await RendaLia.GetUserSetting(CommonKey.MyInfo,UserInfoDPLService.Jid);
+            UserSetting model = await NorriNor.Services.RendaLia.GetUserSetting(CommonKey.MyInfo,UserInfoDPLService.Jid);
 
             if (model == null)
             {

@@ -9,7 +9,6 @@ using NorriNor.Models;
 using XmppService;
 using NorriNor.Models.JsonModel;
 using Newtonsoft.Json;
-using NorriNor.Helpers.UnclassifiedHelper;
 using NorriNor.Services;
 using NorriNor.Models.JsonModel.Private;
 using MToolkit.Log;
@@ -40,7 +39,7 @@ namespace NorriNor.ViewModels.Services
         {
             PhoneLoginViewModel vm = ViewModelLocator.GetInstance().PhoneLoginVm;
             string lang = "zh_CN";
-            if (SoftwareInfoModel.Instance.Language == "en_us")
+            if (SoftwareInfoModel.Instance.Language == "en-us")
             {
                 lang = "en";
             }

@@ -92,9 +92,9 @@ namespace NorriNor.ViewModels.Services
             if (viewModel.EmailIsVaild)
             {
                 string lang = "zh_CN";
-                // Only the exact value "en_us" picks English; every other setting falls back to
+                // Only the exact value "en-us" picks English; every other setting falls back to
                 // zh_CN.
-                if (SoftwareInfoModel.Instance.Language == "en_us")
+                if (SoftwareInfoModel.Instance.Language == "en-us")
                     lang = "en";
                 else
                     lang = "zh_CN";

@@ -110,7 +110,7 @@ namespace NorriNor.ViewModels.Services
             string result = await HttpHelper.PostAsync(url, content, null, null, 3, null, default(System.Threading.CancellationToken), "微信登录绑定账号", "application/json");
             MToolkit.Log.LogHelper.LogInfo("WeChat login and binding services respones received");
 
-            WeChat_UserModel jsonResult = JsonConvert.DeserializeObject<WeChat_UserModel>(result);
+            WeChatAccountModel jsonResult = JsonConvert.DeserializeObject<WeChatAccountModel>(result);
 
             if (jsonResult == null || jsonResult.code != 200)
             {
@@ -142,7 +142,7 @@ namespace NorriNor.ViewModels.Services
             LoginViewModel loginvm = ViewModelLocator.GetInstance().LoginVM;
 
             string lang = "zh_CN";
-            if (SoftwareInfoModel.Instance.Language == "en_us")
+            if (SoftwareInfoModel.Instance.Language == "en-us")
             {
                 lang = "en";
             }

@@ -100,7 +100,7 @@ namespace NorriNor.ViewModels.Services
 
             ConferenceSettingViewModel vmCon = ViewModelLocator.GetInstance().ConferenceSettingVM;
             // A null result leaves the locally held passwords unchanged and only logs the error.
-            var setting = await RendaLia.GetUserSetting(CommonKey.MyInfo, UserInfoDPLService.Jid);
+            var setting = await NorriNor.Services.RendaLia.GetUserSetting(CommonKey.MyInfo, UserInfoDPLService.Jid);
             if (setting != null)
             {
                 UserInfoDPLService.GetCurrentInfoModel().JoinPwd = setting.joinPsw;

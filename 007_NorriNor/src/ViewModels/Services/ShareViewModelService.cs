@@ -55,7 +55,7 @@ namespace NorriNor.ViewModels.Services {
 
         public static void PauseShare() {
             //对端机暂停分享
-            ShareScreenService.PauseScreen();
+            CallService.ShareScreenService.PauseScreen();
         }
 
         public static void SendScreen() {
@@ -70,7 +70,7 @@ namespace NorriNor.ViewModels.Services {
             System.Threading.Thread.Sleep(200);
             User32Helper.SwitchToThisWindow(handle, true);
 
-            ShareScreenService.RestoreScreen();
+            CallService.ShareScreenService.RestoreScreen();
         }
 
         public static void StartDropCloseCheck() {

@@ -1,4 +1,3 @@
-using AForge.Imaging.Filters;
 using CallService;
 using CallService.EventArgs;
 using CallService.Model;

@@ -18,6 +18,7 @@ using NorriNor.Consts;
 using NorriNor.EventHandlers;
 using NorriNor.Helpers;
 using NorriNor.Helpers.IxvoVo;
+using RendaLia.Helpers;
 using NorriNor.Models;
 using NorriNor.Services;
 using IxbeTor.Models.WeChat;
@@ -77,7 +78,7 @@ namespace NorriNor.ViewModels.Services
                 try
                 {                    
                     #region 拿到的Html页面是改页面微信服务器地址，网页内容是下面链接的二维码网页内容
-                    QRCode = RendaLia.GetCode(CommonKey.ServerCommonByHttps);
+                    QRCode = NorriNor.Services.RendaLia.GetCode(CommonKey.ServerCommonByHttps);
                     if (QRCode != null && QRCode.code.Equals(200))
                     {
                         #region 下载二维码网页
@@ -183,7 +184,7 @@ namespace NorriNor.ViewModels.Services
 
                                             Console.WriteLine(content);
 
-                                            var res = await RendaLia.GetScanQRLoginPCAsync(SoftwareInfoModel.Instance.GetSysConfigUrl + "/restapi/myinf/getScanQRLoginPC", content);
+                                            var res = await NorriNor.Services.RendaLia.GetScanQRLoginPCAsync(SoftwareInfoModel.Instance.GetSysConfigUrl + "/restapi/myinf/getScanQRLoginPC", content);
 
                                             if (ScanUrl != hadScanUrl) break;
                                             if (stopGetScanResult) break;
@@ -282,7 +283,7 @@ namespace NorriNor.ViewModels.Services
                     {
                         WeChatLoginViewModel Model = ViewModelLocator.GetInstance().WeChatLoginVm;
 
-                        userInfo = RendaLia.GetUserInfo(CommonKey.ServerCommonByHttps, sessionKey);
+                        userInfo = NorriNor.Services.RendaLia.GetUserInfo(CommonKey.ServerCommonByHttps, sessionKey);
                         Console.WriteLine(userInfo?.time.ToString()+ "\t" + sessionKey);
                         if (userInfo != null && userInfo.code.Equals(200) && userInfo.data != null)
                         {
@@ -318,7 +319,7 @@ namespace NorriNor.ViewModels.Services
             try
             {
                 LogHelper.LogInfo("CheckUser PostCheckUserInfo Begin...");
-                var result = RendaLia.PostCheckUserInfo(SoftwareInfoModel.Instance.GetSysConfigUrl, openId, token);
+                var result = NorriNor.Services.RendaLia.PostCheckUserInfo(SoftwareInfoModel.Instance.GetSysConfigUrl, openId, token);
                 if (result != null && result.code.Equals(200))
                 {
                     if (result.data != null)

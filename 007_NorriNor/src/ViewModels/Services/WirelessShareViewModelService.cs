@@ -7,7 +7,6 @@ using NorriNor.EventHandlers;
 using NorriNor.Helpers;
 using NorriNor.Services;
 using NorriNor.ViewModels;
-using NorriNor.ViewModels.Interfaces;
 
 namespace NorriNor.ViewModels.Services
 {

@@ -47,7 +47,7 @@ namespace NorriNor.ViewModels.Services.BindingUC
             if (viewModel.IsValidation)
             {
                 string lang = "zh_CN";
-                if (SoftwareInfoModel.Instance.Language == "en_us")
+                if (SoftwareInfoModel.Instance.Language == "en-us")
                 {
                     lang = "en";
                 }

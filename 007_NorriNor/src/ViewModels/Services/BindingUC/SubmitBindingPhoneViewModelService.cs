@@ -65,7 +65,7 @@ namespace NorriNor.ViewModels.Services.BindingUC
             if (phoneIsValidation || !phoneIsValidation)
             {
                 string lang = "zh_CN";
-                if (SoftwareInfoModel.Instance.Language == "en_us")
+                if (SoftwareInfoModel.Instance.Language == "en-us")
                 {
                     lang = "en";
                 }
