@@ -1424,7 +1424,8 @@ namespace NorriNor.ViewModels
             }
             else
             {
-                var img = await NorriNor.Services.RendaLia.GetIcon(CommonKey.GetIconAddress, CommonKey.MyInfo);
+                var setting = await NorriNor.Services.RendaLia.GetUserSetting(CommonKey.MyInfo, UserInfoDPLService.Jid);
+                var img = await NorriNor.Services.RendaLia.GetIcon(CommonKey.GetIconAddress, setting?.avatar ?? UserInfoDPLService.GetCurrentInfoModel().IconPath);
                 // If the server returns no icon, the default image is used so the avatar is never
                 // blank.
                 if (img == null)
@@ -1432,7 +1433,6 @@ namespace NorriNor.ViewModels
                     img = Application.Current.FindResource("MainDefalutPic") as BitmapImage;
                 }
                 PicBitmapImage = img;
-                var setting = await NorriNor.Services.RendaLia.GetUserSetting(CommonKey.MyInfo, UserInfoDPLService.Jid);
                 // The nickname and passwords are copied into the current info model, so later
                 // meetings and shares use the saved values.
                 if (setting != null)

@@ -124,7 +124,7 @@ namespace NorriNor.ViewModels.Services
             var result = WindowOprHelper.CreateDialogWindow("ComfirmView");
             if (result)
             {
-                var addr = CommonKey.ExitEnterprise + "//" + UserInfoDPLService.GetCurrentInfoModel().Number;
+                var addr = CommonKey.ExitEnterprise + "/" + UserInfoDPLService.GetCurrentInfoModel().Number;
                 var res = await Task.Run(() => HttpHelper.Get(addr));
                 RecvExitEnterpriseResult recvExit = JsonConvert.DeserializeObject<RecvExitEnterpriseResult>(res);
                 GetEnterpriseContact();

@@ -211,14 +211,11 @@ namespace NorriNor.ViewModels.Services
                     vm.SelectUctrol = WindowOprHelper.GetUserControl("AboutView");
                     break;
             }
-            // In a call, menu index 3 and 4 no longer mean the full-menu pages, so the selection
-            // is mapped again by position.
+            // In a call the menu holds only the audio page (LoadMenu removed the others), so its
+            // index 0 is the audio page.
             if (WindowOprHelper.IsExist("VideoView") || WindowOprHelper.IsExist("ShareView"))
             {
-                if (vm.SelectMenuIndex == 3)
-                    vm.SelectUctrol = WindowOprHelper.GetUserControl("AudioSettingView");
-                else if (vm.SelectMenuIndex == 4)
-                    vm.SelectUctrol = WindowOprHelper.GetUserControl("AboutView");
+                vm.SelectUctrol = WindowOprHelper.GetUserControl("AudioSettingView");
             }
             CurrentIndex = vm.SelectMenuIndex;
         }
