@@ -65,7 +65,7 @@ namespace NorriNor.ViewModels
         private int confMemberCount;
         private bool isEmojiChecked;
         private bool isEmojiChecked2;
-        private RoomInfoModel roomInfo;
+        private RoomInfoModel roomInfo = new RoomInfoModel();
         private double renderScaleValue;
         bool isShowAdaptiveList;//是否打开缩放视图
         bool isShareDesktop;

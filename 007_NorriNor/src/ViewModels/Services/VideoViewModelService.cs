@@ -143,6 +143,7 @@ namespace NorriNor.ViewModels.Services
                 }
             });
             vm.RoomInfo = new RoomInfoModel();
+            vm.IsConference = false;
             vm.RoomId = "";
             vm.RoomName = "";
             vm.RoomTheme = "";
