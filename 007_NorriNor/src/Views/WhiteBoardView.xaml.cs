@@ -571,6 +571,8 @@ namespace NorriNor.Views
             UnhookWinEvent(_destoyHandle);
 
             EventAggregator<WhiteBoardArg>.Instance.Event -= WhiteBoardHandle;
+            // The view model leaves the whiteboard and shuts its engine down.
+            (DataContext as WhiteBoardViewModel)?.ClosedCommand?.Execute(null);
             WindowOprHelper.RemoveWindowInstance(nameof(WhiteBoardView));
 
             if( _source != null)
