@@ -1,7 +1,5 @@
 using MToolKit.MVVM.Framework;
 using NorriNor.Models;
-using NorriNor.MVVM.Views;
-using NorriNor.Pages;
 using NorriNor.Services;
 using RendaLia.EventHandlers;
 using RendaLia.Models;
