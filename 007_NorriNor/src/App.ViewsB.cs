@@ -22,6 +22,7 @@ namespace NorriNor
             WindowOprHelper.Register<AppointmentDetailView>(nameof(AppointmentDetailView));
             WindowOprHelper.Register<PastMeetingsWindow>(nameof(PastMeetingsWindow));
             WindowOprHelper.Register<PastMeetingDetailsWindow>(nameof(PastMeetingDetailsWindow));
+            WindowOprHelper.Register<FakeSendingView>(nameof(FakeSendingView));
 
             WindowOprHelper.Register<VideoView>(nameof(VideoView));
             WindowOprHelper.Register<ConferencExitView>(nameof(ConferencExitView));
@@ -31,6 +32,8 @@ namespace NorriNor
             WindowOprHelper.Register<ConferenceInviteView>(nameof(ConferenceInviteView));
             WindowOprHelper.Register<ConferenceOverView>(nameof(ConferenceOverView));
             WindowOprHelper.Register<PeerCollectionInfoView>(nameof(PeerCollectionInfoView));
+            WindowOprHelper.Register<ConferenceEncoderSetView>(nameof(ConferenceEncoderSetView));
+            WindowOprHelper.Register<InterpretersView>(nameof(InterpretersView));
 
             WindowOprHelper.Register<ShareScreenWindow>(nameof(ShareScreenWindow));
             WindowOprHelper.Register<SelectShareView>(nameof(SelectShareView));
