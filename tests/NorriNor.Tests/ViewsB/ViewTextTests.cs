@@ -8,7 +8,7 @@ using Xunit;
 namespace NorriNor.Tests.ViewsB
 {
     /// <summary>
-    /// The views' labels are {DynamicResource Key} texts of the /Lang/{language}.xaml dictionary in
+    /// The labels of the views B (main, call, meeting, sharing, whiteboard) are {DynamicResource Key} texts of the /Lang/{language}.xaml dictionary in
     /// use; a key that a dictionary lacks leaves the label blank in that language.
     /// </summary>
     public class ViewTextTests
@@ -24,8 +24,11 @@ namespace NorriNor.Tests.ViewsB
             Assert.NotNull(dir);
             var app = Path.Combine(dir.FullName, "007_NorriNor");
 
-            var used = Directory.GetFiles(Path.Combine(app, "src", "Views"), "*.xaml")
-                .SelectMany(f => Regex.Matches(File.ReadAllText(f), @"\{DynamicResource (\w[\w-]*)\}").Select(m => m.Groups[1].Value))
+            // The windows RegisterViewsB registers, and the panels two of them share.
+            var views = Regex.Matches(File.ReadAllText(Path.Combine(app, "src", "App.ViewsB.cs")), @"Register<(\w+)>")
+                .Select(m => m.Groups[1].Value).Concat(new[] { "ConferenceChatPanel", "ConferenceManagePanel" });
+            var used = views
+                .SelectMany(v => Regex.Matches(File.ReadAllText(Path.Combine(app, "src", "Views", v + ".xaml")), @"\{DynamicResource (\w[\w-]*)\}").Select(m => m.Groups[1].Value))
                 .ToHashSet();
             Assert.Contains("MainView_JoinMeeting", used);
 
