@@ -35,7 +35,7 @@ namespace NorriNor
             WindowOprHelper.Register<ConferenceEncoderSetView>(nameof(ConferenceEncoderSetView));
             WindowOprHelper.Register<InterpretersView>(nameof(InterpretersView));
 
-            WindowOprHelper.Register<ShareScreenView>(nameof(ShareScreenView));
+            WindowOprHelper.Register<ShareScreenWindow>(nameof(ShareScreenWindow));
             WindowOprHelper.Register<SelectShareView>(nameof(SelectShareView));
             WindowOprHelper.Register<ShareView>(nameof(ShareView));
             WindowOprHelper.Register<WirelessShareView>(nameof(WirelessShareView));

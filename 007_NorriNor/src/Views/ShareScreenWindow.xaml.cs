@@ -9,9 +9,9 @@ namespace NorriNor.Views
     /// <summary>
     /// 共享屏幕：输入要共享到的会议号或联系人
     /// </summary>
-    public partial class ShareScreenView : Window
+    public partial class ShareScreenWindow : Window
     {
-        public ShareScreenView()
+        public ShareScreenWindow()
         {
             InitializeComponent();
         }
