@@ -103,7 +103,7 @@ namespace NorriNor.ViewModels.Services
         {
             WindowOprHelper.RemoveWindowInstance("SelectShareView");
             if (!shareStarted)
-                WindowOprHelper.ShowWindow("ShareScreenView");
+                WindowOprHelper.ShowWindow("ShareScreenWindow");
         }
     }
 }
