@@ -60,7 +60,7 @@ namespace NorriNor.ViewModels
         {
           // Unregisters by the view's type name, so a later lookup by the same name finds no stale
           // instance of the closed window.
-          WindowOprHelper.RemoveWindowInstance(nameof(CallStatusView));
+          WindowOprHelper.RemoveWindowInstance("CallStatusView");
         }
     }
 }

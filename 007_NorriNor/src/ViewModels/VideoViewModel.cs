@@ -16,6 +16,7 @@ using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using CallService.Enum;
 using CallService.EventArgs;
+using Controls.WhiteBoard;
 using FlutterSharp.Framework;
 using FlutterSharp.Framework.Services;
 using Microsoft.DwayneNeed.Interop;

@@ -112,7 +112,7 @@ namespace NorriNor.ViewModels
                 if (roleType == 0)
                     WindowOprHelper.RemoveWindowInstance(nameof(WhiteBoardView));
                 else
-                    WindowOprHelper.RemoveWindowInstance(nameof(WhiteBoardParticipantView));
+                    WindowOprHelper.RemoveWindowInstance("WhiteBoardParticipantView");
             });
 
             BtnCommand = new DelegateCommand<object>(_ =>
