@@ -33,6 +33,7 @@ namespace NorriNor
             WindowOprHelper.Register<ConferenceOverView>(nameof(ConferenceOverView));
             WindowOprHelper.Register<PeerCollectionInfoView>(nameof(PeerCollectionInfoView));
             WindowOprHelper.Register<ConferenceEncoderSetView>(nameof(ConferenceEncoderSetView));
+            WindowOprHelper.Register<CallStatusView>(nameof(CallStatusView));
             WindowOprHelper.Register<InterpretersView>(nameof(InterpretersView));
 
             WindowOprHelper.Register<ShareScreenWindow>(nameof(ShareScreenWindow));

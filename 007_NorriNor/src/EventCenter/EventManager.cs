@@ -165,6 +165,7 @@ namespace NorriNor.EventCenter
                             {
                                 System.Windows.Application.Current.Dispatcher.Invoke(() =>
                                 {
+                                    ViewModels.ViewModelLocator.GetInstance().VideoVM.RequireCloseConfirmation = false;
                                     Helpers.WindowOprHelper.CloseWindow("VideoView");
                                     var noticeView = new Controls.Base.NoticeView(Helpers.ResourceHelper.LoadLanFromKey("VideoView_DownThenLeaveRoom"), 15);
                                     noticeView.Topmost = true;
@@ -177,6 +178,7 @@ namespace NorriNor.EventCenter
                         {
                             System.Windows.Application.Current.Dispatcher.Invoke(() =>
                             {
+                                ViewModels.ViewModelLocator.GetInstance().VideoVM.RequireCloseConfirmation = false;
                                 Helpers.WindowOprHelper.CloseWindow("VideoView");
                                 var noticeView = new Controls.Base.NoticeView(Helpers.ResourceHelper.LoadLanFromKey("VideoView_DownThenLeaveRoom"), 15);
                                 noticeView.Topmost = true;
@@ -200,6 +202,7 @@ namespace NorriNor.EventCenter
                             {
                                 System.Windows.Application.Current.Dispatcher.Invoke(() =>
                                 {
+                                    ViewModels.ViewModelLocator.GetInstance().VideoVM.RequireCloseConfirmation = false;
                                     Helpers.WindowOprHelper.CloseWindow("VideoView");
                                     var noticeView = new Controls.Base.NoticeView(Helpers.ResourceHelper.LoadLanFromKey("VideoView_NoNetMessageForP2P"), 15);
                                     noticeView.Topmost = true;
@@ -211,6 +214,7 @@ namespace NorriNor.EventCenter
                         {
                             System.Windows.Application.Current.Dispatcher.Invoke(() =>
                             {
+                                ViewModels.ViewModelLocator.GetInstance().VideoVM.RequireCloseConfirmation = false;
                                 Helpers.WindowOprHelper.CloseWindow("VideoView");
 
                                 var noticeView = new Controls.Base.NoticeView(Helpers.ResourceHelper.LoadLanFromKey("VideoView_NoNetMessageForP2P"), 8);

@@ -371,6 +371,7 @@ namespace NorriNor.EventCenter
                         if (WindowOprHelper.IsExist("VideoView"))
                         {
                             ViewModelLocator.GetInstance().VideoVM.isHungUpBySelf = false;
+                            ViewModelLocator.GetInstance().VideoVM.RequireCloseConfirmation = false;
                             WindowOprHelper.CloseWindow("VideoView");
                         }
                         else

@@ -138,6 +138,7 @@ namespace NorriNor.ViewModels
         private void WinClosing(object j)
         {
             WindowOprHelper.RemoveWindowInstance("CallingView");
+            NoAnswerTimer.Stop();
         }
     }
 

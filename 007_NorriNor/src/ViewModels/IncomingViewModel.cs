@@ -300,6 +300,7 @@ namespace NorriNor.ViewModels
         private void WinClosing(object j)
         {
             WindowOprHelper.RemoveWindowInstance("IncomingView");
+            Timer?.Stop();
         }
     }
 }

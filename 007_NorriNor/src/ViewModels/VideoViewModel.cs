@@ -2425,6 +2425,7 @@ namespace NorriNor.ViewModels
             // for a P2P call.
             IsPreviousMode = true;
             isHungUpBySelf = false;
+            RequireCloseConfirmation = false;
             Application.Current.Dispatcher.Invoke(() =>
             {
                 WindowOprHelper.CloseWindow("VideoView");

@@ -25,6 +25,7 @@ namespace NorriNor.ViewModels.Services
             //保存通话记录
             CallRecordDPLService.SaveCallRecord("VideoCall", viewModel.CallingName, CallingInfoService.GetNumber(), SoftwareInfoModel.Instance.GetSysConfigUrl);
             viewModel.NoAnswerTimer.Interval = TimeSpan.FromSeconds(30);
+            viewModel.NoAnswerTimer.Tick -= NoAnswerTimer_Tick;
             viewModel.NoAnswerTimer.Tick += NoAnswerTimer_Tick;
             viewModel.NoAnswerTimer.Start();
         }

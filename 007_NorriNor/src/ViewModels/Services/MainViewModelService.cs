@@ -1484,6 +1484,7 @@ namespace NorriNor.ViewModels.Services
                 VideoViewModel videoVm = ViewModelLocator.GetInstance().VideoVM;
                 if (videoVm != null && videoVm.Win != null && videoVm.Win.IsLoaded)
                 {
+                    videoVm.RequireCloseConfirmation = false;
                     WindowOprHelper.CloseWindow("VideoView");
                     RoomMemberInfoChangedHelper.UnInit();
                     MemberNetStateManager.Instance.Clear();
