@@ -2316,6 +2316,7 @@ namespace NorriNor.ViewModels
                 else
                 {
                     IsSelfCloseRoom = true;
+                    isHungUpBySelf = true;
                 }
 
                 return new ConferenceExitResult

@@ -1485,6 +1485,7 @@ namespace NorriNor.ViewModels.Services
                 if (videoVm != null && videoVm.Win != null && videoVm.Win.IsLoaded)
                 {
                     videoVm.RequireCloseConfirmation = false;
+                    videoVm.isHungUpBySelf = true;
                     WindowOprHelper.CloseWindow("VideoView");
                     RoomMemberInfoChangedHelper.UnInit();
                     MemberNetStateManager.Instance.Clear();

@@ -117,13 +117,12 @@ namespace NorriNor.ViewModels.Services
 
         /// <summary>
         /// Closes the meeting window; with isConfirm the user is asked first (leave, end or hang
-        /// up). False when the user kept the meeting.
+        /// up), also after an earlier prompt was cancelled. False when the user kept the meeting.
         /// </summary>
         public static async Task<bool> WinClosed(bool isConfirm)
         {
             VideoViewModel vm = ViewModelLocator.GetInstance().VideoVM;
-            if (!isConfirm)
-                vm.RequireCloseConfirmation = false;
+            vm.RequireCloseConfirmation = isConfirm;
             return await WindowOprHelper.CloseWindowAsync("VideoView");
         }
 
