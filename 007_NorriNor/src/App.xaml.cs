@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 using System.Windows;
-using H.NotifyIcon;
 using MToolKit.MVVM.Framework;
 using NorriNor.Helpers;
 using NorriNor.Models;
@@ -15,7 +14,8 @@ namespace NorriNor
         /// <summary>
         /// The program's start: settings and texts first (view models read resources as they are
         /// built), then the registrations, the service layer and the event hub, then the login
-        /// window. Closing the login window shuts the program down; logging in opens MainView.
+        /// window. Closing the login window shuts the program down; logging in opens MainView
+        /// (with it the tray icon, and the join of the meeting the command line names).
         /// </summary>
         protected override void OnStartup(StartupEventArgs e)
         {
@@ -26,6 +26,9 @@ namespace NorriNor
             Resources.MergedDictionaries[0] = new ResourceDictionary { Source = new Uri("/Lang/" + language + ".xaml", UriKind.Relative) };
             LanguageHelper.LoadLanguagePackage(language);
             GlobalModel.SoftWareVer = Assembly.GetExecutingAssembly().GetName().Version.ToString();
+            // The command line names a meeting to join once signed in: the room, then its password.
+            if (e.Args.Length > 0) StartupArgsModel.RoomName = e.Args[0];
+            if (e.Args.Length > 1) StartupArgsModel.Password = e.Args[1];
 
             AppStartup.RegisterTypes();
             // The window and user-control keys, one list a group of screens.
@@ -37,7 +40,6 @@ namespace NorriNor
             LastSettingsDPLService.ReadLastNumber();
             NotifyIconManager.Init();
             NetWorkHelper.StartCheckNetwork();
-            ((TaskbarIcon)FindResource("TaskbarIcon")).ForceCreate();
 
             var login = new LoginView();
             WindowOprHelper.AddLogin("LoginView", login);

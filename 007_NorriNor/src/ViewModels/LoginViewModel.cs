@@ -350,6 +350,7 @@ namespace NorriNor.ViewModels
                 // The saved language is updated before the event is published and before writing,
                 // so listeners and the file both see the new key.
                 SoftwareInfoModel.Instance.Language = CurrentLanguage.Key;
+                LanguageHelper.LoadLanguagePackage(CurrentLanguage.Key);
                 EventAggregator<LanguageChangedEventArg>.Instance.Publish(null, null);
                 // Saved beside the executable in the Config folder, so later starts begin in this
                 // language.

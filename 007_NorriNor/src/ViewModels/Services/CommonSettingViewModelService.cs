@@ -128,6 +128,7 @@ namespace NorriNor.ViewModels.Services
                     // language.
                     RefreshLocalLanguage();
                     SoftwareInfoModel.Instance.Language = vm.CurrentLanguage.Key;
+                    LanguageHelper.LoadLanguagePackage(vm.CurrentLanguage.Key);
                     // Listeners are told about the change only after the resources and the saved
                     // language field are updated.
                     EventAggregator<LanguageChangedEventArg>.Instance.Publish(null, null);

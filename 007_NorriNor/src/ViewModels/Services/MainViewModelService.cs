@@ -89,6 +89,9 @@ namespace NorriNor.ViewModels.Services
                 DeviceInfoDPLService.GetDeviceInfoAsync();
 
             ViewModelLocator.GetInstance().TaskbarIconVM.LanguageChanged();
+            // The tray icon (App resources) shows from the first main window on; false keeps
+            // the process out of Windows' efficiency mode.
+            ((H.NotifyIcon.TaskbarIcon)Application.Current.FindResource("TaskbarIcon")).ForceCreate(false);
 
             vm.IsStartVideo = UserInfoDPLService.GetCurrentInfoModel().IsStartVideo;
             vm.IsUsePersonalNum = UserInfoDPLService.GetCurrentInfoModel().IsUsePersonalNum;
