@@ -105,7 +105,7 @@ namespace NorriNor.ViewModels
             // throws here.
             Hyperlink tb = j as Hyperlink;
             if (tb != null)
-                Process.Start(new ProcessStartInfo(tb.NavigateUri.AbsoluteUri));
+                Process.Start(new ProcessStartInfo(tb.NavigateUri.AbsoluteUri) { UseShellExecute = true });
         }
 
         private void WinClosing(object j)

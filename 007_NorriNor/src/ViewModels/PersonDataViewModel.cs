@@ -190,7 +190,7 @@ namespace NorriNor.ViewModels
             });
             JoinEnterpriseCommand = new DelegateCommand<object>(obj => { WindowOprHelper.CreateWindow("JoinEnterpriseView"); });
             // Opens MainVM's CreateEnterpriseUri in the default browser. A null URI throws here.
-            CreateEnterpriseCommand = new DelegateCommand<object>(obj => { Process.Start(new ProcessStartInfo(ViewModelLocator.GetInstance().MainVM.CreateEnterpriseUri.AbsoluteUri)); });
+            CreateEnterpriseCommand = new DelegateCommand<object>(obj => { Process.Start(new ProcessStartInfo(ViewModelLocator.GetInstance().MainVM.CreateEnterpriseUri.AbsoluteUri) { UseShellExecute = true }); });
         }
 
         protected override void InitializedAttribute()

@@ -189,7 +189,7 @@ namespace NorriNor.ViewModels
         {
             Hyperlink hyperlink = j as Hyperlink;
             if (hyperlink != null)
-                System.Diagnostics.Process.Start(new ProcessStartInfo(hyperlink.NavigateUri.AbsoluteUri));
+                System.Diagnostics.Process.Start(new ProcessStartInfo(hyperlink.NavigateUri.AbsoluteUri) { UseShellExecute = true });
         }
     }
 }

@@ -215,7 +215,7 @@ namespace NorriNor.ViewModels
             System.Windows.Documents.Hyperlink hyperlink = j as System.Windows.Documents.Hyperlink;
             // A parameter that is not a Hyperlink is ignored; a Hyperlink with no NavigateUri
             // throws when AbsoluteUri is read.
-            if (hyperlink != null) System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(hyperlink.NavigateUri.AbsoluteUri)); ;
+            if (hyperlink != null) System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(hyperlink.NavigateUri.AbsoluteUri) { UseShellExecute = true }); ;
         }
         private  void GetVerificationCode(object j)
         {

@@ -46,7 +46,7 @@ namespace NorriNor.ViewModels.Services
             Hyperlink hyper = j as Hyperlink;
             if (hyper != null)
             {
-                Process.Start(new ProcessStartInfo(hyper.NavigateUri.ToString()));
+                Process.Start(new ProcessStartInfo(hyper.NavigateUri.ToString()) { UseShellExecute = true });
             }
         }
     }

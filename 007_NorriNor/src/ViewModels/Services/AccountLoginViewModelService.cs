@@ -36,6 +36,7 @@ namespace NorriNor.ViewModels.Services
             ViewModelLocator.GetInstance().LoginVM.Settingvisibility = Visibility.Collapsed;
 
             AccountLoginViewModel vm = ViewModelLocator.GetInstance().AccountLoginVm;
+            vm.IsPrivate = SoftwareInfoModel.Instance.IsPrivate;
 
             vm.UserValue = "";
             vm.PasswordValue = "";

@@ -102,7 +102,7 @@ namespace NorriNor.ViewModels.Services
             //获取授权验证
             LoginViewModel loginvm = ViewModelLocator.GetInstance().LoginVM;
             loginvm.Type = LoginType.PhoneLogin;
-            if (vm.IsPrivate)
+            if (ViewModelLocator.GetInstance().PhoneLoginVm.IsPrivate)
             {
                 string lencenResult = await HttpHelper.GetAsync(SoftwareInfoModel.Instance.GetSysConfigUrl + "/restapi/v1/user/lencenCheck", null, null, 3, null, default(System.Threading.CancellationToken), "私有云手机号账号密码登录时获取授权状态");
                 RecvCheckLencenModel lencenModelResult = JsonConvert.DeserializeObject<RecvCheckLencenModel>(lencenResult);

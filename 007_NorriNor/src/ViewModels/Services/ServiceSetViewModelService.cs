@@ -125,6 +125,8 @@ namespace NorriNor.ViewModels.Services
                 SoftwareInfoModel.Instance.IsPrivate = true;
                 ViewModelLocator.GetInstance().LoginHomeVm.IsPrivate = true;
             }
+            // Saved again with IsPrivate, so the next start knows a private server too.
+            XmlHelper.Write<SoftwareInfoModel>(SoftwareInfoModel.Instance, filePath);
             
         }
 
