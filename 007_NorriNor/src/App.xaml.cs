@@ -38,6 +38,7 @@ namespace NorriNor
             XmppService.BaiscService.Init();
             EventCenter.EventManager.ListenEvent();
             LastSettingsDPLService.ReadLastNumber();
+            HistoryLoginPoolModel.GetInstance().LoadHistoryLoginList();
             NotifyIconManager.Init();
             NetWorkHelper.StartCheckNetwork();
 
