@@ -179,7 +179,7 @@ namespace CallService.Event
                                                 ShareData.Instance.IsVideoCallShare = true;
                                                 ShareData.Instance.ShareNumber = shareinfo.mzNum;
                                                 HandleP2PCallStatusAndCreatePeerConnection();
-                                                EventAggregator<WirelessShareEventArg>.Instance.Publish(null,new WirelessShareEventArg(){Result = true,Number = shareinfo.mzNum,Name = shareinfo.nickName,Type = "0"});
+                                                EventAggregator<WirelessShareEventArg>.Instance.Publish(null,new WirelessShareEventArg(){Result = true,IsP2P = true,Number = shareinfo.mzNum,Name = shareinfo.nickName,Type = "0"});
                                             }
                                         }
                                         else

@@ -65,7 +65,10 @@ namespace NorriNor.EventCenter
                                 StopAutoLogin();
                                 LogHelper.LogInfo("Base_LoginStateChangedEventArg ===================Login Failed..........................................................");
                                 if (WindowOprHelper.IsExist("VideoView"))
+                                {
+                                    ViewModelLocator.GetInstance().VideoVM.RequireCloseConfirmation = false;
                                     WindowOprHelper.CloseWindow("VideoView");
+                                }
                                 BaiscService.Logout();
                                 ViewModelLocator.GetInstance().MainVM.isLogout = true;
                                 vm.ErrTip = ResourceHelper.LoadLanFromKey("LoginView_HasCancel");
@@ -138,7 +141,10 @@ namespace NorriNor.EventCenter
                                         n.ShowDialog();
                                     }
                                     if (WindowOprHelper.IsExist("VideoView"))
+                                    {
+                                        ViewModelLocator.GetInstance().VideoVM.RequireCloseConfirmation = false;
                                         WindowOprHelper.CloseWindow("VideoView");
+                                    }
                                     LogoutAfter();
                                 }));
                                 break;

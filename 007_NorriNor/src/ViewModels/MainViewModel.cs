@@ -773,7 +773,7 @@ namespace NorriNor.ViewModels
         {
             // Opens the link in the system's default handler. CreateEnterpriseUri must be set
             // before this command runs.
-            Process.Start(new ProcessStartInfo(CreateEnterpriseUri.AbsoluteUri));
+            Process.Start(new ProcessStartInfo(CreateEnterpriseUri.AbsoluteUri) { UseShellExecute = true });
         }
 
         private void WinLoad(object j)

@@ -815,11 +815,11 @@ namespace NorriNor.ViewModels
                                         //插入
                                         Dictionary<string, object> pastMeetingKVs = new Dictionary<string, object>
                             {
-                                {"sessionId","'"+ info.SessionId?.Replace("'", "''")+"'"},
-                                {"roomId","'"+ info.RoomId?.Replace("'", "''")+"'"},
+                                {"sessionId",info.SessionId},
+                                {"roomId",info.RoomId},
                                 {"joinTime",info.JoinTime},
-                                {"subject","'"+ info.Subject?.Replace("'", "''")+"'"},
-                                {"initiator","'"+ info.Initiator?.Replace("'", "''")+"'"},
+                                {"subject",info.Subject},
+                                {"initiator",info.Initiator},
                                 { "cloudTime",info.JoinTime }
                             };
                                         sqlHelper.Insert(@"PastMeetings", pastMeetingKVs);
