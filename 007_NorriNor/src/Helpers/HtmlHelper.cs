@@ -1,8 +1,5 @@
-using System;
 using System.Collections.Generic;
-using System.Net.Http;
 using System.Text.RegularExpressions;
-using MToolkit.Log;
 
 namespace NorriNor.Helpers
 {
@@ -11,22 +8,12 @@ namespace NorriNor.Helpers
     /// </summary>
     public static class HtmlHelper
     {
-        private static readonly HttpClient client = new HttpClient();
-
         /// <summary>
-        /// The page at url, or "" when it cannot be had.
+        /// The page at url, or "" when it cannot be had (the app's HttpHelper.Get).
         /// </summary>
         public static string DownloadHtml(string url)
         {
-            try
-            {
-                return client.GetStringAsync(url).GetAwaiter().GetResult();
-            }
-            catch (Exception ex)
-            {
-                LogHelper.LogError("DownloadHtml " + url + ": " + ex.Message);
-                return "";
-            }
+            return IxvoVo.HttpHelper.Get(url, contentType: "text/html");
         }
 
         /// <summary>
