@@ -1,5 +1,3 @@
-using System.Collections;
-using System.Runtime.CompilerServices;
 using System.Windows;
 
 namespace NorriNor.Helpers
@@ -7,7 +5,8 @@ namespace NorriNor.Helpers
     /// <summary>
     /// Texts of the current language. The language dictionary (/Lang/{language}.xaml) is the first
     /// merged dictionary of the application resources, swapped when the language changes, so each
-    /// call reads the dictionary in force.
+    /// call reads the dictionary in force; a key the dictionary lacks, or no dictionary, shows as
+    /// the key itself.
     /// </summary>
     public class ResourceHelper
     {
@@ -16,27 +15,11 @@ namespace NorriNor.Helpers
         /// </summary>
         public static string LoadLanFromKey(string key)
         {
-            return LoadLanFromKey(CurrentDictionary(), key);
-        }
-
-        /// <summary>
-        /// The text of a key in a language dictionary; a key the dictionary lacks, or no
-        /// dictionary, shows as the key itself.
-        /// </summary>
-        public static string LoadLanFromKey(IDictionary dictionary, string key)
-        {
-            if (dictionary != null && key != null && dictionary.Contains(key) && dictionary[key] is string text)
+            var resources = Application.Current?.Resources;
+            if (resources != null && resources.MergedDictionaries.Count > 0 && key != null
+                && resources.MergedDictionaries[0].Contains(key) && resources.MergedDictionaries[0][key] is string text)
                 return text;
             return key;
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private static IDictionary CurrentDictionary()
-        {
-            var resources = Application.Current?.Resources;
-            if (resources == null || resources.MergedDictionaries.Count == 0)
-                return null;
-            return resources.MergedDictionaries[0];
         }
     }
 }

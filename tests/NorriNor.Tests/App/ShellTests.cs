@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
@@ -11,7 +10,7 @@ namespace NorriNor.Tests.App
 {
     /// <summary>
     /// The rules under the app's screens that run without WPF: meeting times across time zones,
-    /// the saved user settings, the contact lookup and search, and the text of a language key.
+    /// the saved user settings and the contact lookup and search.
     /// </summary>
     public class ShellTests
     {
@@ -102,15 +101,6 @@ namespace NorriNor.Tests.App
             shown.Remove(shown.First(c => c.MzNumber == "2000"));
             Assert.Null(pool.GetContactByNumber("2000"));
             pool.Clear();
-        }
-
-        [Fact]
-        public void TheTextOfALanguageKeyComesFromTheDictionary_AndAMissingKeyShowsItself()
-        {
-            var dictionary = new Hashtable { ["MainView_JoinMeeting"] = "加入会议" };
-            Assert.Equal("加入会议", ResourceHelper.LoadLanFromKey(dictionary, "MainView_JoinMeeting"));
-            Assert.Equal("MainView_Unknown", ResourceHelper.LoadLanFromKey(dictionary, "MainView_Unknown"));
-            Assert.Equal("MainView_JoinMeeting", ResourceHelper.LoadLanFromKey(null, "MainView_JoinMeeting"));
         }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using NorriNor.ViewModels;
 using Xunit;
 
@@ -10,8 +9,7 @@ namespace NorriNor.Tests.App
     /// <summary>
     /// The container registrations of the start: with them, the container builds every view model
     /// the locator names. Here WPF is absent, so a registration or a view model that needs WPF types
-    /// to load is passed over; any other failure, such as a type the container was not told about,
-    /// fails the test.
+    /// to load is passed over; a type the container was not told about fails the test.
     /// </summary>
     public class StartupTests
     {
@@ -26,36 +24,30 @@ namespace NorriNor.Tests.App
             return false;
         }
 
-        private static bool RunsWithoutWpf(Action action)
-        {
-            try
-            {
-                action();
-                return true;
-            }
-            catch (Exception e) when (NeedsWpf(e))
-            {
-                return false;
-            }
-        }
-
         [Fact]
         public void TheStartRegistrationsLetTheContainerBuildEachViewModelTheLocatorNames()
         {
-            int registered = AppStartup.TypeRegistrations.Count(register => RunsWithoutWpf(register));
-            Assert.True(registered > 0);
-
-            var locator = new ViewModelLocator();
-            int built = 0;
-            var getters = typeof(ViewModelLocator).GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                .Where(m => m.Name.StartsWith("get_")).ToList();
-            Assert.True(getters.Count > 60);
-            foreach (var getter in getters)
+            foreach (var register in AppStartup.TypeRegistrations)
             {
-                if (RunsWithoutWpf(() => Assert.NotNull(getter.Invoke(locator, null))))
-                    built++;
+                try { register(); }
+                catch (Exception e) when (NeedsWpf(e)) { }
             }
-            Assert.True(built > 0);
+
+            // The locator's view models whose types load without WPF, by the locator's name.
+            var locator = new ViewModelLocator();
+            foreach (var name in new[]
+            {
+                "LoginInVM", "IncomingVM", "RegisterFreeVM", "ForgotPasswordVM", "SystemSettingVM", "VideoSettingVM",
+                "AudioSettingVM", "ConferenceExitVM", "CONFInputPwdVm", "CallStatusVm", "ConferenceOverVm",
+                "ConferenceOverNewVm", "LoginAboutVm", "RegistSucVm", "ConfirmPwdVm", "RepeatPwdSucVm", "JoiningRoomVm",
+                "RegisterEmailViewModel", "EmailForgotPwdViewModel", "BindingEmailViewModel", "SubmitBindingEmailViewModel",
+                "BindingPhoneViewModel", "SubmitBindingPhoneViewModel", "BindingPhoneManageViewModel",
+                "BindingEmailManageViewModel", "UnBindingPhoneViewModel", "UnBindingEmailViewModel", "ComfirmVM",
+                "PrivateCloudRegistVM", "PrivateCloudRegistSucVM", "PrivateCloudForgetPassVM", "ConferenceToolVM",
+                "ConferenceEncoderSetViewVM", "LoadingViewVM", "ChangeDisplayNameWindowVm",
+                "PastMeetingDetailsWindowViewModel", "DIYComfirmViewModel",
+            })
+                Assert.NotNull(typeof(ViewModelLocator).GetProperty(name).GetValue(locator));
         }
     }
 }

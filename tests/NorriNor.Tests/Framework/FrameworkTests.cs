@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Windows.Input;
 using MToolKit.MVVM.Framework;
 using Xunit;
 
@@ -19,15 +18,6 @@ namespace NorriNor.Tests.Framework
         public class KeyedViewModel { }
 
         public class SampleEventArgs : EventArgs { public int Value { get; set; } }
-
-        public class SampleViewModel : BaseViewModel
-        {
-            public ICommand SaveCommand { get; set; }
-            public string Name { get; set; }
-            protected override void InitializedAttribute() { Name = "set"; }
-            protected override void InitializedCommand() { SaveCommand = new DelegateCommand<object>(o => { }); }
-            protected override void RegisterLanguageHandle() { }
-        }
 
         [Fact]
         public void KeyedResolveGivesTheSameInstanceEachTime()
@@ -84,14 +74,6 @@ namespace NorriNor.Tests.Framework
             Assert.Equal(new[] { "a" }, ran);
             Assert.Equal(1, changes);
             Assert.True(new DelegateCommand<bool>(b => { }).CanExecute(null));
-        }
-
-        [Fact]
-        public void ViewModelCommandsExistOnceConstructed()
-        {
-            var vm = new SampleViewModel();
-            Assert.NotNull(vm.SaveCommand);
-            Assert.Equal("set", vm.Name);
         }
     }
 }

@@ -15,12 +15,18 @@ namespace NorriNor.Tests.IxbeTor
         [Fact]
         public async Task GetUserSettingTurnsTheServersJsonIntoTheSetting()
         {
-            using var server = new LocalHttpServer(request => (200,
+            string headers = null;
+            using var server = new LocalHttpServer(request =>
+            {
+                headers = request.Headers["jid"] + " " + request.Headers["vwt"];
+                return (200,
                 "{\"code\":\"200\",\"data\":{\"info\":{\"avatarID\":\"face.png\",\"nickName\":\"Ann\"}," +
-                "\"room\":{\"roomName\":\"Ann's room\",\"roomId\":\"8001\",\"joinPsw\":\"12\",\"hostPsw\":\"34\",\"syncHistoryConference\":true}}}"));
+                "\"room\":{\"roomName\":\"Ann's room\",\"roomId\":\"8001\",\"joinPsw\":\"12\",\"hostPsw\":\"34\",\"syncHistoryConference\":true}}}");
+            });
 
             var setting = await new IxbeTorEntry().GetUserSetting(server.Address + "/restapi/myinf", "ann@host", "token");
 
+            Assert.Equal("ann@host token", headers);
             Assert.Equal("face.png", setting.avatar);
             Assert.Equal("Ann", setting.nickName);
             Assert.Equal("8001", setting.roomId);

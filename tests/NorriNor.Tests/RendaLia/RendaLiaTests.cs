@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Concurrent;
-using System.Net;
-using System.Net.Sockets;
 using System.Runtime.InteropServices;
-using System.Text;
-using System.Threading.Tasks;
 using MToolKit.MVVM.Framework;
 using RendaLia;
 using RendaLia.Enums;
@@ -13,7 +9,6 @@ using RendaLia.Models;
 using RendaLia.Services;
 using RendaLia.Struct;
 using Xunit;
-using Facade = RendaLia.RendaLia;
 
 namespace NorriNor.Tests.RendaLiaPart
 {
@@ -84,56 +79,6 @@ namespace NorriNor.Tests.RendaLiaPart
             finally
             {
                 EventAggregator<CONF_RoomClosedEventArg>.Instance.Event -= onClosed;
-            }
-        }
-
-        [Fact]
-        public async Task GetUserSetting_ReadsTheProfileFromTheServer_SendingJidAndToken()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            const string body = "{\"code\":\"200\",\"data\":{\"info\":{\"avatarID\":\"av1.png\",\"nickName\":\"Ann\"},"
-                + "\"room\":{\"roomName\":\"Weekly\",\"roomId\":\"8001\",\"joinPsw\":\"12\",\"hostPsw\":\"34\",\"syncHistoryConference\":true}}}";
-            Task<string> server = Task.Run(async () =>
-            {
-                using TcpClient client = await listener.AcceptTcpClientAsync();
-                NetworkStream stream = client.GetStream();
-                var request = new StringBuilder();
-                var buffer = new byte[4096];
-                while (!request.ToString().Contains("\r\n\r\n"))
-                {
-                    int n = await stream.ReadAsync(buffer, 0, buffer.Length);
-                    if (n == 0) break;
-                    request.Append(Encoding.ASCII.GetString(buffer, 0, n));
-                }
-                byte[] payload = Encoding.UTF8.GetBytes(body);
-                byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Type: application/json\r\nContent-Length: "
-                    + payload.Length + "\r\nConnection: close\r\n\r\n");
-                await stream.WriteAsync(head, 0, head.Length);
-                await stream.WriteAsync(payload, 0, payload.Length);
-                return request.ToString();
-            });
-
-            Facade.Vwt = "token-1";
-            try
-            {
-                global::IxbeTor.Models.UserSetting setting = await Facade.GetUserSetting("http://127.0.0.1:" + port + "/restapi/myinfo", "jid-1");
-                string request = await server;
-
-                Assert.StartsWith("GET /restapi/myinfo ", request);
-                Assert.Contains("jid: jid-1", request);
-                Assert.Contains("vwt: token-1", request);
-                Assert.Equal("Ann", setting.nickName);
-                Assert.Equal("av1.png", setting.avatar);
-                Assert.Equal("8001", setting.roomId);
-                Assert.Equal("Weekly", setting.roomName);
-                Assert.True(setting.syncHistoryConference);
-            }
-            finally
-            {
-                Facade.Vwt = null;
-                listener.Stop();
             }
         }
     }

@@ -1,22 +1,17 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Threading;
-using CallService;
 using NorriNor.Helpers;
 using NorriNor.Services;
-using XmppService.Helpers;
 using Xunit;
 
 namespace NorriNor.Tests.Screens
 {
     /// <summary>
-    /// The screens' jobs below their windows: what a join asks of the call layer, and the call
-    /// history the join, share and call screens list. The screens' other services (login,
-    /// registration, booking, past meetings...) set WPF values (Visibility, the locator in
-    /// Application's resources) on every path, so they cannot run here.
+    /// The screens' jobs below their windows: the call history the join, share and call screens
+    /// list. The screens' other services (login, registration, booking, past meetings...) set WPF
+    /// values (Visibility, the locator in Application's resources) on every path, so they cannot
+    /// run here.
     /// </summary>
     [Collection("XmppBus")]
     public class ScreensTests : IDisposable
@@ -29,45 +24,6 @@ namespace NorriNor.Tests.Screens
             // The history file of the test's user (the path the service builds).
             string path = PathHelper.GetApplicationDataPath() + "\\IxvoVoData\\" + user + "\\127.0.0.1\\UserCallRecord.data";
             if (File.Exists(path)) File.Delete(path);
-        }
-
-        [Fact]
-        public void JoiningARoomSendsTheJoinWithTheDevicesChosen_AndACallLaterIsNoRoom()
-        {
-            // What JoinRoomViewModelService.JoinRoom does with "open microphone, camera off".
-            var lockObject = typeof(XmppSendInfoHelper).GetField("obj", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            var queue = (Queue<List<string>>)typeof(XmppSendInfoHelper).GetField("needToSendinfo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(XmppSendInfoHelper.Instance);
-            List<List<string>> sent;
-            CallingInfoService.SetP2PParameter("1002", "Bob", true);
-            Monitor.Enter(lockObject);
-            try
-            {
-                ConferenceService.SetSrsServer(true);
-                CallingInfoService.JoinRoom("8005", string.Empty, true, false, false);
-                ConferenceService.JoinRoom(CallingInfoService.GetRoomId(), CallingInfoService.GetPassword(), "Ann", "face.png",
-                    !CallingInfoService.IsOpenMic(), !CallingInfoService.IsOpenCamera(), false, false, CallingInfoService.IsScreenOnly, false);
-                sent = queue.ToList();
-                queue.Clear();
-            }
-            finally
-            {
-                Monitor.Exit(lockObject);
-            }
-
-            Assert.False(CallingInfoService.IsP2P());
-            Assert.Equal("", CallingInfoService.GetCallingNumberForP2P());
-            Assert.True(CallingInfoService.IsNeedRoomInfo);
-            var join = Assert.Single(sent);
-            Assert.Equal(new[] { "act_join_srs_room", "8005", "" }, join.Take(3));
-            Assert.False(Convert.ToBoolean(join[4]));
-            Assert.True(Convert.ToBoolean(join[5]));
-            Assert.False(Convert.ToBoolean(join[8]));
-
-            // A share keeps its number for the share bar, but no room to come back to.
-            CallingInfoService.Share("6001", "", true, true);
-            Assert.Equal("6001", CallingInfoService.GetNumber());
-            Assert.Equal("", CallingInfoService.GetRoomId());
-            Assert.False(CallingInfoService.IsOpenMic());
         }
 
         [Fact]

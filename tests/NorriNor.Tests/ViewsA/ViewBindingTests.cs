@@ -9,9 +9,9 @@ using Xunit;
 namespace NorriNor.Tests.ViewsA
 {
     /// <summary>
-    /// The views of the account, settings and dialog screens, read as XAML: WPF drops a binding
-    /// whose name matches nothing without a word, which leaves a button or a field dead, and shows
-    /// nothing for a text key that no dictionary holds.
+    /// The views read as XAML: WPF drops a binding whose name matches nothing without a word, which
+    /// leaves a button or a field dead (checked for the account, settings and dialog screens), and
+    /// shows nothing for a text key that no dictionary holds (checked for every view).
     /// </summary>
     public class ViewBindingTests
     {
@@ -92,10 +92,10 @@ namespace NorriNor.Tests.ViewsA
         {
             var app = AppFolder();
             var keys = new HashSet<string>();
-            foreach (var view in RegisteredViews(app))
-                foreach (Match m in Regex.Matches(File.ReadAllText(Path.Combine(app, "src", "Views", view + ".xaml")), @"\{DynamicResource (\S+?)\}"))
+            foreach (var view in Directory.GetFiles(Path.Combine(app, "src", "Views"), "*.xaml", SearchOption.AllDirectories))
+                foreach (Match m in Regex.Matches(File.ReadAllText(view), @"\{DynamicResource (\S+?)\}"))
                     keys.Add(m.Groups[1].Value);
-            Assert.True(keys.Count > 50);
+            Assert.Contains("MainView_JoinMeeting", keys);
 
             foreach (var file in Directory.GetFiles(Path.Combine(app, "Lang"), "*.xaml"))
             {
