@@ -1700,6 +1700,7 @@ namespace NorriNor.ViewModels
                 };
 
                 HostElement = whiteBoardHost;
+                CommentsVisibility = Visibility.Visible;
                 VideoViewModelService.AddWinEventHook();
                 _flutterSharp = new FlutterSharp.Framework.FlutterSharp(HostElement);
                 var task = _flutterSharp.LaunchWithTools(onStartUp: CreateToolsUnderFlutter);

@@ -1,4 +1,5 @@
 using AForge.Video.DirectShow;
+using Controls.WhiteBoard;
 using FlutterSharp.Framework.Services;
 using MToolKit.MVVM.Framework;
 using System;
@@ -85,7 +86,14 @@ namespace NorriNor.ViewModels
                         return;
                     HostElement = new WindowsFormsHost { Width = size[0], Height = size[1] };
                     _flutterSharp = new FlutterSharp.Framework.FlutterSharp(HostElement);
-                    WindowHelper.CreateWhiteBoardTask(_flutterSharp, () => WindowHelper.CreateToolsUnderFlutter(_flutterSharp)).Start();
+                    WindowHelper.CreateWhiteBoardTask(_flutterSharp, () =>
+                    {
+                        WindowHelper.CreateToolsUnderFlutter(_flutterSharp);
+                        // The engine joins the session it draws for, as the meeting whiteboard's does
+                        // (WhiteBoardHost.ConnectIM), but only this engine is told.
+                        IxvovoPlugin plugin = _flutterSharp.Container.GetExportedValues<FlutterPlugin>().FirstOrDefault(p => p.Name == "IxvovoPlugin") as IxvovoPlugin;
+                        plugin?.CallFlutter(nameof(WhiteBoardHost.ConnectIM), WhiteBoardHost.Session(ownerMzNumber, sid, nickName, mzNumber, roleType, allowOther, showNickName));
+                    }).Start();
                 }));
             });
 

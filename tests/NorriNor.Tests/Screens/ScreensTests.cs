@@ -1,14 +1,20 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using System.ComponentModel.Composition.Hosting;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using CallService;
+using FlutterSharp.Framework.Services;
 using NorriNor.Helpers;
 using NorriNor.Services;
+using NorriNor.ViewModels.WhiteBoard;
 using XmppService.Helpers;
 using Xunit;
+using FlutterSharpEngine = FlutterSharp.Framework.FlutterSharp;
 
 namespace NorriNor.Tests.Screens
 {
@@ -96,6 +102,34 @@ namespace NorriNor.Tests.Screens
             CallRecordDPLService.ReadCallRead(user, Server);
             Assert.Empty(CallRecordDPLService.GetRecordsByType("Conference"));
             Assert.Equal("Bob", CallRecordDPLService.GetLastRecord("VideoCall").Name);
+        }
+
+        [Fact]
+        public void TheEnginesUndoRedoAndClearReportsChangeTheOpenToolBar()
+        {
+            // A started engine (its surface is WPF, so it is not built here) with its plug-in,
+            // which WindowHelper joins to the app's bus once the engine runs.
+            var plugin = new IxvovoPlugin();
+            var container = new CompositionContainer();
+            container.ComposeExportedValue<FlutterPlugin>(plugin);
+            var engine = (FlutterSharpEngine)RuntimeHelpers.GetUninitializedObject(typeof(FlutterSharpEngine));
+            typeof(FlutterSharpEngine).GetField("<Container>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(engine, container);
+            WindowHelper.CreateToolsUnderFlutter(engine);
+            var flutterCalls = (Action<string, object>)typeof(IxvovoPlugin).GetField("FlutterCalled", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(plugin);
+
+            var bar = new WhiteBoardBarViewModel(true, true, false, false, false, false);
+            var changed = new List<string>();
+            bar.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
+            // A stroke drawn, then undone.
+            flutterCalls("UndoEnable", true);
+            flutterCalls("ClearEnable", true);
+            flutterCalls("RedoEnable", true);
+            flutterCalls("UndoEnable", false);
+
+            Assert.False(bar.UndoEnable);
+            Assert.True(bar.RedoEnable);
+            Assert.True(bar.ClearEnable);
+            Assert.Equal(new[] { "UndoEnable", "ClearEnable", "RedoEnable", "UndoEnable" }, changed);
         }
     }
 }

@@ -40,17 +40,26 @@ namespace Controls.WhiteBoard
             EventAggregator<WhiteBoardArg>.Instance.Publish(nameof(Sync_Way.Push), new WhiteBoardArg
             {
                 Type = nameof(ConnectIM),
-                Message = new Dictionary<string, object>
-                {
-                    { nameof(ownerMzNumber), ownerMzNumber },
-                    { nameof(sid), sid },
-                    { nameof(nickName), nickName },
-                    { nameof(mzNumber), mzNumber },
-                    { nameof(roleType), roleType },
-                    { nameof(allowOther), allowOther },
-                    { nameof(showNickName), showNickName },
-                }
+                Message = Session(ownerMzNumber, sid, nickName, mzNumber, roleType, allowOther, showNickName)
             });
+        }
+
+        /// <summary>
+        /// The whiteboard session as the engine's "ConnectIM" takes it; the annotation of a shared
+        /// screen (WhiteBoardViewModel) sends its engine the same.
+        /// </summary>
+        public static Dictionary<string, object> Session(string ownerMzNumber, string sid, string nickName, string mzNumber, int roleType, bool allowOther, bool showNickName)
+        {
+            return new Dictionary<string, object>
+            {
+                { nameof(ownerMzNumber), ownerMzNumber },
+                { nameof(sid), sid },
+                { nameof(nickName), nickName },
+                { nameof(mzNumber), mzNumber },
+                { nameof(roleType), roleType },
+                { nameof(allowOther), allowOther },
+                { nameof(showNickName), showNickName },
+            };
         }
 
         /// <summary>

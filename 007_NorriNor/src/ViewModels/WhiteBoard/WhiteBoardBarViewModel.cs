@@ -5,12 +5,16 @@ using NorriNor.EventHandlers;
 namespace NorriNor.ViewModels.WhiteBoard
 {
     /// <summary>
-    /// The whiteboard and annotation tool bar. It shows the state the meeting screen keeps (dark
-    /// background, owner, and whether undo, redo and clear can be used) and pushes each tool to
-    /// the drawing engine as a whiteboard message, such as "tool_undo".
+    /// The whiteboard and annotation tool bar. It starts from the state its opener keeps (dark
+    /// background, owner, and whether undo, redo and clear can be used), follows the engine's
+    /// reports of them, and pushes each tool to the drawing engine as a whiteboard message, such
+    /// as "tool_undo".
     /// </summary>
     public class WhiteBoardBarViewModel : BaseViewModel
     {
+        private static WhiteBoardBarViewModel current;
+        private bool isDarkMode, undoEnable, redoEnable, clearEnable;
+
         public WhiteBoardBarViewModel(bool isDarkMode, bool isOwner, bool undoEnable, bool redoEnable, bool clearEnable, bool isWhiteBoard)
         {
             IsDarkMode = isDarkMode;
@@ -19,17 +23,23 @@ namespace NorriNor.ViewModels.WhiteBoard
             RedoEnable = redoEnable;
             ClearEnable = clearEnable;
             IsWhiteBoard = isWhiteBoard;
+            // One bar is open at a time: the newest model takes the engine's reports over from
+            // the one before.
+            if (current != null)
+                EventAggregator<WhiteBoardArg>.Instance.Event -= current.WhiteBoardHandle;
+            current = this;
+            EventAggregator<WhiteBoardArg>.Instance.Event += WhiteBoardHandle;
         }
 
-        public bool IsDarkMode { get; private set; }
+        public bool IsDarkMode { get => isDarkMode; private set { isDarkMode = value; RaisePropertyChanged("IsDarkMode"); } }
 
         public bool IsOwner { get; }
 
-        public bool UndoEnable { get; }
+        public bool UndoEnable { get => undoEnable; private set { undoEnable = value; RaisePropertyChanged("UndoEnable"); } }
 
-        public bool RedoEnable { get; }
+        public bool RedoEnable { get => redoEnable; private set { redoEnable = value; RaisePropertyChanged("RedoEnable"); } }
 
-        public bool ClearEnable { get; }
+        public bool ClearEnable { get => clearEnable; private set { clearEnable = value; RaisePropertyChanged("ClearEnable"); } }
 
         /// <summary>
         /// A whiteboard of the meeting, not the annotation of a shared screen.
@@ -58,7 +68,6 @@ namespace NorriNor.ViewModels.WhiteBoard
             BgColorCommand = new DelegateCommand<object>(_ =>
             {
                 IsDarkMode = !IsDarkMode;
-                RaisePropertyChanged("IsDarkMode");
                 Push("BgColorChange", IsDarkMode);
             });
             CloseCommand = new DelegateCommand<object>(_ => Push("CloseCommentsBar", null));
@@ -67,6 +76,31 @@ namespace NorriNor.ViewModels.WhiteBoard
         private static void Push(string type, object message)
         {
             EventAggregator<WhiteBoardArg>.Instance.Publish(nameof(Sync_Way.Push), new WhiteBoardArg { Type = type, Message = message });
+        }
+
+        /// <summary>
+        /// The engine's reports ("Receive"): whether undo, redo and clear can be used, and the
+        /// background a member chose. A report that is not a bool changes nothing.
+        /// </summary>
+        private void WhiteBoardHandle(object sender, WhiteBoardArg arg)
+        {
+            if (sender as string != nameof(Sync_Way.Receive) || !(arg.Message is bool value))
+                return;
+            switch (arg.Type)
+            {
+                case "UndoEnable":
+                    UndoEnable = value;
+                    break;
+                case "RedoEnable":
+                    RedoEnable = value;
+                    break;
+                case "ClearEnable":
+                    ClearEnable = value;
+                    break;
+                case "BgColorChange":
+                    IsDarkMode = value;
+                    break;
+            }
         }
 
         protected override void RegisterLanguageHandle()
