@@ -2,11 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Threading.Tasks;
 using CallService;
 using CallService.DAL;
 using CallService.EventArgs;
+using CallService.Model;
+using CallService.ServiceHelper;
 using NorriNor.Tests.XmppService;
 using XmppService.CallBackService;
 using XmppService.EventArgs;
@@ -68,26 +71,37 @@ namespace NorriNor.Tests.CallService
             Assert.Equal("Up", e.DiffVersion);
         }
 
-        [Fact]
-        public void JoinRoomQueuesTheSrsJoinWithTheItemsTheSenderReads()
+        /// <summary>
+        /// What an action queues for XmppService's sender. The send queue's lock is held, so the
+        /// sender thread cannot take the message to the native library while it is checked and
+        /// taken back out.
+        /// </summary>
+        private static List<List<string>> Queued(Action action)
         {
-            // The send queue's lock is held, so the sender thread cannot take the message to the
-            // native library while it is checked and taken back out.
             var lockObject = typeof(XmppSendInfoHelper).GetField("obj", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             var queue = (Queue<List<string>>)typeof(XmppSendInfoHelper).GetField("needToSendinfo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(XmppSendInfoHelper.Instance);
-            List<List<string>> sent;
             Monitor.Enter(lockObject);
             try
             {
-                ConferenceService.SetSrsServer(true);
-                ConferenceService.JoinRoom("8003", "pw", "Ann", "face.png", true, false, false, false, true, false);
-                sent = queue.ToList();
+                action();
+                var sent = queue.ToList();
                 queue.Clear();
+                return sent;
             }
             finally
             {
                 Monitor.Exit(lockObject);
             }
+        }
+
+        [Fact]
+        public void JoinRoomQueuesTheSrsJoinWithTheItemsTheSenderReads()
+        {
+            var sent = Queued(() =>
+            {
+                ConferenceService.SetSrsServer(true);
+                ConferenceService.JoinRoom("8003", "pw", "Ann", "face.png", true, false, false, false, true, false);
+            });
 
             var join = Assert.Single(sent);
             Assert.Equal(10, join.Count);
@@ -100,6 +114,71 @@ namespace NorriNor.Tests.CallService
             Assert.False(Convert.ToBoolean(join[9]));
             Assert.True(XmppSendInfoHelper.Instance.IsConference);
             Assert.True(CommonData.Instance.IsConference);
+        }
+
+        // The media library's callbacks, called as it calls them for a peer connection.
+        [Fact]
+        public void OutgoingCallOfferAndCandidateQueueSessionInitiateAndTransportAdd()
+        {
+            CommonData.Instance.IsConference = false;
+            ShareData.Instance.IsVideoCallShare = false;
+            var sent = Queued(() =>
+            {
+                MediaCallBackHelper.localSdp(7, "offer", "v=0 call");
+                MediaCallBackHelper.iceCandidate(7, "candidate:1 1 udp 1 10.0.0.1 5000 typ host", 0, "audio");
+            });
+
+            Assert.Equal(2, sent.Count);
+            // The sender keeps list[3] as the session id that candidates and hang-up go out with.
+            Assert.Equal(new[] { "session-initiate", "offer", "v=0 call" }, sent[0].Take(3));
+            Assert.Equal(4, sent[0].Count);
+            Assert.False(string.IsNullOrEmpty(sent[0][3]));
+            Assert.Equal(new[] { "transport-add", "candidate:1 1 udp 1 10.0.0.1 5000 typ host", "0", "audio" }, sent[1]);
+        }
+
+        [Fact]
+        public void MeetingOfferQueuesTheConferenceSessionInitiateWithTheRoom()
+        {
+            CommonData.Instance.IsConference = true;
+            ConferenceData.Instance.Roominfo = new RoomInfoModel { Result = true, RoomId = "8004" };
+            var peer = new ConferenceData.PeerconnectionInfo { PeerConnectionId = 41, PeerNumber = "1001" };
+            ConferenceData.Instance.PeerConnectionInfoList.Add(peer);
+            try
+            {
+                var sent = Queued(() => MediaCallBackHelper.localSdp(41, "offer", "v=0 room"));
+
+                // [action, sdp type, sdp, -, peer, number, room]
+                Assert.Equal(new[] { "session-initiate", "offer", "v=0 room", "", "1001", "1001", "8004" }, Assert.Single(sent));
+            }
+            finally
+            {
+                ConferenceData.Instance.PeerConnectionInfoList.Remove(peer);
+            }
+        }
+
+        [Fact]
+        public async Task ArgbFramePublishesACopyWithItsNumberAndSize()
+        {
+            var pixels = new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 };
+            IntPtr native = Marshal.AllocHGlobal(pixels.Length);
+            Marshal.Copy(pixels, 0, native, pixels.Length);
+            try
+            {
+                var e = await XmppCallbackTests.Next<VideoPreviewARGBEventArg>(x => x.Number == "1002",
+                    () => MediaCallBackHelper.argbFrame(7, "1002", native, 8, 2, 1, 90));
+
+                Assert.Equal((8, 2, 1), (e.Size_argb, e.Width, e.Height));
+                // The subscriber owns the copy and frees it.
+                var copied = new byte[8];
+                Marshal.Copy(e.Data_argb, copied, 0, 8);
+                Marshal.FreeHGlobal(e.Data_argb);
+                Assert.NotEqual(native, e.Data_argb);
+                Assert.Equal(pixels, copied);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(native);
+            }
         }
     }
 }
