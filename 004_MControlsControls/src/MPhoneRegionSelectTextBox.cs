@@ -166,13 +166,9 @@ namespace MControls.Controls
             set { SetValue(SelectedNoProperty, value); }
         }
 
-        /// <summary>
-        /// The null default does not match the bool type, and DependencyProperty registration
-        /// rejects a default value of the wrong type.
-        /// </summary>
         public static readonly DependencyProperty IsEnLanguageProperty =
             DependencyProperty.Register("IsEnLanguage", typeof(bool),
-                typeof(MPhoneRegionSelectTextBox), new PropertyMetadata(null));
+                typeof(MPhoneRegionSelectTextBox), new PropertyMetadata(false));
 
         public bool IsEnLanguage
         {

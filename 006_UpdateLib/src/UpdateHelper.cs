@@ -19,7 +19,7 @@ namespace UpdateLib
         /// <summary>
         /// 复制文件到临时更新文件夹下
         /// </summary>
-        private static List<string> updateFiles = new List<string> { "MToolKit.MVVM.dll", "Newtonsoft.Json.dll", "System.Net.Http.dll", "System.Windows.Interactivity.dll", "Update.exe", "UpdateLib.dll","UpdateSetting.xml" };
+        private static List<string> updateFiles = new List<string> { "MToolKit.MVVM.dll", "Newtonsoft.Json.dll", "System.Windows.Interactivity.dll", "Update.exe", "UpdateLib.dll","UpdateSetting.xml" };
 
         private static List<string> updateDirs = new List<string> { "Global" };
 

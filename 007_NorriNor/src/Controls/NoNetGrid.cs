@@ -246,6 +246,17 @@ namespace NorriNor.Controls
             }
         }
 
+        /// <summary>
+        /// 关闭提示窗口时停止计时器
+        /// </summary>
+        public static void StopTimer()
+        {
+            ConnectTimer.Stop();
+            Ftimer.Stop();
+            ConnectTimerIsStarted = false;
+            FtimerIsStarted = false;
+        }
+
 
         private void UserControl_MouseEnter(object sender, MouseEventArgs e)
         {

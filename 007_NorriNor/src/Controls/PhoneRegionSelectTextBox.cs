@@ -54,7 +54,7 @@ namespace NorriNor.Controls
             }
         }
 
-        public static readonly DependencyProperty IsEnLanguageProperty = DependencyProperty.Register("IsEnLanguage", typeof(bool), typeof(PhoneRegionSelectTextBox), new PropertyMetadata(null));
+        public static readonly DependencyProperty IsEnLanguageProperty = DependencyProperty.Register("IsEnLanguage", typeof(bool), typeof(PhoneRegionSelectTextBox), new PropertyMetadata(false));
         public bool IsEnLanguage
         {
             get

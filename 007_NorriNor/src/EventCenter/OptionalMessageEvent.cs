@@ -221,9 +221,9 @@ namespace NorriNor.EventCenter
                         }
                     }
 
-                    // A list with exactly one slot skips the avatar lookup, the pool update, the
-                    // rebind and the save.
-                    if (strNumber.Length != 1 && strNumber[0] != "#")
+                    // A list whose only entry is "#" (skipped above) skips the avatar lookup, the
+                    // pool update, the rebind and the save.
+                    if (strNumber.Length != 1 || strNumber[0] != null)
                     {
                         // The batch endpoint is set by the system-config message, which may arrive
                         // later. The loop waits up to 5 × 300 ms = 1.5 s for it. Once the endpoint
@@ -271,8 +271,9 @@ namespace NorriNor.EventCenter
                         }
 
                         ContactPoolModel.GetInstance().SetAllContact(collection);
-                        // The pool's full list is the freshly built collection. Its display items
-                        // come from the existing vm.ContactCollection.
+                        // The freshly built collection is both the pool's full list and the list
+                        // that adds, deletes and updates work on.
+                        vm.ContactCollection = collection;
                         ContactPoolModel.GetInstance().SetDisplayContactItems(vm.ContactCollection);
                         // 对集合按照字母排序
                         vm.BindingContact = MainViewModelService.GetShowCollction(collection);

@@ -58,6 +58,7 @@ namespace NorriNor.Helpers
             var workArea = SystemParameters.WorkArea;
             form.Left = workArea.Right - form.Width;
             form.Top = workArea.Bottom - form.Height;
+            form.Closed += (s, e) => NoNetGrid.StopTimer();
             form.Show();
             NoNetGrid.StartTimer();
         }

@@ -88,6 +88,21 @@ namespace NorriNor.Tests.Languages
         }
 
         [Fact]
+        public void TheInviteScreensContactGroup_IsNamedByTheZhCnAndEnUsTextOfMainView_PersonalAddrBook()
+        {
+            // ConferenceInviteViewModelService lists the contact group whose name contains one of these.
+            var source = File.ReadAllText(Path.Combine(AppFolder, "src", "ViewModels", "Services", "ConferenceInviteViewModelService.cs"));
+            var names = Regex.Matches(source, @"contacts\.Name\.Contains\(""([^""]+)""\)").Select(m => m.Groups[1].Value).ToList();
+            Assert.NotEmpty(names);
+            foreach (var lang in new[] { "zh-cn", "en-us" })
+            {
+                var text = XDocument.Load(Path.Combine(AppFolder, "Lang", lang + ".xaml")).Root.Elements()
+                    .Single(e => (string)e.Attribute(Xaml + "Key") == "MainView_PersonalAddrBook").Value;
+                Assert.Contains(names, name => text.Contains(name));
+            }
+        }
+
+        [Fact]
         public void LanguageHelper_ReadsTheShippedPackages_WithEveryKeyTheCodeReads()
         {
             var languages = OfferedLanguages();

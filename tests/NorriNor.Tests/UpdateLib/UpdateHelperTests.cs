@@ -35,6 +35,28 @@ namespace NorriNor.Tests.UpdateLib
         }
 
         [Fact]
+        public void RunUpdateAppCopiesTheFilesItListsIntoTheUpdateFolder()
+        {
+            using var server = new LocalHttpServer(request => (200, "{\"ver\":\"2.0.0\"}"));
+            var dir = NewFolder();
+            string setting = "<UpdateSetting><UpdateUrl>" + server.Address + "/upgrade?app=pc</UpdateUrl><Scope>2</Scope></UpdateSetting>";
+            File.WriteAllText(dir + UpdateHelper.UpdateSettingPath, setting);
+            File.WriteAllText(Path.Combine(dir, "UpdateSetting.xml"), setting);
+            File.WriteAllText(Path.Combine(dir, "Update.exe"), "");
+            // The libraries as a build puts them beside the program.
+            var libraries = new[] { "MToolKit.MVVM.dll", "Newtonsoft.Json.dll", "System.Windows.Interactivity.dll", "UpdateLib.dll" };
+            foreach (var dll in libraries)
+                File.Copy(Path.Combine(AppContext.BaseDirectory, dll), Path.Combine(dir, dll));
+            Assert.True(UpdateHelper.CheckUpdateStatus(null, "pc", "IxvoVo", "1.2.3", dir));
+
+            // The empty Update.exe here is no program: only starting it fails.
+            Record.Exception(() => UpdateHelper.RunUpdateApp("en-us"));
+
+            Assert.Equal(libraries.Append("Update.exe").Append("UpdateSetting.xml").OrderBy(n => n),
+                Directory.GetFiles(Path.Combine(dir, "update")).Select(Path.GetFileName).OrderBy(n => n));
+        }
+
+        [Fact]
         public async Task DownLoadFileWritesTheFileAndReportsProgressAndCompletion()
         {
             string package = new string('x', 100000);

@@ -60,7 +60,7 @@ namespace NorriNor.Controls.Base
         private int countdown = 60;
         /// <summary>
         /// Last accepted input, so re-validating the same value does not reset a running countdown;
-        /// cleared when the input becomes empty.
+        /// cleared when the input becomes empty or the countdown stops.
         /// </summary>
         private string previousValidNumber = "";
         /// <summary>
@@ -209,8 +209,9 @@ namespace NorriNor.Controls.Base
             timer.Stop();
             countdown = 60;
             isTiming = false;
-            // Re-validates to decide IsEnabled; the unchanged previousValidNumber means the button
-            // is not re-enabled by the match branch, so only a differing value re-enables it.
+            // Re-validates to decide IsEnabled; with previousValidNumber cleared, a valid value
+            // re-enables the button.
+            previousValidNumber = string.Empty;
             ValidateInputString(ValidString);
         }
 

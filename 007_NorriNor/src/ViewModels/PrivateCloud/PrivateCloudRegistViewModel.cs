@@ -97,6 +97,13 @@ namespace NorriNor.ViewModels.PrivateCloud
                 UserNameText = 
                  NickNameText = String.Empty;
 
+                string url = SoftwareInfoModel.Instance.GetSysConfigUrl;
+                if (!url.Contains("http://"))
+                {
+                    url = "http://" + url;
+                }
+                Useragreement = new Uri(url + "/protocol/user-agreement.html");
+                Privicypolicy = new Uri(url + "/protocol/privacy-policy.html");
             });
 
             GoBackCommand = new DelegateCommand<object>(obj =>
@@ -105,6 +112,11 @@ namespace NorriNor.ViewModels.PrivateCloud
               });
 
             NextStepCommand = new DelegateCommand<object>(nextStep);
+
+            UserAgreementCommand = PrivicyCommand = new DelegateCommand<object>(obj =>
+              {
+                  if (obj is System.Windows.Documents.Hyperlink hyperlink) System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(hyperlink.NavigateUri.AbsoluteUri) { UseShellExecute = true });
+              });
         }
 
         

@@ -109,6 +109,9 @@ namespace NorriNor.ViewModels.Services
             #region 其他项
             vm.AutoAdjustMic = UserInfoDPLService.GetCurrentInfoModel().IsAutoAdjustMic;
             vm.IsMicNoiseCancellation = UserInfoDPLService.GetCurrentInfoModel().IsMicNoiseCancellation;
+            // With no device found, a list never shown before is the empty one fetched above.
+            vm.AudioMicrophonesCollection ??= microPhoneCollection;
+            vm.AudioSpeakersCollection ??= audioCollection;
             // The flags and placeholders are set on the UI thread, since these collections may be
             // bound to the view.
             System.Windows.Application.Current.Dispatcher.Invoke(() =>

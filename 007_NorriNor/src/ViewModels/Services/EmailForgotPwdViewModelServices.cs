@@ -165,7 +165,7 @@ namespace NorriNor.ViewModels.Services
                 viewModel.AuthCodeTimer = null;
             }
             viewModel.AuthCode = "";
-            viewModel.CanGetVerification = false;
+            viewModel.CanGetVerification = true;
             viewModel.Token = "";
             ViewModelLocator.GetInstance().LoginVM.SelectUctrol = Helpers.WindowOprHelper.GetUserControl("ForgotPasswordView");
         }
