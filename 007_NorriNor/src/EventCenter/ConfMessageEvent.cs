@@ -51,7 +51,11 @@ namespace NorriNor.EventCenter
             if (result == null || !result.Result)
                 return true;
             if (ViewModelLocator.GetInstance().JoiningRoomVm.IsCancel)
+            {
+                // The leave queued at the cancel went nowhere (no room yet); the room is known now.
+                ConferenceService.LeaveConference();
                 return false;
+            }
 
             var opened = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
             lock (waits)
@@ -94,7 +98,10 @@ namespace NorriNor.EventCenter
                 switch (arg.MessageType)
                 {
                     case ConferenceMessageEnum.JoinroomResult:
-                        JoinRoomFailed(JsonConvert.DeserializeObject<JoinRoomResultModel>(content));
+                        var joined = JsonConvert.DeserializeObject<JoinRoomResultModel>(content);
+                        JoinRoomFailed(joined);
+                        // CallService keeps the room before this: the members' streams are asked for in it.
+                        if (joined?.Result == true) Refresh(ViewModelLocator.GetInstance().VideoVM);
                         break;
                     case ConferenceMessageEnum.ReconnectRoom:
                         Reconnected(JsonConvert.DeserializeObject<JoinRoomResultModel>(content));
@@ -205,8 +212,8 @@ namespace NorriNor.EventCenter
             VideoViewModelService.sessionId = vm.Sid;
             vm.IsHaveHostAccess = vm.RoomInfo.IsHostAccess;
             vm.InviteIsEnabled = !result.JoinLock;
-            if (int.TryParse(result.ChatPermission, out int level))
-                vm.ChatPermissionLevel = level;
+            ApplyChatPermission(vm, result.ChatPermission);
+            vm.MemberStates = MemberNetStateManager.Instance.GetMemberStates();
 
             vm.MemberShowInfo.Clear();
             foreach (var info in result.MemberInfo ?? new List<ConfMemberInfo>())
@@ -284,6 +291,10 @@ namespace NorriNor.EventCenter
                     return ResourceHelper.LoadLanFromKey("ConfManage_LockConf");
                 case "serverError":
                     return ResourceHelper.LoadLanFromKey("Common_ServerErr");
+                case "version_mismatch" when diffVersion == "Up":
+                    return ResourceHelper.LoadLanFromKey("JoinErr_JoinErr_RoomExpiredUp");
+                case "version_mismatch" when diffVersion == "Down":
+                    return ResourceHelper.LoadLanFromKey("JoinErr_JoinErr_RoomExpiredDown");
                 default:
                     return ResourceHelper.LoadLanFromKey("VideoView_NetErrAndTryAgainTip");
             }
@@ -438,8 +449,7 @@ namespace NorriNor.EventCenter
                     MemberShareChanged(vm, JsonConvert.DeserializeObject<SendMemberShareModel>(content));
                     break;
                 case RoomStateChangedEnum.ChatPermissionChanged:
-                    if (int.TryParse(content, out int level))
-                        vm.ChatPermissionLevel = level;
+                    ApplyChatPermission(vm, content);
                     break;
                 case RoomStateChangedEnum.MemberChat:
                     var chat = JsonConvert.DeserializeObject<RecvChatMsgModel>(content);
@@ -558,6 +568,17 @@ namespace NorriNor.EventCenter
             if (self != null) self.IsCloseMic = true;
         }
 
+        /// <summary>
+        /// The server's rule ("free", "public_only", "private_host_only", "no_chatting") sets the
+        /// chat's level; without host access the chat takes its limits.
+        /// </summary>
+        private static void ApplyChatPermission(VideoViewModel vm, string rule)
+        {
+            ViewModelLocator.GetInstance().ConferenceChatVM.ChatPermissionListChanged(rule);
+            if (!vm.RoomInfo.IsHostAccess)
+                ViewModelLocator.GetInstance().ConferenceChatVM.LostHostAccess();
+        }
+
         private static bool ToBool(string value)
         {
             return bool.TryParse(value, out bool result) ? result : value == "1";
@@ -622,8 +643,10 @@ namespace NorriNor.EventCenter
                 bool bySelf = vm.IsSelfCloseRoom;
                 vm.RequireCloseConfirmation = false;
                 WindowOprHelper.CloseWindow("VideoView");
-                if (!bySelf)
-                    WindowOprHelper.CreateWindow("ConferenceOverView");
+                if (bySelf) return;
+                ViewModelLocator.GetInstance().ConferenceOverVm.MainTitle = ResourceHelper.LoadLanFromKey("CallIncoming_ConferenceDisban");
+                ViewModelLocator.GetInstance().ConferenceOverVm.Tip = string.Empty;
+                WindowOprHelper.CreateWindow("ConferenceOverView");
             });
         }
 

@@ -2133,6 +2133,7 @@ namespace NorriNor.ViewModels
                 EventAggregator<PullStreamNumberArg>.Instance.Event += PullStreamNumberHandle;
                 EventAggregator<ExitShareEventArg>.Instance.Event += ExitShareEventArgHandle;
                 EventAggregator<DisplayModeChangedEventArgs>.Instance.Event += DisplayModeChanged;
+                EventAggregator<VideoViewQuitEventArg>.Instance.Event += VideoViewQuit;
             });
             WinClosedCommand = new DelegateCommand<object>(WinClosed);
             ClosedCommand = new DelegateCommand<object>(Closed);
@@ -2257,6 +2258,7 @@ namespace NorriNor.ViewModels
             EventAggregator<PullStreamNumberArg>.Instance.Event -= PullStreamNumberHandle;
             EventAggregator<ExitShareEventArg>.Instance.Event -= ExitShareEventArgHandle;
             EventAggregator<DisplayModeChangedEventArgs>.Instance.Event -= DisplayModeChanged;
+            EventAggregator<VideoViewQuitEventArg>.Instance.Event -= VideoViewQuit;
             CloseOtherWin();
             VideoViewModelService.ClearData(ViewModelLocator.GetInstance().VideoVM);
             VideoViewModelService.Sleep();
@@ -2431,6 +2433,16 @@ namespace NorriNor.ViewModels
             {
                 WindowOprHelper.CloseWindow("VideoView");
             });
+        }
+
+        /// <summary>
+        /// Removed from the room (one's own row in the member list) or logged out: the window
+        /// closes without the prompt, and WinClosed leaves the meeting.
+        /// </summary>
+        private void VideoViewQuit(object arg1, VideoViewQuitEventArg args)
+        {
+            RequireCloseConfirmation = false;
+            Application.Current.Dispatcher.Invoke(() => WindowOprHelper.CloseWindow("VideoView"));
         }
 
         private void CloseCoHostControl(object obj)
@@ -2717,6 +2729,9 @@ namespace NorriNor.ViewModels
             {
                 mode = value;
                 RaisePropertyChanged("Mode");
+                // One member large (with the strip) in SizeChart, tiles in every other layout.
+                ConferenceGridVisibility = value == VideoStyleEnum.SizeChart ? Visibility.Visible : Visibility.Collapsed;
+                CustomGridVisibility = value == VideoStyleEnum.SizeChart ? Visibility.Collapsed : Visibility.Visible;
             }
         }
         /// <summary>

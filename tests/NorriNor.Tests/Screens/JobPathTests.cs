@@ -4,7 +4,10 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
+using CallService;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NorriNor.Consts;
@@ -19,10 +22,12 @@ using NorriNor.Tests.IxbeTor;
 using RendaLia.Helpers;
 using XmppService.CallBackService;
 using XmppService.EventArgs;
+using XmppService.Helpers;
 using XmppService.XmppEnum;
 using Xunit;
 using AppApi = NorriNor.Services.RendaLia;
 using Bus = NorriNor.Tests.XmppService.XmppCallbackTests;
+using XmppRoom = XmppService.DAL.ConferenceData;
 
 namespace NorriNor.Tests.Screens
 {
@@ -205,6 +210,71 @@ namespace NorriNor.Tests.Screens
                 if (Directory.Exists(folder))
                     Directory.Delete(folder, true);
             }
+        }
+
+        /// <summary>The server's answer to a join of room (room_status as given).</summary>
+        private static string JoinReply(string room, string status)
+        {
+            return "{\"return_code\":true,\"roomId\":\"" + room + "\",\"roomInfo\":{\"room_status\":{\"roomId\":\"" + room + "\"" + status
+                + "},\"participants_exist\":[]},\"myself_info\":{\"number\":\"1001\",\"nickName\":\"Ann\"}}";
+        }
+
+        [Fact]
+        public async Task TheHostsChatRulesReachTheMeetingScreenAsTheRulesTheChatSwitchesOn()
+        {
+            var joined = await Bus.Next<ConferenceMessageEventArg>(e => e.MessageType == ConferenceMessageEnum.JoinroomResult,
+                () => OnXmppRecvConInfoCallback.confInfo("answer_join_srs_room", "8007", JoinReply("8007", ",\"chatPermission\":\"free\"")));
+            Assert.Equal("free", (string)JObject.Parse((string)joined.Content)["ChatPermission"]);
+
+            foreach (var rule in new[] { "no_chatting", "public_only" })
+            {
+                var e = await Bus.Next<ConferenceMessageEventArg>(x => x.MessageType == ConferenceMessageEnum.RoomStateChange && ((string)x.Content).Contains(rule),
+                    () => OnXmppRecvConInfoCallback.confInfo("msg_room_srs_status", "8007",
+                        "{\"chg_reason\":\"room_chg_chat_srs_permission\",\"room_status\":{\"roomId\":\"8007\",\"chatPermission\":\"" + rule + "\"}}"));
+                // What ConfMessageEvent reads and hands to ConferenceChatViewModel.ChatPermissionListChanged,
+                // which sets the chat's level (3, then 1) on the dispatcher (WPF).
+                var change = JObject.Parse((string)e.Content);
+                Assert.Equal(RoomStateChangedEnum.ChatPermissionChanged, (RoomStateChangedEnum)(int)change["ChangedType"]);
+                Assert.Equal(rule, (string)change["Content"]);
+            }
+        }
+
+        [Fact]
+        public void AJoinGivenUpIsLeftWhenItsReplyArrives()
+        {
+            // The send queue's lock is held, so nothing queued reaches the native library.
+            var lockObject = typeof(XmppSendInfoHelper).GetField("obj", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            var queue = (Queue<List<string>>)typeof(XmppSendInfoHelper).GetField("needToSendinfo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(XmppSendInfoHelper.Instance);
+            List<List<string>> leaves;
+            string roomAtCancel, roomAtReply;
+            Monitor.Enter(lockObject);
+            try
+            {
+                ConferenceService.SetSrsServer(true);
+                ConferenceService.JoinRoom("8009", "", "Ann", "face.png", true, true, false, false, false, false);
+                // What the sender does as it sends the join.
+                XmppRoom.Instance.SRSRoominfo = null;
+                queue.Clear();
+                // JoiningRoomViewModelService.Close: the sender drops a leave while no room is known.
+                ConferenceService.LeaveConference();
+                roomAtCancel = XmppRoom.Instance.SRSRoominfo?.roomInfo.room_status.roomId;
+                // The reply arrives; ConfMessageEvent.RecvConfMessageAsync finds the join given up and leaves.
+                OnXmppRecvConInfoCallback.confInfo("answer_join_srs_room", "8009", JoinReply("8009", ""));
+                ConferenceService.LeaveConference();
+                roomAtReply = XmppRoom.Instance.SRSRoominfo?.roomInfo.room_status.roomId;
+                leaves = queue.ToList();
+                queue.Clear();
+            }
+            finally
+            {
+                Monitor.Exit(lockObject);
+            }
+
+            Assert.Equal(2, leaves.Count);
+            Assert.All(leaves, l => Assert.Equal(new[] { "act_leave_srs_room", "NormalLeave" }, l.Take(2)));
+            // The room the sender takes a leave to.
+            Assert.Null(roomAtCancel);
+            Assert.Equal("8009", roomAtReply);
         }
     }
 }

@@ -30,7 +30,7 @@ namespace NorriNor.ViewModels.Services
             viewModel.Timer.Tick += Timer_Tick; ;
             // 抬头
             title = Helpers.ResourceHelper.LoadLanFromKey("ConfOver_Know");
-            viewModel.Title = title + "（" + i + "）";
+            viewModel.KnowBtnText = title + "（" + i + "）";
             viewModel.Timer.Start();
             i--;
         }
@@ -42,7 +42,7 @@ namespace NorriNor.ViewModels.Services
         {
             ConferenceOverViewModel viewModel = ViewModelLocator.GetInstance().ConferenceOverVm;
             // 重置时间
-            viewModel.Title = title;
+            viewModel.KnowBtnText = title;
 
             // 停止倒计时
             viewModel.Timer.Stop();
@@ -61,7 +61,7 @@ namespace NorriNor.ViewModels.Services
         private static void Timer_Tick(object sender, EventArgs e)
         {
             ConferenceOverViewModel viewModel = ViewModelLocator.GetInstance().ConferenceOverVm;
-            viewModel.Title = title + "（" + i + "）";
+            viewModel.KnowBtnText = title + "（" + i + "）";
             if (i == 0)
             {
                 viewModel.Timer.Stop(); ;

@@ -221,7 +221,7 @@ namespace NorriNor.ViewModels.Services
                 ViewModelLocator.GetInstance().VideoVM.IsConference = true;
                 vm.IncomingJoin = true;
                 MToolkit.Log.LogHelper.LogInfo("5");
-                CallingInfoService.JoinRoom(vm.RoomID, string.Empty,true,false,false);
+                CallingInfoService.JoinRoom(vm.RoomID, string.Empty,false,false,false);
                 ConferenceService.JoinRoom(vm.RoomID, "", UserInfoDPLService.GetCurrentInfoModel().NickName, UserInfoDPLService.GetCurrentInfoModel().IconPath, true, true, false, false, false, false);                
                 WindowOprHelper.CloseWindow("IncomingView");
                 WindowOprHelper.CreateDialogWindow("JoiningRoomView");

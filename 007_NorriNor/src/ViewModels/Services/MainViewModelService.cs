@@ -103,7 +103,7 @@ namespace NorriNor.ViewModels.Services
 
             string pass = "";
             pass = string.IsNullOrEmpty(StartupArgsModel.Password) ? "" : StartupArgsModel.Password;
-            CallingInfoService.JoinRoom(StartupArgsModel.RoomName, pass, true, true, false);
+            CallingInfoService.JoinRoom(StartupArgsModel.RoomName, pass, false, false, false);
             ConferenceService.JoinRoom(StartupArgsModel.RoomName, StartupArgsModel.Password, UserInfoDPLService.GetCurrentInfoModel().NickName, UserInfoDPLService.GetCurrentInfoModel().IconPath, true, true, false, false, false, false);
             ViewModelLocator.GetInstance().JoiningRoomVm.JoinTip = ResourceHelper.LoadLanFromKey("JoiningRoomView_Joining");
             WindowOprHelper.CreateWindow("JoiningRoomView");
@@ -1635,7 +1635,7 @@ namespace NorriNor.ViewModels.Services
             }
 
             string pw = model.MeetingPWD == ResourceHelper.LoadLanFromKey("Common_NoPassword") ? "" : model.MeetingPWD;
-            CallingInfoService.JoinRoom(model.MeetingNumber, pw, true, true, false);
+            CallingInfoService.JoinRoom(model.MeetingNumber, pw, false, false, false);
             ConferenceService.JoinRoom(model.MeetingNumber, pw, UserInfoDPLService.GetCurrentInfoModel().NickName, UserInfoDPLService.GetCurrentInfoModel().IconPath, true, true, false, false, false, false);
             ViewModelLocator.GetInstance().JoiningRoomVm.JoinTip = ResourceHelper.LoadLanFromKey("JoiningRoomView_Joining");
             WindowOprHelper.CreateDialogWindowWithOwner("JoiningRoomView", "MainView");

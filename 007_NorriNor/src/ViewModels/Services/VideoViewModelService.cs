@@ -61,8 +61,9 @@ namespace NorriNor.ViewModels.Services
             vm.Win = param?.Sender as Views.VideoView ?? WindowOprHelper.GetWindow("VideoView") as Views.VideoView;
             var user = UserInfoDPLService.GetCurrentInfoModel();
             vm.SoftwareName = SoftwareInfoModel.Instance.SoftwareName;
-            vm.ConferenceGridVisibility = vm.IsConference ? Visibility.Visible : Visibility.Collapsed;
-            vm.CustomGridVisibility = vm.IsConference ? Visibility.Collapsed : Visibility.Visible;
+            // A meeting shows its side strip with the button that hides it (the grid itself follows Mode).
+            vm.CONFHideWinBtnVisible = vm.IsConference && !vm.CONFIsHideWin ? Visibility.Visible : Visibility.Collapsed;
+            vm.CONFShowWinBtnVisible = vm.IsConference && vm.CONFIsHideWin ? Visibility.Visible : Visibility.Collapsed;
             vm.InviteIsEnabled = true;
 
             vm.VideoDeviceCollection = new ObservableCollection<string>(DeviceService.GetCamera() ?? new string[0]);
@@ -104,8 +105,6 @@ namespace NorriNor.ViewModels.Services
 
             vm.ViewOpacity = 1;
             vm.UpdataCurrentMember();
-            RoomMemberInfoChangedHelper.RequistVideoContact();
-            RoomMemberInfoChangedHelper.RequistAudioContact();
         }
 
         private static int IndexOf(ObservableCollection<string> items, string name, int fallback)
