@@ -6,6 +6,7 @@ using System.Linq;
 using CallService.Common;
 using CallService.DAL;
 using CallService.Enum;
+using CallService.EventArgs;
 using CallService.MediaHelper;
 using CallService.Model;
 using CallService.ServiceHelper;
@@ -55,6 +56,7 @@ namespace CallService
             XmppSendInfoHelper.Instance.IsConference = true;
             ConferenceData.Instance.UseYUV = useYuv;
             ConferenceData.Instance.Roominfo = null;
+            ConferenceData.Instance.IsConfSelfWirelessShare = isWirelessScreenJoin;
 
             if (ConferenceData.Instance.IsSrsServer)
             {
@@ -72,7 +74,8 @@ namespace CallService
 
         /// <summary>
         /// Keeps the join result as the current room and, on success, creates the local upload
-        /// connection with the room's coturn settings.
+        /// connection with the room's coturn settings. A join that shares the screen to a room
+        /// device uploads the screen and answers the share (WirelessShareEventArg) instead.
         /// </summary>
         internal static void JoinRoomResult(object sender, ConferenceMessageEventArg e)
         {
@@ -88,10 +91,13 @@ namespace CallService
             CommonData.Instance.CurrentStatu = CurrentStatus.Conferenceing;
             // Work that waited for the room, such as inviting a main screen, goes out now.
             TaskManager.Instance.RunTasks();
-            if (room.Coturn != null && !ConferenceData.Instance.IsConfSelfWirelessShare)
+            bool isShare = ConferenceData.Instance.IsConfSelfWirelessShare;
+            if (room.Coturn != null)
             {
-                CreateSelfConnection(room.Coturn.turn, room.Coturn.stun, room.Coturn.connectType, SelfData.Instance.SelfInfo.Number, false, room.RoomId);
+                CreateSelfConnection(room.Coturn.turn, room.Coturn.stun, room.Coturn.connectType, SelfData.Instance.SelfInfo.Number, isShare, room.RoomId);
             }
+            if (isShare)
+                EventAggregator<WirelessShareEventArg>.Instance.Publish(null, new WirelessShareEventArg { Result = true, Name = room.RoomName, Number = ShareData.Instance.ShareNumber, IsP2P = false, Type = "1" });
         }
 
         /// <summary>

@@ -117,14 +117,15 @@ namespace CallService
 		}
 
 		/// <summary>
-		/// A screen share sends the PC's sound through its microphone track, or nothing.
+		/// A meeting share sends the PC's sound through its microphone track, or nothing; a share
+		/// in a call leaves the call's microphone as it is.
 		/// </summary>
 		public static bool ScreenSetMicrophoneEnable(bool enable)
 		{
 			ShareData.Instance.IsCollectPCSound = enable;
 			string number = "109" + SelfData.Instance.SelfInfo?.Number;
 			var share = ConferenceData.Instance.PeerConnectionInfoList.FirstOrDefault(x => x.PeerNumber == number);
-			return DeviceHelper.Media_SetAudioEnable(share?.PeerConnectionId ?? P2PData.Instance.PeerConntationId, enable);
+			return share != null && DeviceHelper.Media_SetAudioEnable(share.PeerConnectionId, enable);
 		}
 
 		/// <summary>

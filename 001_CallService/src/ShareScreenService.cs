@@ -21,33 +21,37 @@ namespace CallService
     public class ShareScreenService
     {
         /// <summary>
-        /// The share's own connection in a conference is keyed "109" + the user's number.
+        /// A share in a meeting goes up as a member of its own, on a connection keyed "109" + the
+        /// user's number; a wireless share into a room is the user's own connection there.
         /// </summary>
+        private static bool IsMeetingShare => CommonData.Instance.IsConference && !ConferenceData.Instance.IsConfSelfWirelessShare;
+
         private static int ShareConnectionId()
         {
             if (!CommonData.Instance.IsConference)
                 return P2PData.Instance.PeerConntationId;
-            string number = "109" + SelfData.Instance.SelfInfo?.Number;
-            var share = ConferenceData.Instance.PeerConnectionInfoList.FirstOrDefault(x => x.PeerNumber == number)
-                ?? ConferenceData.Instance.PeerConnectionInfoList.FirstOrDefault(x => x.PeerNumber == SelfData.Instance.SelfInfo?.Number);
+            string number = (IsMeetingShare ? "109" : "") + SelfData.Instance.SelfInfo?.Number;
+            var share = ConferenceData.Instance.PeerConnectionInfoList.FirstOrDefault(x => x.PeerNumber == number);
             return share?.PeerConnectionId ?? 0;
         }
 
         /// <summary>
-        /// Shares a window (or, with IntPtr.Zero, the screen named screenName) in place of the
-        /// camera.
+        /// Shares a window (or, with IntPtr.Zero, the screen named screenName): in a call in place
+        /// of the camera; in a meeting the room is asked first (act_winst_join), and its answer
+        /// (ShareScreenResult) creates the share's own connection and starts the share.
         /// </summary>
         public static bool NewShare(IntPtr hwnd, bool isCollectPcSound, bool isVideoFirst, string screenName)
         {
-            ShareData.Instance.ShareHwnd = hwnd;
-            ShareData.Instance.ScreenName = screenName;
-            int connectionId = ShareConnectionId();
-            // Capture index 255 together with a window handle switches the video source to
-            // screen capture.
-            bool result = DeviceHelper.Media_SetVideoCapturer(connectionId, 255, hwnd, null);
-            if (!string.IsNullOrEmpty(screenName))
-                ShareScreenHelper.Media_SetScreenSourceId(connectionId, screenName);
             DeviceService.ScreenSetMicrophoneEnable(isCollectPcSound);
+            if (IsMeetingShare && ShareConnectionId() == 0)
+            {
+                ShareData.Instance.ShareHwnd = hwnd;
+                ShareData.Instance.ScreenName = screenName;
+                XmppSendInfoHelper.Instance.AddMessage(new List<string> { ConferenceData.Instance.IsSrsServer ? "act_winst_srs_join" : "act_winst_join",
+                    isCollectPcSound ? "false" : "true" });
+                return true;
+            }
+            bool result = ChangeShare(hwnd, screenName);
             SetVideoFluent(isVideoFirst);
             if (result && !CommonData.Instance.IsConference)
             {
@@ -63,13 +67,62 @@ namespace CallService
         }
 
         /// <summary>
-        /// Ends the share: the camera (cameraIndex) is captured again.
+        /// Points a running share at another window (or, with IntPtr.Zero, the screen named
+        /// screenName).
+        /// </summary>
+        public static bool ChangeShare(IntPtr hwnd, string screenName)
+        {
+            ShareData.Instance.ShareHwnd = hwnd;
+            ShareData.Instance.ScreenName = screenName;
+            int connectionId = ShareConnectionId();
+            // Capture index 255 together with a window handle switches the video source to
+            // screen capture.
+            bool result = DeviceHelper.Media_SetVideoCapturer(connectionId, 255, hwnd, null);
+            if (!string.IsNullOrEmpty(screenName))
+                ShareScreenHelper.Media_SetScreenSourceId(connectionId, screenName);
+            return result;
+        }
+
+        /// <summary>
+        /// The room's answer to the meeting share's join: on success the share's own connection
+        /// ("109" + number) is created with the room's coturn settings, and the answer goes to the
+        /// sharer as the share start (SelfShareStart).
+        /// </summary>
+        internal static void ShareScreenResult(object sender, ConferenceMessageEventArg e)
+        {
+            if (e.MessageType != ConferenceMessageEnum.ShareScreenResult)
+                return;
+            var answer = JsonConvert.DeserializeObject<Model.RecvShareResultModel>(e.Content.ToString());
+            var room = ConferenceData.Instance.Roominfo;
+            if (answer.Result && room?.Coturn != null)
+                ConferenceService.CreateSelfConnection(room.Coturn.turn, room.Coturn.stun, room.Coturn.connectType, "109" + SelfData.Instance.SelfInfo.Number, true, room.RoomId);
+            EventAggregator<VideoCallMessageEventArgs>.Instance.Publish(null, new VideoCallMessageEventArgs
+            {
+                MessageType = VideoCallMessageEnum.SelfShareStart,
+                Content = e.Content
+            });
+        }
+
+        /// <summary>
+        /// Ends the share: in a call the camera (cameraIndex) is captured again; in a meeting the
+        /// share leaves the room and its connection closes, and the camera stays as it was.
         /// </summary>
         public static bool StopScreen(int cameraIndex = 0)
         {
+            int connectionId = ShareConnectionId();
+            if (IsMeetingShare)
+            {
+                if (connectionId > 0)
+                {
+                    XmppSendInfoHelper.Instance.AddMessage(new List<string> { ConferenceData.Instance.IsSrsServer ? "act_leave_srs_room" : "act_leave_room",
+                        "ShareLeave", ConferenceData.Instance.Roominfo?.RoomId });
+                    ConferenceData.Instance.PeerConnectionInfoList.RemoveAll(p => p.PeerConnectionId == connectionId);
+                    ConversationHelper.Media_ClosePeerConnection(connectionId);
+                }
+            }
             // Switching back to the camera restores the call's video; screen_stop is only sent
             // if that succeeds.
-            if (DeviceHelper.Media_SetVideoCapturer(ShareConnectionId(), cameraIndex, IntPtr.Zero, null) && !CommonData.Instance.IsConference)
+            else if (DeviceHelper.Media_SetVideoCapturer(connectionId, cameraIndex, IntPtr.Zero, null) && !CommonData.Instance.IsConference)
             {
                 XmppSendInfoHelper.Instance.AddMessage(new List<string> { "screen_stop" });
             }
@@ -140,6 +193,19 @@ namespace CallService
             if (isSelf && hwnd == IntPtr.Zero)
                 return;
             DeviceHelper.Media_SetScreenExcludedWindow(ShareConnectionId(), hwnd);
+        }
+
+        /// <summary>
+        /// Ends a wireless share: its P2P call is hung up, or the room it shares into is left, and
+        /// the share state is cleared.
+        /// </summary>
+        public static void StopWirelessShare()
+        {
+            if (ShareData.Instance.IsVideoCallShare)
+                VideoCallService.VideoHungup();
+            else if (CommonData.Instance.IsConference)
+                ConferenceService.LeaveConference();
+            ShareData.Instance.ClearShareData();
         }
 
         /// <summary>

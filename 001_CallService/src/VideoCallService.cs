@@ -44,6 +44,9 @@ namespace CallService
             // IsCall marks this side as the caller, which makes VideoHungup send session-terminate.
             P2PData.Instance.IsCall = true;
             P2PData.Instance.P2PCallObject = null;
+            // A share looked up or ended before leaves no state that turns the callee's reply
+            // into a share answer.
+            ShareData.Instance.ClearShareData();
             CommonData.Instance.IsConference = false;
             XmppSendInfoHelper.Instance.IsConference = false;
             if (SelfData.Instance.SelfInfo != null && !string.IsNullOrEmpty(avatar))

@@ -17,6 +17,7 @@ namespace CallService.Event
             VideoCallEvent.Regist();
             WirelessShareEvent.Regist();
             EventAggregator<ConferenceMessageEventArg>.Instance.Subscribe(ConferenceService.JoinRoomResult);
+            EventAggregator<ConferenceMessageEventArg>.Instance.Subscribe(ShareScreenService.ShareScreenResult);
         }
     }
 }

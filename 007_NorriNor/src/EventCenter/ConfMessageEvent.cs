@@ -48,7 +48,8 @@ namespace NorriNor.EventCenter
             if (arg.MessageType != ConferenceMessageEnum.JoinroomResult)
                 return true;
             var result = JsonConvert.DeserializeObject<JoinRoomResultModel>(arg.Content?.ToString() ?? "");
-            if (result == null || !result.Result)
+            // A join that shares the screen to a room device opens the share bar, not the meeting.
+            if (result == null || !result.Result || CallingInfoService.IsShare())
                 return true;
             if (ViewModelLocator.GetInstance().JoiningRoomVm.IsCancel)
                 return false;

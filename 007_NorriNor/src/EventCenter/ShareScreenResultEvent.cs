@@ -58,7 +58,7 @@ namespace NorriNor.EventCenter
                                 ShareDataService.Instance.CurrentDisplayMode = DisplayMode.MultiToSingle;
                             WindowOprHelper.CreateWindowWithoutLocation("WirelessShareView");
                         }
-                        ShareScreenService.Start(IntPtr.Zero, "");
+                        ShareScreenService.Start(IntPtr.Zero, shareScreenVm.SelectWindow.TitleText);
                     }
                     else
                     {

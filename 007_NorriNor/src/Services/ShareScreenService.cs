@@ -583,6 +583,7 @@ namespace NorriNor.Services
                 {
                     //切换前先将准备投屏的窗口设置成桌面层级最顶层，以便不会切换到桌面窗口
                     currentShareApp = hwnd;
+                    displayName = targetDisplayName;
                     bool targetIsPPTScreen = false;
                     // ShareType is set only for PowerPoint editor frames, "wps" processes and
                     // empty class names. A window of any other process keeps the type of the

@@ -364,9 +364,9 @@ namespace NorriNor.ViewModels
             StartDropCloseCheck();
         }
         /// <summary>
-        /// This undoes everything Loaded did: it stops both share services, resets the shared
-        /// state, closes related windows and detaches every handler. IsSpeedShare is cleared last
-        /// because the unsubscribe just before it still depends on it.
+        /// This undoes everything Loaded did: it ends the share (its P2P call or its room), resets
+        /// the shared state, closes related windows and the pen, and detaches every handler. The
+        /// share data is cleared last because the unsubscribe just before it reads IsSpeedShare.
         /// </summary>
         private void WinClose(object obj)
         {
@@ -374,19 +374,21 @@ namespace NorriNor.ViewModels
             VideoViewModelService.sessionId = string.Empty;
             CallingInfoService.SetIsDesktop(false);
             NorriNor.Services.ShareScreenService.Stop();
-            CallService.ShareScreenService.StopScreen();
+            CallService.ShareScreenService.StopWirelessShare();
             VShareService.Instance.SharingState = SharingState.None;
             IsPause = false;
             PocVisibility = Visibility.Visible;
             ViewModelLocator.GetInstance().TaskbarIconVM.TaskBarJoinRoomVisibility = Visibility.Visible;
             CloseOtherWin();
+            WindowOprHelper.RemoveWindowInstance("WirelessShareView");
+            WirelessShareViewModelService.CloseOtherWin();
             EventAggregator<WhiteBoardArg>.Instance.Event -= WhiteBoardHandle;
             EventAggregator<ShowMoreControlBarsEventArg>.Instance.Event -= ShowMoreControlBar;
             EventAggregator<DisplayModeChangedEventArgs>.Instance.Event -= DisplayModeChanged;
             XmppService.EventAggregator.EventAggregator<BoolEventArg>.Instance.Unsubscribe(ShareRestoreHandle, "ShareRestore");
             XmppService.EventAggregator.EventAggregator<BoolEventArg>.Instance.Unsubscribe(MultipleToOnePreprocessHandle, "MultipleToOnePreprocess");
             if (ShareDataService.Instance.IsSpeedShare)  VShareService.Instance.OnVShareMessage -= HandleVShareMessage;
-            ShareDataService.Instance.IsSpeedShare = false;
+            ShareDataService.Instance.ClearShareData();
         }
 
         /// <summary>

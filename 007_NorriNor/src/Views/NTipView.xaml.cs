@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Interop;
@@ -67,7 +68,9 @@ namespace NorriNor.Views
             int x, y, width, height;
             if (_targetHwnd == IntPtr.Zero)
             {
-                var bounds = System.Windows.Forms.Screen.PrimaryScreen.Bounds;
+                // The screen picked (its device name), or the primary one.
+                var bounds = (System.Windows.Forms.Screen.AllScreens.FirstOrDefault(s => s.DeviceName == Services.ShareScreenService.DisplayName)
+                    ?? System.Windows.Forms.Screen.PrimaryScreen).Bounds;
                 x = bounds.Left; y = bounds.Top; width = bounds.Width; height = bounds.Height;
             }
             else

@@ -68,26 +68,36 @@ namespace NorriNor.Tests.CallService
             Assert.Equal("Up", e.DiffVersion);
         }
 
-        [Fact]
-        public void JoinRoomQueuesTheSrsJoinWithTheItemsTheSenderReads()
+        /// <summary>
+        /// The messages action queues. The send queue's lock is held, so the sender thread cannot
+        /// take them to the native library while they are checked and taken back out.
+        /// </summary>
+        private static List<List<string>> Queued(Action action)
         {
-            // The send queue's lock is held, so the sender thread cannot take the message to the
-            // native library while it is checked and taken back out.
             var lockObject = typeof(XmppSendInfoHelper).GetField("obj", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             var queue = (Queue<List<string>>)typeof(XmppSendInfoHelper).GetField("needToSendinfo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(XmppSendInfoHelper.Instance);
-            List<List<string>> sent;
             Monitor.Enter(lockObject);
             try
             {
-                ConferenceService.SetSrsServer(true);
-                ConferenceService.JoinRoom("8003", "pw", "Ann", "face.png", true, false, false, false, true, false);
-                sent = queue.ToList();
+                action();
+                var sent = queue.ToList();
                 queue.Clear();
+                return sent;
             }
             finally
             {
                 Monitor.Exit(lockObject);
             }
+        }
+
+        [Fact]
+        public void JoinRoomQueuesTheSrsJoinWithTheItemsTheSenderReads()
+        {
+            var sent = Queued(() =>
+            {
+                ConferenceService.SetSrsServer(true);
+                ConferenceService.JoinRoom("8003", "pw", "Ann", "face.png", true, false, false, false, true, false);
+            });
 
             var join = Assert.Single(sent);
             Assert.Equal(10, join.Count);
@@ -100,6 +110,43 @@ namespace NorriNor.Tests.CallService
             Assert.False(Convert.ToBoolean(join[9]));
             Assert.True(XmppSendInfoHelper.Instance.IsConference);
             Assert.True(CommonData.Instance.IsConference);
+        }
+
+        [Fact]
+        public async Task MeetingShareAsksTheRoomAndItsAnswerStartsTheShare()
+        {
+            Queued(() => ConferenceService.JoinRoom("8004", "", "Ann", "", true, false, false, false, false, false));
+            // The room's answer carries no coturn, so no connection reaches the native library.
+            await XmppCallbackTests.Next<ConferenceMessageEventArg>(x => x.MessageType == ConferenceMessageEnum.JoinroomResult,
+                () => OnXmppRecvConInfoCallback.confInfo("answer_join_srs_room", "8004",
+                    "{\"return_code\":true,\"roomId\":\"8004\",\"roomInfo\":{\"room_status\":{\"roomId\":\"8004\"},\"participants_exist\":[]},\"myself_info\":{\"number\":\"1001\"}}"));
+
+            var sent = Queued(() => ShareScreenService.NewShare(IntPtr.Zero, true, true, "DISPLAY2"));
+
+            // The share joins the meeting's room (the room the sender reads) as its own member.
+            Assert.Equal(new[] { "act_winst_srs_join", "false" }, Assert.Single(sent));
+            Assert.Equal("8004", global::XmppService.DAL.ConferenceData.Instance.SRSRoominfo.roomId);
+            var start = await XmppCallbackTests.Next<VideoCallMessageEventArgs>(x => x.MessageType == VideoCallMessageEnum.SelfShareStart,
+                () => OnXmppRecvConInfoCallback.confInfo("answer_winst_srs_join", "8004", "{\"return_code\":true,\"number\":\"1091001\"}"));
+            Assert.Contains("\"Result\":true", start.Content.ToString());
+        }
+
+        [Fact]
+        public async Task CallAfterAnEndedWirelessShareGoesDownTheCallPath()
+        {
+            // A share into a room device's room.
+            ConferenceData.Instance.ClearConfData();
+            ConferenceData.Instance.IsConfSelfWirelessShare = true;
+            ConferenceData.Instance.Roominfo = new global::CallService.Model.RoomInfoModel { RoomId = "8005" };
+            CommonData.Instance.IsConference = true;
+            ShareData.Instance.IsWirelessShare = true;
+
+            var sent = Queued(ShareScreenService.StopWirelessShare);
+
+            Assert.Equal(new[] { "act_leave_srs_room", "NormalLeave", "8005" }, Assert.Single(sent));
+            var hungup = await XmppCallbackTests.Next<VideoCallMessageEventArgs>(x => x.MessageType == VideoCallMessageEnum.Hungup,
+                () => OnXmppRecvUserInfoCallback.userInfo("query_user", "{\"userinfo\":[{\"mzNum\":\"1003\",\"state\":\"0\",\"pst\":\"offline\"}]}"));
+            Assert.Equal("offline", hungup.Content);
         }
     }
 }

@@ -77,7 +77,13 @@ namespace NorriNor.ViewModels.Services
             WinClose();
             string screenName = vm.SelectWindow.Handle == IntPtr.Zero ? vm.SelectWindow.TitleText : "";
             CallingInfoService.SetIsDesktop(vm.SelectWindow.Handle == IntPtr.Zero);
-            if (WindowOprHelper.IsExist("VideoView"))
+            if (WindowOprHelper.IsExist("ShareView") || WindowOprHelper.IsExist("WirelessShareView"))
+            {
+                // A share under way moves to the window picked, with its bar, frame and whiteboard.
+                CallService.ShareScreenService.ChangeShare(vm.SelectWindow.Handle, screenName);
+                ShareScreenService.ChangeShareApp(vm.SelectWindow.Handle, screenName);
+            }
+            else if (WindowOprHelper.IsExist("VideoView"))
             {
                 // In a call the result comes back as SelfShareStart, which opens the share bar.
                 CallService.ShareScreenService.NewShare(vm.SelectWindow.Handle, vm.CollectPcSound, vm.VideoSmoothnessFrist, screenName);

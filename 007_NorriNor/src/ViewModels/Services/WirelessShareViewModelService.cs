@@ -69,7 +69,7 @@ namespace NorriNor.ViewModels.Services
             CallService.ShareScreenService.RestoreScreen();
         }
 
-        static void CloseOtherWin()
+        public static void CloseOtherWin()
         {
             #region 关闭画笔
             User32Helper.KillProcessByName("InkCanvasPaint");
