@@ -180,5 +180,42 @@ namespace NorriNor.Tests.CallService
                 Marshal.FreeHGlobal(native);
             }
         }
+
+        [Fact]
+        public async Task MeetingShareAsksTheRoomAndItsAnswerStartsTheShare()
+        {
+            Queued(() => ConferenceService.JoinRoom("8004", "", "Ann", "", true, false, false, false, false, false));
+            // The room's answer carries no coturn, so no connection reaches the native library.
+            await XmppCallbackTests.Next<ConferenceMessageEventArg>(x => x.MessageType == ConferenceMessageEnum.JoinroomResult,
+                () => OnXmppRecvConInfoCallback.confInfo("answer_join_srs_room", "8004",
+                    "{\"return_code\":true,\"roomId\":\"8004\",\"roomInfo\":{\"room_status\":{\"roomId\":\"8004\"},\"participants_exist\":[]},\"myself_info\":{\"number\":\"1001\"}}"));
+
+            var sent = Queued(() => ShareScreenService.NewShare(IntPtr.Zero, true, true, "DISPLAY2"));
+
+            // The share joins the meeting's room (the room the sender reads) as its own member.
+            Assert.Equal(new[] { "act_winst_srs_join", "false" }, Assert.Single(sent));
+            Assert.Equal("8004", global::XmppService.DAL.ConferenceData.Instance.SRSRoominfo.roomId);
+            var start = await XmppCallbackTests.Next<VideoCallMessageEventArgs>(x => x.MessageType == VideoCallMessageEnum.SelfShareStart,
+                () => OnXmppRecvConInfoCallback.confInfo("answer_winst_srs_join", "8004", "{\"return_code\":true,\"number\":\"1091001\"}"));
+            Assert.Contains("\"Result\":true", start.Content.ToString());
+        }
+
+        [Fact]
+        public async Task CallAfterAnEndedWirelessShareGoesDownTheCallPath()
+        {
+            // A share into a room device's room.
+            ConferenceData.Instance.ClearConfData();
+            ConferenceData.Instance.IsConfSelfWirelessShare = true;
+            ConferenceData.Instance.Roominfo = new global::CallService.Model.RoomInfoModel { RoomId = "8005" };
+            CommonData.Instance.IsConference = true;
+            ShareData.Instance.IsWirelessShare = true;
+
+            var sent = Queued(ShareScreenService.StopWirelessShare);
+
+            Assert.Equal(new[] { "act_leave_srs_room", "NormalLeave", "8005" }, Assert.Single(sent));
+            var hungup = await XmppCallbackTests.Next<VideoCallMessageEventArgs>(x => x.MessageType == VideoCallMessageEnum.Hungup,
+                () => OnXmppRecvUserInfoCallback.userInfo("query_user", "{\"userinfo\":[{\"mzNum\":\"1003\",\"state\":\"0\",\"pst\":\"offline\"}]}"));
+            Assert.Equal("offline", hungup.Content);
+        }
     }
 }
