@@ -101,6 +101,30 @@ namespace CallService
         }
 
         /// <summary>
+        /// The room's answer (session-accept) and candidates (transport-add) for one of this
+        /// client's connections in a meeting, found by the number it went up under (peerNumber).
+        /// </summary>
+        internal static void RemoteMediaResult(object sender, ConferenceMessageEventArg e)
+        {
+            if (!CommonData.Instance.IsConference)
+                return;
+            if (e.MessageType == ConferenceMessageEnum.AcceptSDP)
+            {
+                var answer = JsonConvert.DeserializeObject<SendSDPModel>(e.Content.ToString());
+                var peer = ConferenceData.Instance.PeerConnectionInfoList.Find(p => p.PeerNumber == answer.peerNumber);
+                if (peer != null)
+                    ConversationHelper.Media_SetRemoteDescription(peer.PeerConnectionId, "answer", answer.sdp);
+            }
+            else if (e.MessageType == ConferenceMessageEnum.AcceptCandidata)
+            {
+                var candidate = JsonConvert.DeserializeObject<SendCandidataModel>(e.Content.ToString());
+                var peer = ConferenceData.Instance.PeerConnectionInfoList.Find(p => p.PeerNumber == candidate.peerNumber);
+                if (peer != null)
+                    ConversationHelper.Media_AddIceCandidate(peer.PeerConnectionId, candidate.candidateStr, Convert.ToInt32(candidate.sdpMLineIndex), candidate.sdpMid);
+            }
+        }
+
+        /// <summary>
         /// Creates the local upload connection of a room: camera (or, for a screen share, the
         /// screen), tracks, devices, and the offer.
         /// </summary>

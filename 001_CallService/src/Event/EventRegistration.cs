@@ -18,6 +18,7 @@ namespace CallService.Event
             WirelessShareEvent.Regist();
             EventAggregator<ConferenceMessageEventArg>.Instance.Subscribe(ConferenceService.JoinRoomResult);
             EventAggregator<ConferenceMessageEventArg>.Instance.Subscribe(ShareScreenService.ShareScreenResult);
+            EventAggregator<ConferenceMessageEventArg>.Instance.Subscribe(ConferenceService.RemoteMediaResult);
         }
     }
 }
