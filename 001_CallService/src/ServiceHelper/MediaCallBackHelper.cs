@@ -52,10 +52,8 @@ namespace CallService.ServiceHelper
         /// </summary>
         internal static OnMediaArgbFrame argbFrame = (peer_connection_id, number, data_argb, size_argb, width, height, timestamp) =>
         {
-            var frame = new byte[size_argb];
-            Marshal.Copy(data_argb, frame, 0, size_argb);
             IntPtr copy = Marshal.AllocHGlobal(size_argb);
-            Marshal.Copy(frame, 0, copy, size_argb);
+            unsafe { System.Buffer.MemoryCopy(data_argb.ToPointer(), copy.ToPointer(), size_argb, size_argb); }
             if (!EventAggregator<VideoPreviewARGBEventArg>.Instance.Publish(null, new VideoPreviewARGBEventArg
                 { Number = number, Data_argb = copy, Size_argb = size_argb, Width = width, Height = height, TimeStamp = timestamp }))
                 Marshal.FreeHGlobal(copy);
