@@ -76,7 +76,7 @@ namespace NorriNor.Tests.CallService
         /// sender thread cannot take the message to the native library while it is checked and
         /// taken back out.
         /// </summary>
-        private static List<List<string>> Queued(Action action)
+        internal static List<List<string>> Queued(Action action)
         {
             var lockObject = typeof(XmppSendInfoHelper).GetField("obj", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             var queue = (Queue<List<string>>)typeof(XmppSendInfoHelper).GetField("needToSendinfo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(XmppSendInfoHelper.Instance);

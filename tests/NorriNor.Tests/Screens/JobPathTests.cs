@@ -4,8 +4,6 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Reflection;
-using System.Threading;
 using System.Threading.Tasks;
 using CallService;
 using Newtonsoft.Json;
@@ -18,11 +16,11 @@ using NorriNor.Models.JsonModel;
 using NorriNor.Models.JsonModel.BasicMessage;
 using NorriNor.Models.JsonModel.Private;
 using NorriNor.Services;
+using NorriNor.Tests.CallService;
 using NorriNor.Tests.IxbeTor;
 using RendaLia.Helpers;
 using XmppService.CallBackService;
 using XmppService.EventArgs;
-using XmppService.Helpers;
 using XmppService.XmppEnum;
 using Xunit;
 using AppApi = NorriNor.Services.RendaLia;
@@ -242,19 +240,17 @@ namespace NorriNor.Tests.Screens
         [Fact]
         public void AJoinGivenUpIsLeftWhenItsReplyArrives()
         {
-            // The send queue's lock is held, so nothing queued reaches the native library.
-            var lockObject = typeof(XmppSendInfoHelper).GetField("obj", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            var queue = (Queue<List<string>>)typeof(XmppSendInfoHelper).GetField("needToSendinfo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(XmppSendInfoHelper.Instance);
-            List<List<string>> leaves;
-            string roomAtCancel, roomAtReply;
-            Monitor.Enter(lockObject);
-            try
+            // The send queue's lock is held while each step runs, so nothing queued reaches the native library.
+            string roomAtCancel = null, roomAtReply = null;
+            CallServiceTests.Queued(() =>
             {
                 ConferenceService.SetSrsServer(true);
                 ConferenceService.JoinRoom("8009", "", "Ann", "face.png", true, true, false, false, false, false);
                 // What the sender does as it sends the join.
                 XmppRoom.Instance.SRSRoominfo = null;
-                queue.Clear();
+            });
+            var leaves = CallServiceTests.Queued(() =>
+            {
                 // JoiningRoomViewModelService.Close: the sender drops a leave while no room is known.
                 ConferenceService.LeaveConference();
                 roomAtCancel = XmppRoom.Instance.SRSRoominfo?.roomInfo.room_status.roomId;
@@ -262,13 +258,7 @@ namespace NorriNor.Tests.Screens
                 OnXmppRecvConInfoCallback.confInfo("answer_join_srs_room", "8009", JoinReply("8009", ""));
                 ConferenceService.LeaveConference();
                 roomAtReply = XmppRoom.Instance.SRSRoominfo?.roomInfo.room_status.roomId;
-                leaves = queue.ToList();
-                queue.Clear();
-            }
-            finally
-            {
-                Monitor.Exit(lockObject);
-            }
+            });
 
             Assert.Equal(2, leaves.Count);
             Assert.All(leaves, l => Assert.Equal(new[] { "act_leave_srs_room", "NormalLeave" }, l.Take(2)));
