@@ -88,17 +88,17 @@ namespace NorriNor.Tests.Languages
         }
 
         [Fact]
-        public void TheInviteScreensContactGroup_IsNamedByTheZhCnAndEnUsTextOfMainView_PersonalAddrBook()
+        public void TheInviteScreensContactGroup_IsNamedByMainView_PersonalAddrBookInEveryLanguage()
         {
             // ConferenceInviteViewModelService lists the contact group whose name contains one of these.
             var source = File.ReadAllText(Path.Combine(AppFolder, "src", "ViewModels", "Services", "ConferenceInviteViewModelService.cs"));
             var names = Regex.Matches(source, @"contacts\.Name\.Contains\(""([^""]+)""\)").Select(m => m.Groups[1].Value).ToList();
             Assert.NotEmpty(names);
-            foreach (var lang in new[] { "zh-cn", "en-us" })
+            foreach (var lang in OfferedLanguages().Keys)
             {
                 var text = XDocument.Load(Path.Combine(AppFolder, "Lang", lang + ".xaml")).Root.Elements()
                     .Single(e => (string)e.Attribute(Xaml + "Key") == "MainView_PersonalAddrBook").Value;
-                Assert.Contains(names, name => text.Contains(name));
+                Assert.True(names.Any(name => text.Contains(name)), lang + ": " + text);
             }
         }
 
