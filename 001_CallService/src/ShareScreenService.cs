@@ -51,6 +51,9 @@ namespace CallService
                     isCollectPcSound ? "false" : "true" });
                 return true;
             }
+            // A share already running (ChangeShare keeps its window until StopScreen) only moves.
+            if (ShareData.Instance.ShareHwnd != IntPtr.Zero)
+                return ChangeShare(hwnd, screenName);
             bool result = ChangeShare(hwnd, screenName);
             SetVideoFluent(isVideoFirst);
             if (result && !CommonData.Instance.IsConference)

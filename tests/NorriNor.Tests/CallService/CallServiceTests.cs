@@ -12,6 +12,7 @@ using CallService.Model;
 using CallService.ServiceHelper;
 using NorriNor.Tests.XmppService;
 using XmppService.CallBackService;
+using XmppService.EventAggregator;
 using XmppService.EventArgs;
 using XmppService.Helpers;
 using XmppService.XmppEnum;
@@ -198,6 +199,33 @@ namespace NorriNor.Tests.CallService
             var start = await XmppCallbackTests.Next<VideoCallMessageEventArgs>(x => x.MessageType == VideoCallMessageEnum.SelfShareStart,
                 () => OnXmppRecvConInfoCallback.confInfo("answer_winst_srs_join", "8004", "{\"return_code\":true,\"number\":\"1091001\"}"));
             Assert.Contains("\"Result\":true", start.Content.ToString());
+        }
+
+        [Fact]
+        public void ASecondShareInACallOnlyMovesTheRunningShare()
+        {
+            ConferenceData.Instance.ClearConfData();
+            CommonData.Instance.IsConference = false;
+            ShareData.Instance.ClearShareData();
+            int starts = 0;
+            Action<object, VideoCallMessageEventArgs> count = (s, e) => { if (e.MessageType == VideoCallMessageEnum.SelfShareStart) starts++; };
+            EventAggregator<VideoCallMessageEventArgs>.Instance.Subscribe(count);
+            try
+            {
+                var first = Queued(() => ShareScreenService.NewShare((IntPtr)0x1111, true, true, ""));
+                // The slideshow follower's switch.
+                var second = Queued(() => ShareScreenService.NewShare((IntPtr)0x2222, true, true, ""));
+
+                Assert.Equal(new[] { "screen_start" }, Assert.Single(first));
+                Assert.Empty(second);
+                Assert.Equal(1, starts);
+                Assert.Equal((IntPtr)0x2222, ShareData.Instance.ShareHwnd);
+            }
+            finally
+            {
+                EventAggregator<VideoCallMessageEventArgs>.Instance.Unsubscribe(count);
+                ShareData.Instance.ClearShareData();
+            }
         }
 
         [Fact]
