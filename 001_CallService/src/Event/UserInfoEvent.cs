@@ -170,6 +170,13 @@ namespace CallService.Event
                                                     VShareInteropWrapper.StartScreenShare(registParam);
                                                     return;
                                                 }
+                                                var callee = P2PData.Instance.P2PCallObject;
+                                                if (callee.PST != UserinfoModel.PstEnum.online || Math.Abs(XmppHelper.XmppIsSupportCall(callee.xmpp_ver ?? callee.ver)) == 1)
+                                                {
+                                                    HandleWirelessShareStatus();
+                                                    ShareData.Instance.ClearShareData();
+                                                    return;
+                                                }
                                                 // The remaining case is a P2P video call carrying
                                                 // the screen, so the call flags must be set before
                                                 // the peer connection is built.
