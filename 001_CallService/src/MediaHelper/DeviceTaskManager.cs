@@ -49,7 +49,7 @@ namespace CallService.MediaHelper
             {
                 if (t.IsCompleted || t.IsFaulted || t.IsCanceled)
                 {
-                    pendingTasks.TryRemove(type, out _);
+                    ((ICollection<KeyValuePair<DeviceType, Task>>)pendingTasks).Remove(new KeyValuePair<DeviceType, Task>(type, t));
                 }
             });
             // TryAdd can fail if another thread added a task for the same type after the TryRemove
