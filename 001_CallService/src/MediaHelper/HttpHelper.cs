@@ -28,11 +28,13 @@ namespace CallService.MediaHelper
                 if (!string.IsNullOrEmpty(vwt)) request.Headers.Add("vwt", vwt);
                 // GetResponse throws on non-success status codes, and that lands in the catch and
                 // returns an empty string.
-                System.Net.WebResponse webResponse = (System.Net.HttpWebResponse)request.GetResponse();
-                System.IO.Stream myResponseStream = webResponse.GetResponseStream(); //得到回写的字节流  
-                System.IO.StreamReader myStreamReader = new System.IO.StreamReader(myResponseStream, System.Text.Encoding.UTF8);
-                string retString = myStreamReader.ReadToEnd();
-                return retString;
+                using (System.Net.WebResponse webResponse = (System.Net.HttpWebResponse)request.GetResponse())
+                using (System.IO.Stream myResponseStream = webResponse.GetResponseStream()) //得到回写的字节流  
+                using (System.IO.StreamReader myStreamReader = new System.IO.StreamReader(myResponseStream, System.Text.Encoding.UTF8))
+                {
+                    string retString = myStreamReader.ReadToEnd();
+                    return retString;
+                }
             }
             catch (Exception ex)
             {
