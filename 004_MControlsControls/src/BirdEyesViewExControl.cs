@@ -78,8 +78,9 @@ namespace MControls.Controls
         /// </summary>
         private void BirdEyesViewExControl_Loaded(object sender, RoutedEventArgs e)
         {
-            // Source must already be set by this point; if it is null, reading Source.Width
-            // throws.
+            // Sizing is skipped when no source has been set yet.
+            if (Source == null)
+                return;
             this.birdEyesView.SetSize(Source.Width, Source.Height);
             this.AdaptiveSize();
         }
