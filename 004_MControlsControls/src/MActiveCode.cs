@@ -126,6 +126,7 @@ namespace MControls.Controls
             if (textctrl.Contains(splitActiveCode))
             {
                 string[] aryRst = textctrl.Split(splitActiveCode);
+                e.CancelCommand();
                 for (int i = 0; i < aryRst.Length; i++)
                 {
                     if (i < mTextBoxs.Count)
@@ -150,6 +151,8 @@ namespace MControls.Controls
         }
         private void MActiveCode_Loaded(object sender, RoutedEventArgs e)
         {
+            if (mTextBoxs.Count > 0)
+                return;
             var waterMark = string.Empty;
             // The watermark repeats the placeholder character once per allowed character. For
             // example, "X" with length 4 gives "XXXX".
