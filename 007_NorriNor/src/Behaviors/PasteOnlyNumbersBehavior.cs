@@ -100,6 +100,11 @@ namespace NorriNor.Behaviors
                 string checkNewText = textBox.Text.Replace(" ", string.Empty);
                 if (checkNewText == newText)
                 {
+                    // 限制总长度
+                    if (textBox.MaxLength > 0 && textBox.Text.Length > textBox.MaxLength)
+                    {
+                        textBox.Text = textBox.Text.Substring(0, textBox.MaxLength);
+                    }
                     textBox.CaretIndex = textBox.Text.Length;
                     textBox.ScrollToHorizontalOffset(textBox.GetRectFromCharacterIndex(textBox.CaretIndex).Right);
                 }
