@@ -42,8 +42,8 @@ namespace NorriNor.Behaviors
         /// </summary>
         private void OnIsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-            //当控件触发IsVisibleChanged事件后 监听当前Visibility 并判断 如果是显示了 说明此时关闭了  设置或图标点击显示的菜单或其他 
-            if (AssociatedObject.Visibility == Visibility.Visible)
+            //当控件触发IsVisibleChanged事件后 监听当前IsVisible 并判断 如果是显示了 说明此时关闭了  设置或图标点击显示的菜单或其他 
+            if (e.NewValue is bool isVisible && isVisible)
             {
                 if (Command?.CanExecute(CommandParameter) == true)
                 {
