@@ -54,8 +54,8 @@ namespace NorriNor.Behaviors
             base.OnAttached();
             AssociatedObject.Closing += OnWindowClosing;
             AssociatedObject.Closed += OnWindowClosed; // 新增：监听窗口真正关闭
-            // Events are wired only to the ViewModel set at attach time; a ViewModel assigned
-            // later is not subscribed.
+            // Events are wired to the ViewModel set at attach time; a ViewModel assigned
+            // later is subscribed when a close is intercepted.
             BindViewModelEvents();
         }
 
@@ -100,6 +100,8 @@ namespace NorriNor.Behaviors
         /// </summary>
         private void OnWindowClosed(object sender, EventArgs e)
         {
+            _closeTcs?.TrySetResult(true);
+            _closeTcs = null;
             Cleanup();
         }
 
@@ -138,6 +140,8 @@ namespace NorriNor.Behaviors
             _closeTcs?.TrySetResult(false);
             _closeTcs = null;
             _closeInProgress = false;
+            if (ViewModel != null)
+                ViewModel.RequireCloseConfirmation = true;
         }
 
         /// <summary>
@@ -164,6 +168,7 @@ namespace NorriNor.Behaviors
 
             e.Cancel = true;
             _closeInProgress = true;
+            BindViewModelEvents();
 
             // 使用ContextIdle优先级确保在其他UI操作完成后执行
             AssociatedObject.Dispatcher.BeginInvoke(
