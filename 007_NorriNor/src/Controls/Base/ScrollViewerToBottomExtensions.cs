@@ -28,10 +28,16 @@ namespace NorriNor.Controls.Base
                 // The ScrollViewer comes from the ListView template, so it is looked up once the
                 // list has loaded.
                 scrollViewer.Loaded += ListViewOnLoaded;
+                if (scrollViewer.IsLoaded) ListViewOnLoaded(scrollViewer, null);
             }
             else if (e.OldValue is bool && (bool)e.OldValue)
             {
                 scrollViewer.Loaded -= ListViewOnLoaded;
+                var innerViewer = UIHelper.FindChildren<ScrollViewer>(scrollViewer).FirstOrDefault();
+                if (innerViewer != null)
+                {
+                    innerViewer.ScrollChanged -= ScrollChanged;
+                }
             }
         }
 
@@ -49,6 +55,7 @@ namespace NorriNor.Controls.Base
                 scrollViewer.ScrollToEnd();
                 // Subscribed after the first scroll so later growth keeps the newest entry
                 // visible.
+                scrollViewer.ScrollChanged -= ScrollChanged;
                 scrollViewer.ScrollChanged += ScrollChanged;
             }
         }
@@ -72,7 +79,9 @@ namespace NorriNor.Controls.Base
             scroll.SetValue(AlwaysScrollToEndProperty, alwaysScrollToEnd);
         }
 
-        private static double preExtentHeight = 0;
+        private static readonly DependencyProperty PreExtentHeightProperty =
+           DependencyProperty.RegisterAttached(
+           "PreExtentHeight", typeof(double), typeof(ScrollViewerToBottomExtensions), new PropertyMetadata(0.0));
         private static void ScrollChanged(object sender, ScrollChangedEventArgs e)
         {
             ScrollViewer scrollViewer = sender as ScrollViewer;
@@ -84,13 +93,13 @@ namespace NorriNor.Controls.Base
 
             // Scrolling by the user leaves ExtentHeight unchanged and returns here, so only a
             // change in content height jumps back to the end.
-            if (scrollViewer.ExtentHeight == preExtentHeight) return;
+            if (scrollViewer.ExtentHeight == (double)scrollViewer.GetValue(PreExtentHeightProperty)) return;
 
             if (scrollViewer.ScrollableHeight > 0)
             {
                 // Height is stored only when there is something to scroll, so content that still
                 // fits is compared again next time.
-                preExtentHeight = scrollViewer.ExtentHeight;
+                scrollViewer.SetValue(PreExtentHeightProperty, scrollViewer.ExtentHeight);
                 scrollViewer.ScrollToVerticalOffset(scrollViewer.ScrollableHeight);
                 scrollViewer.PageDown();
             }
