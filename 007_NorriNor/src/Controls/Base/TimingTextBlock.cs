@@ -35,7 +35,7 @@ namespace NorriNor.Controls.Base
             if (control != null && (bool)e.NewValue)
             {
                 control.ResetTimer();
-                control.IsReset = false;
+                control.SetCurrentValue(IsResetProperty, false);
             }
         }
         System.Windows.Threading.DispatcherTimer timer = new System.Windows.Threading.DispatcherTimer();
