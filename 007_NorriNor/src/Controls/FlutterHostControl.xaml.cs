@@ -50,7 +50,7 @@ namespace NorriNor.Controls
             _ = Task.Run(async () =>
             {
                 await Task.Delay(500);
-                maskPanel.Invoke(new Action(() =>
+                Dispatcher.Invoke(new Action(() =>
                 {
                     panel.Controls.Remove(maskPanel);
                     maskPanel.Dispose();
