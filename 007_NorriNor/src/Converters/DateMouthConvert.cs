@@ -10,7 +10,7 @@ namespace NorriNor.Converters
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            if (value == null) {
+            if (value == null || value.ToString().Length == 0) {
                 return "";
             }
            
