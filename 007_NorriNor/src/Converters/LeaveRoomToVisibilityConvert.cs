@@ -17,7 +17,7 @@ namespace NorriNor.Converters
             //自己不是主持人隐藏离会按钮
             if (!ViewModelLocator.GetInstance().VideoVM.RoomInfo.IsHostAccess)
                 return System.Windows.Visibility.Collapsed;
-            if (string.IsNullOrEmpty(values[0].ToString()))
+            if (values[0] == null || string.IsNullOrEmpty(values[0].ToString()))
             {
                 return System.Windows.Visibility.Collapsed;
             }
@@ -110,7 +110,7 @@ namespace NorriNor.Converters
     {
         public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
         {
-            if (string.IsNullOrEmpty(values[0].ToString()))
+            if (values[0] == null || string.IsNullOrEmpty(values[0].ToString()))
             {
                 return System.Windows.Visibility.Collapsed;
             }
