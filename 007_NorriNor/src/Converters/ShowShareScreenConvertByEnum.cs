@@ -22,13 +22,12 @@ namespace NorriNor.Converters
             bool canLookScreen = false;
             if (value is MeetingOperation meetingOperation)
             {
-                // In presenter mode the result is a raw bool even when the target expects
-                // Visibility, so true means the user is the presenter.
+                // In presenter mode the screen is viewable only by the presenter, as a bool or
+                // Visibility depending on the target.
                 if (meetingOperation.HasSpeaker)
                 {
-                    if (meetingOperation.IsSpeaker(UserInfoDPLService.UserAccount.Number))
-                        return true;
-                    return false;
+                    canLookScreen = meetingOperation.IsSpeaker(UserInfoDPLService.UserAccount.Number);
+                    return ShouldReturnBool(targetType) ? canLookScreen : (canLookScreen ? Visibility.Visible : Visibility.Collapsed);
                 }
                 // Outside presenter mode, the screen is viewable only while nobody is sharing.
                 // Non-MeetingOperation values give false or Collapsed.
