@@ -153,10 +153,8 @@ namespace NorriNor.EventCenter
                         vvm.MicarophoneListEnabled = false;
                         vvm.IsOpenAudioMicrophone = false;
                         CallService.DeviceService.SetMicrophoneEnable(vvm.IsOpenAudioMicrophone);
-                        // This return also skips the settings window update below.
-                        return;
                     }
-                    vvm.MicarophoneListEnabled = true;
+                    vvm.MicarophoneListEnabled = deviceList.Count > 0;
                     string selectMic = UserInfoDPLService.GetCurrentInfoModel().SelectedMicrophoneName;
                     vvm.AudioMicrophonesCollection = deviceList.ToObservableCollection();
 
@@ -268,8 +266,9 @@ namespace NorriNor.EventCenter
 
                         // No devices only disables the speaker list; the speaker itself is not
                         // switched off here.
-                        return;
                     }
+                    else
+                    {
                     vvm.SpeakerListEnabled = true;
 
                     string selectSpeaker = UserInfoDPLService.GetCurrentInfoModel().SelectedSpeakerName;
@@ -309,6 +308,7 @@ namespace NorriNor.EventCenter
                     else
                     {
                         vvm.IsOpenAudioSpeaker = false;
+                    }
                     }
                 }
 
