@@ -471,23 +471,22 @@ namespace NorriNor.EventCenter
             MemberInfoModel temp = videoVM.MemberShowInfo.FirstOrDefault(x => x.Number != UserInfoDPLService.GetCurrentInfoModel().Number);
             if (videoVM.MaxPreviewInfo == null) return;
             // When the local user is in the large preview, the remote party is in the small one.
-            // State is applied as-is on this branch and inverted on the other, so both branches
-            // read the flag with opposite meaning.
+            // State is inverted on both branches, so both read the flag with the same meaning.
             if (videoVM.MaxPreviewInfo.Number == UserInfoDPLService.GetCurrentInfoModel().Number)
             {
                 switch (deviceInfo.DeviceType)
                 {
                     case "Cam":
-                        videoVM.MiniPreviewInfo.IsCloseVideo = deviceInfo.State;
-                        temp.IsCloseVideo = deviceInfo.State;
+                        videoVM.MiniPreviewInfo.IsCloseVideo = !deviceInfo.State;
+                        temp.IsCloseVideo = !deviceInfo.State;
                         break;
                     case "Mic":
-                        videoVM.MiniPreviewInfo.IsCloseMic = deviceInfo.State;
-                        temp.IsCloseMic = deviceInfo.State;
+                        videoVM.MiniPreviewInfo.IsCloseMic = !deviceInfo.State;
+                        temp.IsCloseMic = !deviceInfo.State;
                         break;
                     // Speaker state only updates the preview, not the member list entry.
                     case "Speaker":
-                        videoVM.MiniPreviewInfo.IsCloseSpeaker = deviceInfo.State;
+                        videoVM.MiniPreviewInfo.IsCloseSpeaker = !deviceInfo.State;
                         break;
                 }
             }
