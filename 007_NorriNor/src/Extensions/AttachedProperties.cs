@@ -1,5 +1,6 @@
 using MControls;
 using System;
+using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Globalization;
 using System.Windows;
@@ -223,22 +224,42 @@ namespace NorriNor.Extensions
 
         private static void OnAutoScrollToTopChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            if (d is ListView listView && e.NewValue is bool)
+            if (d is ListView listView && e.NewValue is bool enabled)
             {
                 // The hook runs each time ItemsSource changes and subscribes to the new view's
                 // CollectionChanged.
                 var dpd = DependencyPropertyDescriptor.FromProperty(ItemsControl.ItemsSourceProperty, typeof(ListView));
-                dpd.AddValueChanged(listView, (s, ev) =>
+                dpd.RemoveValueChanged(listView, ListView_ItemsSourceChanged);
+                DetachScrollHandler(listView);
+                if (enabled)
                 {
-                    var dataView = CollectionViewSource.GetDefaultView(listView.ItemsSource);
-                    if (dataView != null)
-                    {
-                        // Handlers are added with each new ItemsSource and never removed, so old
-                        // views keep scrolling this list.
-                        dataView.CollectionChanged += (snd, evt) => ScrollToTop(listView);
-                    }
-                });
+                    dpd.AddValueChanged(listView, ListView_ItemsSourceChanged);
+                }
             }
+        }
+
+        private static readonly DependencyProperty ScrollDetachProperty = DependencyProperty.RegisterAttached("ScrollDetach", typeof(Action), typeof(AttachedProperties), new PropertyMetadata(null));
+
+        private static void ListView_ItemsSourceChanged(object s, EventArgs ev)
+        {
+            if (s is ListView listView)
+            {
+                // The previous view's handler is removed before the new view is subscribed.
+                DetachScrollHandler(listView);
+                var dataView = CollectionViewSource.GetDefaultView(listView.ItemsSource);
+                if (dataView != null)
+                {
+                    NotifyCollectionChangedEventHandler handler = (snd, evt) => ScrollToTop(listView);
+                    dataView.CollectionChanged += handler;
+                    listView.SetValue(ScrollDetachProperty, (Action)(() => dataView.CollectionChanged -= handler));
+                }
+            }
+        }
+
+        private static void DetachScrollHandler(ListView listView)
+        {
+            (listView.GetValue(ScrollDetachProperty) as Action)?.Invoke();
+            listView.ClearValue(ScrollDetachProperty);
         }
 
         private static void ListView_Loaded(object sender, RoutedEventArgs e)
@@ -554,15 +575,15 @@ namespace NorriNor.Extensions
         #region Transparent
 
         /// <summary>
-        /// The default is true, but the callback fires only on a change, so a window must set the
-        /// value for the style to be applied.
+        /// The default is false, and the callback fires only on a change, so a window must set the
+        /// value to true for the style to be applied.
         /// </summary>
         public static readonly DependencyProperty IsTransparentModeProperty =
             DependencyProperty.RegisterAttached(
                 "IsTransparentMode",
                 typeof(bool),
                 typeof(AttachedProperties),
-                new PropertyMetadata(true, OnIsTransparentModeChanged));
+                new PropertyMetadata(false, OnIsTransparentModeChanged));
 
         public static bool GetIsTransparentMode(Window window) => (bool)window.GetValue(IsTransparentModeProperty);
 
