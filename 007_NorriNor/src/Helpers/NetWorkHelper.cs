@@ -4,6 +4,7 @@ using NorriNor.Models;
 using System;
 using NorriNor.Helpers.IxvoVo;
 using NorriNor.EventHandlers;
+using System.Threading.Tasks;
 
 namespace NorriNor.Helpers
 {
@@ -16,6 +17,7 @@ namespace NorriNor.Helpers
         private extern static bool InternetGetConnectedState(int Description, int ReservedValue);
 
         private static DispatcherTimer dispatcher;
+        private static bool isPinging;
         public static bool PingNet()
         {
             var result = HttpHelper.Get(SoftwareInfoModel.Instance.GetSysConfigUrl + "/restapi/getViiCfg/0", "", "", "application/json");
@@ -36,9 +38,19 @@ namespace NorriNor.Helpers
             dispatcher.Start();
         }
 
-        private static void Dispatcher_Tick(object sender, EventArgs e)
+        private static async void Dispatcher_Tick(object sender, EventArgs e)
         {
-            var isContent = PingNet();
+            if (isPinging) return;
+            isPinging = true;
+            bool isContent;
+            try
+            {
+                isContent = await Task.Run(() => PingNet());
+            }
+            finally
+            {
+                isPinging = false;
+            }
             if (isContent != NetWorkIsRuning)
             {
                 NetWorkIsRuning = isContent;
