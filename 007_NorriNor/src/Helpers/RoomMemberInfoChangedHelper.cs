@@ -51,6 +51,7 @@ namespace NorriNor.Helpers
             BitmapImage bmp = new BitmapImage();
             MemoryStream ms = new MemoryStream(imageData);
             bmp.BeginInit();
+            bmp.CacheOption = BitmapCacheOption.OnLoad;
             bmp.StreamSource = ms;
             bmp.EndInit();
             ms.Close();
@@ -594,7 +595,7 @@ namespace NorriNor.Helpers
                             }
                             else
                             {
-                                if (videoVm.MaxPreviewInfo.IsPlay && !videoVm.MaxPreviewInfo.IsCloseVideo)
+                                if (videoVm.MaxPreviewInfo.IsPlay && (!videoVm.MaxPreviewInfo.IsCloseVideo || videoVm.MaxPreviewInfo.IsScreen))
                                 {
                                     string resolution = GetResolutionFromvstreamProperty(videoVm.MaxPreviewInfo, 0, 1080);
                                     result.Add(videoVm.MaxPreviewInfo.Number + ":" + resolution);
