@@ -105,13 +105,14 @@ namespace NorriNor.Helpers
         }
 
         /// <summary>
-        /// Returns 0 when no word ends on the walked path. Otherwise it returns the number of
-        /// characters the walk matched.
+        /// Returns 0 when no word ends on the walked path. Otherwise it returns the length of the
+        /// longest word that ends on the walked path.
         /// </summary>
         private static int GetSWIndex(string input, int startIndex)
         {
             bool isContainSW = false;
             int matchWordLength = 0;
+            int endWordLength = 0;
 
             Hashtable tempHashtable = wordsLib;
 
@@ -130,13 +131,16 @@ namespace NorriNor.Helpers
                 tempHashtable = (Hashtable)obj;
 
                 if ((int)tempHashtable["isEnd"] == 1)
+                {
                     isContainSW = true;
+                    endWordLength = matchWordLength;
+                }
             }
 
             if (!isContainSW)
                 matchWordLength = 0;
 
-            return matchWordLength;
+            return endWordLength;
         }
     }
 }
