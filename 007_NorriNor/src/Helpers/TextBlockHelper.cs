@@ -99,6 +99,7 @@ namespace NorriNor.Helpers
                     // Adjust trimming when text content changes
                     // 属性值已被更新
                     textBlock.TargetUpdated += TextBlock_TargetUpdated;
+                    textBlock.Unloaded += CharacterTrimmingTextBlock_Unloaded;
                     // 检查 TextBlock 是否是某个 ContentControl 的内容
                     // 获取模板父控件
                     var templatedParent = textBlock.TemplatedParent as FrameworkElement;
@@ -106,10 +107,9 @@ namespace NorriNor.Helpers
                     {
                         var dpd = System.ComponentModel.DependencyPropertyDescriptor.FromProperty(ContentControl.ContentProperty,
                             typeof(Button));
-                        // Each time the property turns true, another handler is added to the
-                        // button, and it is never removed when the property turns false. The
-                        // lambda also keeps the TextBlock reachable from the button.
-                        dpd?.AddValueChanged(button, (s, args) =>
+                        // The watcher is removed while the TextBlock is unloaded and when the
+                        // property turns false.
+                        WatchProperty(textBlock, dpd, button, (s, args) =>
                         {
                             // Text and OriginalText are both set to the button's new content, but
                             // no trimming is applied here. The full text stays until the next
@@ -121,11 +121,12 @@ namespace NorriNor.Helpers
                 }
                 else
                 {
-                    // Only the three event handlers are removed here. The content, header or tag
-                    // watcher added when the property was enabled stays attached.
                     textBlock.Loaded -= TextBlock_Loaded;
                     textBlock.SizeChanged -= TextBlock_SizeChanged;
                     textBlock.TargetUpdated -= TextBlock_TargetUpdated;
+                    textBlock.Unloaded -= CharacterTrimmingTextBlock_Unloaded;
+                    SetContentWatching(textBlock, false);
+                    textBlock.ClearValue(ContentWatcherProperty);
                 }
             }
         }
@@ -135,9 +136,11 @@ namespace NorriNor.Helpers
             if (sender is TextBlock textBlock)
             {
                 // OriginalText is copied from Text before trimming, because trimming overwrites
-                // Text. Only Loaded and TargetUpdated take this snapshot; a Text set any other way
-                // is not captured.
-                SetOriginalText(textBlock, textBlock.Text);
+                // Text. Loaded takes this snapshot only when none exists yet, and TargetUpdated
+                // always takes it; a Text set any other way is not captured.
+                SetContentWatching(textBlock, true);
+                if (string.IsNullOrEmpty(GetOriginalText(textBlock)))
+                    SetOriginalText(textBlock, textBlock.Text);
                 // 应用自定义裁剪
                 ApplyCustomTrimming(textBlock);
             }
@@ -215,7 +218,7 @@ namespace NorriNor.Helpers
             // never tried. If even the first word is wider than ActualWidth, the label is set to
             // an empty string. The width is read while the Text assignment can itself trigger a
             // new layout pass.
-            textBlock.Text = trimmedText;
+            textBlock.SetCurrentValue(TextBlock.TextProperty, trimmedText);
         }
 
         public static readonly DependencyProperty IsCharacterTrimmingEnabledProperty =
@@ -234,6 +237,33 @@ namespace NorriNor.Helpers
             obj.SetValue(IsCharacterTrimmingEnabledProperty, value);
         }
 
+        private static readonly DependencyProperty ContentWatcherProperty =
+            DependencyProperty.RegisterAttached("ContentWatcher",
+                typeof(Action<bool>),
+                typeof(TextBlockHelper),
+                new PropertyMetadata(null));
+
+        private static void WatchProperty(TextBlock textBlock,
+            System.ComponentModel.DependencyPropertyDescriptor dpd, object source, EventHandler handler)
+        {
+            if (dpd == null) return;
+            object seen = dpd.GetValue(source);
+            Action<bool> watch = add =>
+            {
+                dpd.RemoveValueChanged(source, handler);
+                if (add) dpd.AddValueChanged(source, handler);
+                if (add && !Equals(seen, dpd.GetValue(source))) handler(source, EventArgs.Empty);
+                seen = dpd.GetValue(source);
+            };
+            textBlock.SetValue(ContentWatcherProperty, watch);
+            watch(true);
+        }
+
+        private static void SetContentWatching(TextBlock textBlock, bool add)
+        {
+            (textBlock.GetValue(ContentWatcherProperty) as Action<bool>)?.Invoke(add);
+        }
+
         private static void OnIsCharacterTrimmingEnabledChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             if (d is TextBlock textBlock)
@@ -243,12 +273,13 @@ namespace NorriNor.Helpers
                     textBlock.Loaded += CharacterTrimmingTextBlock_Loaded;
                     textBlock.SizeChanged += CharacterTrimmingTextBlock_SizeChanged;
                     textBlock.TargetUpdated += CharacterTrimmingTextBlock_TargetUpdated;
+                    textBlock.Unloaded += CharacterTrimmingTextBlock_Unloaded;
                     var templatedParent = textBlock.TemplatedParent as FrameworkElement;
                     if (templatedParent is Button button)
                     {
                         var dpd = System.ComponentModel.DependencyPropertyDescriptor.FromProperty(ContentControl.ContentProperty,
                             typeof(Button));
-                        dpd?.AddValueChanged(button, (s, args) =>
+                        WatchProperty(textBlock, dpd, button, (s, args) =>
                         {
                             textBlock.Text = button.Content?.ToString() ?? string.Empty;
                             SetOriginalText(textBlock, button.Content?.ToString() ?? string.Empty);
@@ -258,7 +289,7 @@ namespace NorriNor.Helpers
                     {
                         var dpd = System.ComponentModel.DependencyPropertyDescriptor.FromProperty(ContentControl.ContentProperty,
                             typeof(CheckBox));
-                        dpd?.AddValueChanged(check, (s, args) =>
+                        WatchProperty(textBlock, dpd, check, (s, args) =>
                         {
                             textBlock.Text = check.Content?.ToString() ?? string.Empty;
                             SetOriginalText(textBlock, check.Content?.ToString() ?? string.Empty);
@@ -270,7 +301,7 @@ namespace NorriNor.Helpers
                         // the property watched here.
                         var dpd = System.ComponentModel.DependencyPropertyDescriptor.FromProperty(HeaderedContentControl.HeaderProperty,
                             typeof(TabItem));
-                        dpd?.AddValueChanged(tab, (s, args) =>
+                        WatchProperty(textBlock, dpd, tab, (s, args) =>
                         {
                             textBlock.Text = tab.Header?.ToString() ?? string.Empty;
                             SetOriginalText(textBlock, tab.Header?.ToString() ?? string.Empty);
@@ -284,7 +315,7 @@ namespace NorriNor.Helpers
                         // null.
                         var dpd = System.ComponentModel.DependencyPropertyDescriptor.FromProperty(FrameworkElement.TagProperty,
                             typeof(TextBlock));
-                        dpd?.AddValueChanged(textBlock, (s, args) =>
+                        WatchProperty(textBlock, dpd, textBlock, (s, args) =>
                         {
                             textBlock.Text = textBlock.Tag?.ToString() ?? string.Empty;
                             SetOriginalText(textBlock, textBlock.Tag?.ToString() ?? string.Empty);
@@ -296,6 +327,9 @@ namespace NorriNor.Helpers
                     textBlock.Loaded -= CharacterTrimmingTextBlock_Loaded;
                     textBlock.SizeChanged -= CharacterTrimmingTextBlock_SizeChanged;
                     textBlock.TargetUpdated -= CharacterTrimmingTextBlock_TargetUpdated;
+                    textBlock.Unloaded -= CharacterTrimmingTextBlock_Unloaded;
+                    SetContentWatching(textBlock, false);
+                    textBlock.ClearValue(ContentWatcherProperty);
                 }
             }
         }
@@ -304,8 +338,18 @@ namespace NorriNor.Helpers
         {
             if (sender is TextBlock textBlock)
             {
-                SetOriginalText(textBlock, textBlock.Text);
+                SetContentWatching(textBlock, true);
+                if (string.IsNullOrEmpty(GetOriginalText(textBlock)))
+                    SetOriginalText(textBlock, textBlock.Text);
                 ApplyCharacterTrimming(textBlock);
+            }
+        }
+
+        private static void CharacterTrimmingTextBlock_Unloaded(object sender, RoutedEventArgs e)
+        {
+            if (sender is TextBlock textBlock)
+            {
+                SetContentWatching(textBlock, false);
             }
         }
 
@@ -360,13 +404,13 @@ namespace NorriNor.Helpers
                 if (formattedText.WidthIncludingTrailingWhitespace > textBlock.ActualWidth)
                 {
                     // 从索引0到当前索引的子字符串（不包括当前索引）是适合的。
-                    textBlock.Text = text.Substring(0, i);
+                    textBlock.SetCurrentValue(TextBlock.TextProperty, text.Substring(0, i));
                     return;
                 }
             }
 
             // 如果没有找到超过实际宽度的子字符串，显示全文。
-            textBlock.Text = text;
+            textBlock.SetCurrentValue(TextBlock.TextProperty, text);
         }
     }
 }
