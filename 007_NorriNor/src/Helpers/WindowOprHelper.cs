@@ -318,8 +318,19 @@ namespace NorriNor.Helpers
             }
             else
             {
-                win.Dispatcher.Invoke(win.Close);
                 var shouldClose = true;
+                CancelEventHandler handler = (sender, e) =>
+                {
+                    if (e.Cancel) shouldClose = false;
+                };
+                win.Dispatcher.Invoke(() =>
+                {
+                    win.Closing += handler;
+                    try { win.Close(); }
+                    finally { win.Closing -= handler; }
+                });
+                if (!shouldClose)
+                    return false;
                 win.DataContext = null;
                 lock (obj)
                 {
