@@ -147,13 +147,13 @@ namespace NorriNor.Models
         /// <param name="number"></param>
         public void AddToCs(string number)
         {
-            // Rebuilds the list sorted by name. If no record matches the number, a null is added
-            // and the sort on Contact.Name throws.
+            // Rebuilds the list sorted by name. If no record matches the number, nothing is added.
             var list = cs.ToList();
             cs.Clear();
 
             var cri = CallRecordItemModels.FirstOrDefault(x => x.Contact != null && x.Contact.MzNumber == number);
-            list.Add(cri);
+            if (cri != null)
+                list.Add(cri);
 
             var orderList = list.OrderBy(x => x.Contact.Name);
             foreach (var item in orderList)
@@ -571,6 +571,7 @@ namespace NorriNor.Models
                 if (string.IsNullOrEmpty(callNumber) && !string.IsNullOrEmpty(CallingInfoService.GetCallingNumberForP2P()))
                 {
                     callNumber = CallingInfoService.GetCallingNumberForP2P();
+                    args.Numbers[0] = callNumber;
                 }
                 //增加偶现bug，bug原因不是极其明了，预防措施为在电话号码为空的时候不将此次通话记录加入历史记录
                 if (string.IsNullOrEmpty(callNumber))
