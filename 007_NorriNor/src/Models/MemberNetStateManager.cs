@@ -304,7 +304,7 @@ namespace NorriNor.Models
         public void UpdateAndAdd(CallStatsEventArg arg)
         {
             // Serializes updates through the static obj. Clear and RemoveByNum lock on the
-            // instance instead.
+            // same object.
             lock (obj)
             {
                 VideoViewModel vm = ViewModelLocator.GetInstance().VideoVM;
@@ -639,7 +639,8 @@ namespace NorriNor.Models
                     //对方视频
                     CallStatsModel model = JsonConvert.DeserializeObject<CallStatsModel>(arg.video_recv_stats);
                     string number = model.Number;
-                    var othervedio = MemberStates.FirstOrDefault(x => x.Name == number && x.MediaType == 1);
+                    string videoName = vm.IsSrsServer || !number.StartsWith("109") ? number : number.Substring(3);
+                    var othervedio = MemberStates.FirstOrDefault(x => x.Name == videoName && x.MediaType == 1);
                     // Position of the same member's audio row, or -1. InsertOtherVideo places the
                     // video just after it.
                     int index = MemberStates.IndexOf(MemberStates.FirstOrDefault(x => x.Name == number && x.MediaType == 0));
@@ -704,7 +705,7 @@ namespace NorriNor.Models
 
             string number = string.Empty;
             // Unless IsSrsServer is set, the "109" prefix is stripped from the stored Name. Later
-            // lookups by model.Number then miss this row, and the next event inserts again.
+            // lookups strip it the same way to find this row.
             if (ViewModelLocator.GetInstance().VideoVM.IsSrsServer)
             {
                 number = model.Number;
@@ -1104,7 +1105,7 @@ namespace NorriNor.Models
         /// </summary>
         public void Clear()
         {
-            lock (this)
+            lock (obj)
             {
                 if (MemberStates != null)
                 {
@@ -1130,7 +1131,7 @@ namespace NorriNor.Models
         /// <param name="number"></param>
         public void RemoveByNum(string number)
         {
-            lock (this)
+            lock (obj)
             {
                 // Walks backward so RemoveAt does not shift rows not yet visited. Every row with
                 // the number is removed, audio and video alike, and only exact Name matches count.
