@@ -55,7 +55,7 @@ namespace NorriNor.Services
 					}
 					address = IPAddress.Parse(ip);
                 }
-                int port = short.Parse(IpAddress.Split(':')[1]);
+                int port = ushort.Parse(IpAddress.Split(':')[1]);
                 libary.Init(new IPEndPoint(address, port));
                 libary.EditUserSettingComplate -= Libary_EditUserSettingComplate;
                 libary.EditUserSettingComplate += Libary_EditUserSettingComplate;
