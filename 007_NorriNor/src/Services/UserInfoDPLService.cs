@@ -84,6 +84,7 @@ namespace NorriNor.Services
                 if (System.IO.Directory.Exists(PathHelper.GetApplicationDataPath() + "\\IxvoVoData"))
                 {
                     string[] users = System.IO.Directory.GetDirectories(PathHelper.GetApplicationDataPath() + "\\IxvoVoData");
+                    AllUserInfo.Clear();
                     foreach (var user in users)
                     {
                         string path = user + "\\" + CurrentService + "\\UserInfo.data";
@@ -149,9 +150,16 @@ namespace NorriNor.Services
 
         private static void SaveUserInfo()
         {
-            currentUserInfo.Password = Md5Helper.Md5Encrypt(currentUserInfo.Password);
-
-            XmlHelper.Write(currentUserInfo, UserInfoPath);
+            string plainPassword = currentUserInfo.Password;
+            currentUserInfo.Password = Md5Helper.Md5Encrypt(plainPassword);
+            try
+            {
+                XmlHelper.Write(currentUserInfo, UserInfoPath);
+            }
+            finally
+            {
+                currentUserInfo.Password = plainPassword;
+            }
         }
 
         private static void LoadUserCallRecord()
