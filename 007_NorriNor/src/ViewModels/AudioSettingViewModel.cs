@@ -453,6 +453,12 @@ namespace NorriNor.ViewModels
                     continue;
                 }
             }
+            if (waveIn != null)
+            {
+                stopRecord(j);
+                waveIn.Dispose();
+                waveOut.Dispose();
+            }
             // Capture and buffer use the same format, 4000 Hz, 16-bit, mono, so the recorded bytes
             // can be added to the buffer without conversion.
             waveIn = new WaveIn
@@ -484,8 +490,10 @@ namespace NorriNor.ViewModels
 
         void stopRecord(object j)
         {
-            // This assumes startRecord ran first; otherwise waveIn, waveOut and sampleRecord are
-            // null.
+            // Nothing to stop if startRecord has not run yet; waveIn, waveOut and sampleRecord are
+            // then null.
+            if (waveIn == null)
+                return;
             waveIn.StopRecording();
             waveOut.Stop();
             sampleRecord.PreVolumeMeter -= Channel_PreVolumeMeterRecord;
