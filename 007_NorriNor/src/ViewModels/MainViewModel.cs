@@ -1210,9 +1210,10 @@ namespace NorriNor.ViewModels
         public string CallNewNumber(string number)
         {
 
-            // The number must not be null, because Trim on null throws. It is trimmed before each
+            // A null number gives an empty string. Otherwise it is trimmed before each
             // test, so surrounding spaces never change which rule matches. Example: "13800000000"
             // has 11 characters and starts with "1", so it becomes "38613800000000".
+            if (number == null) return string.Empty;
             if (number.Trim().Length == 11 && number.Trim().StartsWith("1"))
             {
                 //SIP
