@@ -344,9 +344,9 @@ namespace NorriNor.ViewModels
             {
                 LoginTitleText = ResourceHelper.LoadLanFromKey("LoginView_CodeLoginTip");
                 IsPWDLogin = true;
-                // Trim throws if PhoneNumber is still null, which it is until something assigns
-                // it.
-                string str = this.PhoneNumber.Trim();
+                // PhoneNumber stays null until something assigns it, so null is treated as empty
+                // before trimming.
+                string str = (this.PhoneNumber ?? string.Empty).Trim();
                 // The PhoneNumber setter raises no notification when the value is unchanged, so
                 // clearing it first forces a change notification when the trimmed number is set
                 // back.
