@@ -133,7 +133,18 @@ namespace NorriNor.ViewModels.PrivateCloud
             // The argument 3 passed to PostAsync is given as-is. The last argument is a label
             // describing this request.
             var result = await HttpHelper.PostAsync(url, content, null, null, 3, null, default(System.Threading.CancellationToken), "私有云登录绑定邮箱");
-            BindingAccountModel model = JsonConvert.DeserializeObject<BindingAccountModel>(result);
+            BindingAccountModel model = null;
+            try
+            {
+                if (!string.IsNullOrEmpty(result))
+                {
+                    model = JsonConvert.DeserializeObject<BindingAccountModel>(result);
+                }
+            }
+            catch (JsonException)
+            {
+                model = null;
+            }
             // Success needs a parsed reply, status true and code 200 together. A null or
             // unparsable reply falls through to the error branch.
             if (model != null && model.status && model.code == 200)
