@@ -108,7 +108,7 @@ namespace NorriNor.ViewModels.PrivateCloud
                 string result = await HttpHelper.PostAsync(url, content, null, null, 3, null, default(System.Threading.CancellationToken),
                     "私有云登录，重设密码", "application/json");
                 var jsonResult = JsonConvert.DeserializeObject<ReSetPswRep>(result);
-                switch (jsonResult.result)
+                switch (jsonResult?.result)
                 {
                     case "0":
                         ForgotPasswordViewModel forgotvm = ViewModelLocator.GetInstance().ForgotPasswordVM;
