@@ -161,8 +161,21 @@ namespace NorriNor.ViewModels.PrivateCloud
             string url = $"{SoftwareInfoModel.Instance.GetSysConfigUrl}/restapi/v1/user/reg_v2";
             string result = await HttpHelper.PostAsync(url, phone, null, null, 3, null, default(System.Threading.CancellationToken),
                 "私有云注册账号", "application/json");
-            var jsonResult = JsonConvert.DeserializeObject<RecvRegSucModel>(result);
+            RecvRegSucModel jsonResult = null;
+            try
+            {
+                jsonResult = JsonConvert.DeserializeObject<RecvRegSucModel>(result);
+            }
+            catch (JsonException)
+            {
+            }
             LoginViewModel loginvm = ViewModelLocator.GetInstance().LoginVM;
+            if (jsonResult == null)
+            {
+                loginvm.ErrTip = ResourceHelper.LoadLanFromKey("Common_ServerErr");
+                loginvm.ErrtipVisibility = Visibility.Visible;
+                return;
+            }
 
             switch (jsonResult.result)
             {
