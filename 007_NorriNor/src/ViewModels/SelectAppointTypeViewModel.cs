@@ -131,8 +131,8 @@ namespace NorriNor.ViewModels
             var roomModelCollection = ViewModelLocator.GetInstance().MainVM.EnterpriseShowModels;
             // Rooms are taken to be the contacts of the second child of the first enterprise
             // entry; with fewer than two children or no contacts there, room booking is disabled.
-            // The null check does not cover an empty collection, so indexing it at zero throws.
-            if (roomModelCollection == null ||roomModelCollection[0].Contacts == null || roomModelCollection[0].Contacts.Count<2 ||roomModelCollection[0].Contacts[1].Contacts.Count == 0)
+            // A missing or empty collection also disables room booking.
+            if (roomModelCollection == null || !roomModelCollection.Any() ||roomModelCollection[0].Contacts == null || roomModelCollection[0].Contacts.Count<2 ||roomModelCollection[0].Contacts[1].Contacts.Count == 0)
             {
                 NoRoomTipVisibility = Visibility.Visible;
                 NextStepEnable = false;
@@ -165,6 +165,7 @@ namespace NorriNor.ViewModels
             BookMeetingChecked = true;
             BookRoomChecked = false;
             NoRoomTipVisibility = Visibility.Collapsed;
+            NextStepEnable = true;
         }
 
         /// <summary>
