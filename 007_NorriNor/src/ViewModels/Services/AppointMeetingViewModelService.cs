@@ -207,10 +207,23 @@ namespace NorriNor.ViewModels.Services
 
                 // On a new booking the end slot is the one right after the start slot, e.g. start
                 // index 20 (10:00) gives end 21 (10:30).
-                vm.StarttimeIndex = GetStartTime();
-                vm.EndtimeIndex = vm.StarttimeIndex + 1;
-                // If GetStartTime returns 48 (after 23:30), these indexings fall outside the 48
-                // slots.
+                int startIndex = GetStartTime();
+                if (startIndex >= vm.StartTimeCollection.Count)
+                {
+                    startIndex -= vm.StartTimeCollection.Count;
+                    vm.StartDate = vm.StartDate.AddDays(1);
+                }
+                vm.StarttimeIndex = startIndex;
+                int endIndex = startIndex + 1;
+                vm.EndDate = vm.StartDate;
+                if (endIndex >= vm.EndtimeCollection.Count)
+                {
+                    endIndex -= vm.EndtimeCollection.Count;
+                    vm.EndDate = vm.StartDate.AddDays(1);
+                }
+                vm.EndtimeIndex = endIndex;
+                // Slots past 23:30 wrap to the start of the next day, so these indexings stay
+                // within the 48 slots.
                 string[] timess = vm.StartTimeCollection[vm.StarttimeIndex].Split(':');
                 vm.StartTimeHour = timess[0];
                 vm.StartTimeMin = timess[1];
@@ -393,7 +406,13 @@ namespace NorriNor.ViewModels.Services
                 {
                     var startT = start;
                     var endT = end;
-                    // Expects a valid TimeZoneSelectIndex; -1 would throw here.
+                    if (vm.TimeZoneSelectIndex < 0)
+                    {
+                        reason = ResourceHelper.LoadLanFromKey("AppointmentView_InputErrTip");
+                        ShowErr(vm);
+                        return;
+                    }
+                    // Expects a valid TimeZoneSelectIndex, checked just above.
                     var timeZone = vm.TimeZoneJsonList[vm.TimeZoneSelectIndex].time + " " + vm.TimeZoneJsonList[vm.TimeZoneSelectIndex].zone;
                     var timeZoneId = vm.TimeZoneJsonList[vm.TimeZoneSelectIndex].zone_Id;
                     // Room id "0" lets the server pick a random number; index 1 books on the
