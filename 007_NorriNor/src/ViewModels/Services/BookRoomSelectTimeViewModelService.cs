@@ -147,6 +147,8 @@ namespace NorriNor.ViewModels.Services
                    startTime[2]);
                 int indexEnd = vm.SelectedRoomInfo.Times.Select(x => x.Time).ToList().IndexOf(
                    endTime[2]);
+                if (indexEnd < 0)
+                    indexEnd = vm.SelectedRoomInfo.Times.Count;
 
                 foreach (var item in BookDetailInfosTemp)
                 {
@@ -317,9 +319,11 @@ namespace NorriNor.ViewModels.Services
                                 string minuteStart = tStart.Substring(10, 2);
                                 // The slot is found by hour prefix only, so "0930" maps to the
                                 // "09:00" slot and then moves one slot on for ":30". An hour
-                                // before 07 or after 22 gives -1, and with ":30" that becomes 0.
+                                // before 07 starts at the first slot; one after 22 marks nothing.
                                 int indexStart = model.Times.IndexOf(model.Times.FirstOrDefault(x => x.Time.StartsWith(hourStart)));
-                                if (minuteStart == "30")
+                                if (indexStart == -1)
+                                    indexStart = string.CompareOrdinal(hourStart, "07") < 0 ? 0 : model.Times.Count;
+                                else if (minuteStart == "30")
                                 {
                                     indexStart++;
                                 }
@@ -334,13 +338,16 @@ namespace NorriNor.ViewModels.Services
                                 string hourEnd = tEnd.Substring(8, 2);
                                 string minuteEnd = tEnd.Substring(10, 2);
                                 int indexEnd = model.Times.IndexOf(model.Times.FirstOrDefault(x => x.Time.StartsWith(hourEnd)));
-                                if (minuteEnd == "30")
+                                if (minuteEnd == "30" && indexEnd != -1)
                                 {
                                     indexEnd++;
                                 }
-                                // An end hour outside the grid is treated as running to the end of
-                                // the day: 32 makes the loop below mark every slot up to index 31.
+                                // An end hour after the grid, or an end on a later day, is treated as
+                                // running to the end of the day: 32 makes the loop below mark every
+                                // slot up to index 31. An end hour before 07 marks nothing.
                                 if (indexEnd == -1)
+                                    indexEnd = string.CompareOrdinal(hourEnd, "07") < 0 ? 0 : 32;
+                                if (tEnd.Substring(0, 8) != tStart.Substring(0, 8))
                                     indexEnd = 32;
                                 // The end slot is exclusive. A booking 09:00–10:00 marks indexes 4
                                 // and 5, which are "09:00" and "09:30".
@@ -746,9 +753,10 @@ namespace NorriNor.ViewModels.Services
                 });
             }
             int indexStart = vm.SelectedRoomInfo.Times.IndexOf(vm.SelectedRoomInfo.Times.FirstOrDefault(x => x.Time == time[0]));
-            // An end of "23:00" has no slot, so indexEnd becomes -1 and no other room is checked
-            // for conflicts.
+            // An end of "23:00" has no slot, so indexEnd runs to the end of the slot list.
             int indexEnd = vm.SelectedRoomInfo.Times.IndexOf(vm.SelectedRoomInfo.Times.FirstOrDefault(x => x.Time == time[1]));
+            if (indexEnd < 0)
+                indexEnd = vm.SelectedRoomInfo.Times.Count;
             foreach (var item in vm.BookDetailInfos)
             {
                 if (item.DeviceNumber != vm.SelectedRoomInfo.DeviceNumber)
