@@ -302,8 +302,10 @@ namespace NorriNor.ViewModels.Services
                 nv.ShowDialog();
                 return;
             }
-            // Unlike the contact path, this add skips the group-size limit and does not update
-            // HasSelectedCount.
+            // Like the contact path, this add checks the group-size limit before the record is
+            // removed, and updates HasSelectedCount.
+            if (LimitRoomInviteCount(vm.RoomInviteNumbers, vm))
+                return;
             vm.CallRecordList.Remove(member);
             vm.RoomInviteNumbers.Add(new RoomInviteModel()
             {
@@ -312,6 +314,7 @@ namespace NorriNor.ViewModels.Services
                 AddInviteEnum = AddInviteEnum.FromCallRecord,
             });
             vm.CallingOutBtnEnabled = true;
+            vm.HasSelectedCount = vm.RoomInviteNumbers.Count.ToString();
         }
         public static void AddContactToInvite(object j)
         {
