@@ -58,10 +58,24 @@ namespace NorriNor.ViewModels.Services
             // the code is checked.
             string restPath = $@"authcode?phone={ phoneNumber }&areaCode={areaCode}&type=2&language={ lang }";            
             string url = SoftwareInfoModel.Instance.GetSysConfigUrl + "/restapi/v1/user/" + restPath;
-            var response = await HttpHelper.GetAsync(url, null, null, 1, null, default, "忘记密码时通过手机验证，获取验证码");
-            // A null or non-JSON response leaves jsonResult null or throws. Result codes not
-            // listed below show no message.
-            var jsonResult = JsonConvert.DeserializeObject<ReSetPswRep>(response);
+            ReSetPswRep jsonResult;
+            try
+            {
+                var response = await HttpHelper.GetAsync(url, null, null, 1, null, default, "忘记密码时通过手机验证，获取验证码");
+                jsonResult = JsonConvert.DeserializeObject<ReSetPswRep>(response);
+            }
+            catch (Exception)
+            {
+                jsonResult = null;
+            }
+            // A failed request or a null or non-JSON response shows the send-failure message.
+            // Result codes not listed below show no message.
+            if (jsonResult == null)
+            {
+                loginVM.ErrTip = ResourceHelper.LoadLanFromKey("LoginView_SendCodeFail");
+                loginVM.ErrtipVisibility = Visibility.Visible;
+                return;
+            }
 
             switch (jsonResult.result)
             {
@@ -140,12 +154,20 @@ namespace NorriNor.ViewModels.Services
             // Unlike GetAuthCode, no area code or language is sent here.
             string restPath = $@"/restapi/v1/user/authcodeCheck?phone={ phoneNumber }&type=2&authCode={ authcode }";
             string url = SoftwareInfoModel.Instance.GetSysConfigUrl + restPath;
-            var response = await HttpHelper.GetAsync(url, null, null, 1, null, default, "忘记密码时通过手机验证，验证验证码");
-            var jsonResult = JsonConvert.DeserializeObject<ReSetPswRep>(response);
+            ReSetPswRep jsonResult;
+            try
+            {
+                var response = await HttpHelper.GetAsync(url, null, null, 1, null, default, "忘记密码时通过手机验证，验证验证码");
+                jsonResult = JsonConvert.DeserializeObject<ReSetPswRep>(response);
+            }
+            catch (Exception)
+            {
+                jsonResult = null;
+            }
 
             // This check expects the string "True" instead of the numeric codes that GetAuthCode
             // receives.
-            if (jsonResult.result != "True")
+            if (jsonResult == null || jsonResult.result != "True")
             {
                 loginVM.ErrTip = ResourceHelper.LoadLanFromKey("LoginView_PhoneOrPwdErrTip");
                 loginVM.ErrtipVisibility = Visibility.Visible;
