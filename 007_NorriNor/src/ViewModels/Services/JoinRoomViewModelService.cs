@@ -121,6 +121,7 @@ namespace NorriNor.ViewModels.Services
             var jvm = ViewModelLocator.GetInstance().JoinRoomVM;
             jvm.TogIsChecked = false;
             jvm.DisplayCallRec.Clear();
+            jvm.CallRecordList.Clear();
             CallRecordDPLService.DeleteCallRecord(UserInfoDPLService.GetCurrentInfoModel().Number, SoftwareInfoModel.Instance.GetSysConfigUrl, "Conference");
         }
         /// <summary>
