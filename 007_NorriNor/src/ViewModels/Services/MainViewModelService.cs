@@ -1249,7 +1249,7 @@ namespace NorriNor.ViewModels.Services
             else
             {
                 vm.CopysucVisibility = Visibility.Collapsed;
-                timer.Stop();
+                ((DispatcherTimer)sender).Stop();
                 timer = null;
             }
         }
