@@ -97,7 +97,7 @@ namespace NorriNor.ViewModels.Services
                 graphics.Dispose();
                 bitmap.Dispose();
 
-                vm.SelectedPicPath = path;
+                vm.SelectedPicPath = tempPath;
 
                 BitmapImage image = new BitmapImage();
                 byte[] bytes = File.ReadAllBytes(tempPath);
