@@ -53,7 +53,9 @@ namespace NorriNor.ViewModels.Services
             LogHelper.LogInfo(url);
             var result = await HttpHelper.GetAsync(url, null, null, 1, null, default(System.Threading.CancellationToken), "手机号登录获取验证码");
             LoginViewModel loginvm = ViewModelLocator.GetInstance().LoginVM;
+            if (string.IsNullOrEmpty(result)) return;
             ReSetPswRep jsonResult = JsonConvert.DeserializeObject<ReSetPswRep>(result);
+            if (jsonResult == null) return;
             switch (jsonResult.result)
             {
                 case "0":
@@ -86,12 +88,12 @@ namespace NorriNor.ViewModels.Services
         {
             LoginViewModel vm = ViewModelLocator.GetInstance().LoginVM;
             ViewModelLocator.GetInstance().LoginVM.Type = LoginType.PhoneLogin;
-            string ipaddress = string.Empty;
+            string ipaddress = SoftwareInfoModel.Instance.GetSysConfigUrl;
             if (SoftwareInfoModel.Instance.GetSysConfigUrl.Contains("http://"))
             {
                 ipaddress = SoftwareInfoModel.Instance.GetSysConfigUrl.Substring(7);
             }
-            BaiscService.Login(ipaddress, "#" + no + phoneNumber, varificationCode, GlobalModel.SoftWareVer.Split('(')[0],5222);
+            BaiscService.Login(ipaddress, "#" + no + phoneNumber, varificationCode, GlobalModel.SoftWareVer.Split('(')[0], string.IsNullOrEmpty(SoftwareInfoModel.Instance.Port) ? 5222 : int.Parse(SoftwareInfoModel.Instance.Port));
 
             WindowOprHelper.CreateWindow("LoginInView");
         }
@@ -129,7 +131,7 @@ namespace NorriNor.ViewModels.Services
                     ipaddress = SoftwareInfoModel.Instance.GetSysConfigUrl.Substring(7);
                 }
                 LogHelper.LogInfo("LoadFun Base_Login begin...");
-                bool isSucceed = BaiscService.Login(ipaddress, userName, password, GlobalModel.SoftWareVer.Split('(')[0], 0);
+                bool isSucceed = BaiscService.Login(ipaddress, userName, password, GlobalModel.SoftWareVer.Split('(')[0], int.Parse(prot));
                 LogHelper.LogInfo("LoadFun Base_Login end ..." + isSucceed);
                 LogHelper.LogInfo("LoadFun end...");
                 return isSucceed;
