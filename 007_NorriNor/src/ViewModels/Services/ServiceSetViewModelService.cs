@@ -46,8 +46,8 @@ namespace NorriNor.ViewModels.Services
             {
                 vm.ServiceIp = System.Net.IPAddress.TryParse(SoftwareInfoModel.Instance.GetSysConfigUrl, out _) == true ? SoftwareInfoModel.Instance.GetSysConfigUrl : SoftwareInfoModel.Instance.GetSysConfigUrl.Substring(7);
             }
-            // The port box is always reset to 5222 on load, whatever port is saved.
-            vm.Port = "5222";
+            // The port box shows the saved port, or 5222 when none is saved.
+            vm.Port = string.IsNullOrEmpty(SoftwareInfoModel.Instance.Port) ? "5222" : SoftwareInfoModel.Instance.Port;
         }
 
         public static void ListButtonClick()
@@ -77,6 +77,8 @@ namespace NorriNor.ViewModels.Services
                 SoftwareInfoModel.Instance.GetSysConfigUrl = "http://meeting.example";
                 SoftwareInfoModel.Instance.Port = "5222";
                 XmlHelper.Write<SoftwareInfoModel>(SoftwareInfoModel.Instance, filePath);
+                CommonKey.ServerCommon = SoftwareInfoModel.Instance.GetSysConfigUrl;
+                UserInfoDPLService.CurrentService = SoftwareInfoModel.Instance.GetSysConfigUrl;
                 showSucAndClose();
             }
             else
@@ -94,9 +96,9 @@ namespace NorriNor.ViewModels.Services
                     }
                 }
                 long port = 0;
-                // A port that does not parse becomes 0, which passes the range check below.
-                long.TryParse(vm.Port.Trim(), out port);
-                if (port > 65535 || port < 0)
+                // A port that does not parse, or lies outside 1-65535, is rejected; an empty one
+                // stands for 5222.
+                if (vm.Port.Length > 0 && (!long.TryParse(vm.Port.Trim(), out port) || port > 65535 || port < 1))
                 {
                     vm.ErrTipText = ResourceHelper.LoadLanFromKey("ServiceSetting_PortErrTip");
                     vm.ErrtipVisibility = Visibility.Visible;
