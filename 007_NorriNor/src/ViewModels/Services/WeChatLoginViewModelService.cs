@@ -294,7 +294,7 @@ namespace NorriNor.ViewModels.Services
 
                         Thread.Sleep(100);
 
-                        if (i > OutTime)
+                        if (i >= OutTime - 1)
                         {
                             LogHelper.LogInfo("WechatLogin GetUserInfo OverTime,Reload QRCode");
                             Loaded();
