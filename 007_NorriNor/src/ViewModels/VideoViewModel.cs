@@ -1420,7 +1420,7 @@ namespace NorriNor.ViewModels
             {
                 var member = MemberShowInfo.FirstOrDefault(x => x.Number == item.Number);
                 if (member == null)
-                    return;
+                    continue;
                 switch (stateType)
                 {
                     case "cam":
@@ -3192,11 +3192,11 @@ namespace NorriNor.ViewModels
             if (!IsExist("VideoView")) return;
             VideoView win = GetWindow("VideoView") as VideoView;
             // Two pixels are taken off the grid width before fitting.
-            var VideoGridWidth = win.videoGrid.ActualWidth - 2;
+            var VideoGridWidth = Application.Current.Dispatcher.Invoke(() => win.videoGrid.ActualWidth) - 2;
             // Before the grid is laid out, ActualHeight is 0. A positive width then gives an
             // infinite ratio, which takes the height branch and sets Height to 0. A zero width
             // gives NaN, which fails every comparison and takes the width branch.
-            var VideoGridHeight = win.videoGrid.ActualHeight;
+            var VideoGridHeight = Application.Current.Dispatcher.Invoke(() => win.videoGrid.ActualHeight);
             // The count comes from CurrentShowList, so in Tiled mode that list must be rebuilt
             // before this runs.
             int count = CurrentShowList.Count;
@@ -3317,7 +3317,7 @@ namespace NorriNor.ViewModels
             {
                 var member = MemberShowInfo.FirstOrDefault(x => x.Number == item.Number);
                 if (member == null)
-                    return;
+                    continue;
                 switch (stateType)
                 {
                     case "cam":
