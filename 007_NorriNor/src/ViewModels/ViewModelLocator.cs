@@ -7,7 +7,8 @@ namespace NorriNor.ViewModels
         {
         }
 
-        private static ViewModelLocator instance = null;
+        private static volatile ViewModelLocator instance = null;
+        private static ViewModelLocator building = null;
         private static readonly object locker = new object();
         /// <summary>
         /// Double-checked lock: the outer null test skips the lock once built, the inner test stops
@@ -21,39 +22,44 @@ namespace NorriNor.ViewModels
                 {
                     if (instance == null)
                     {
-                        // The instance field is assigned before its view models are created, so a
-                        // thread that passes the unlocked check during this block can get an
-                        // instance whose properties are still null.
-                        instance = new ViewModelLocator();
+                        if (building != null)
+                        {
+                            return building;
+                        }
+                        // The instance field is assigned only after its view models are created, so
+                        // other threads wait on the lock until the locator is complete.
+                        building = new ViewModelLocator();
                         // Every view model is created once here and shared app-wide; views reach
                         // the same VideoSettingVM through this locator.
-                        instance.CallVM = new CallViewModel();
-                        instance.MainVM = new MainViewModel();
-                        instance.LoginVM = new LoginViewModel();
-                        instance.ContactVM = new ContactViewModel();
-                        instance.RegisterVM = new RegisterViewModel();
+                        building.CallVM = new CallViewModel();
+                        building.MainVM = new MainViewModel();
+                        building.LoginVM = new LoginViewModel();
+                        building.ContactVM = new ContactViewModel();
+                        building.RegisterVM = new RegisterViewModel();
 
-                        instance.InviteVM = new InviteViewModel();
-                        instance.IMVM = new IMViewModel();
+                        building.InviteVM = new InviteViewModel();
+                        building.IMVM = new IMViewModel();
 
-                        instance.PhotoMessageVM = new PhotoMessageViewModel();
-                        instance.PhotoWallVM = new PhotoWallViewModel();
+                        building.PhotoMessageVM = new PhotoMessageViewModel();
+                        building.PhotoWallVM = new PhotoWallViewModel();
 
-                        instance.MapMessageVM = new MapMessageViewModel();
-                        instance.AudioMessageVM = new AudioMessageViewModel();
-                        instance.VideoMessageVM = new VideoMessageViewModel();
-                        instance.UploadVM = new UploadViewModel();
-                        instance.PayTypeVM = new PayTypeViewModel();
+                        building.MapMessageVM = new MapMessageViewModel();
+                        building.AudioMessageVM = new AudioMessageViewModel();
+                        building.VideoMessageVM = new VideoMessageViewModel();
+                        building.UploadVM = new UploadViewModel();
+                        building.PayTypeVM = new PayTypeViewModel();
 
                         //设置
-                        instance.SettingVM = new SettingViewModel();
-                        instance.AccountSettingVM = new AccountSettingViewModel();
-                        instance.AboutAppVM = new AboutAppViewModel();
-                        instance.NetworkSettingVM = new NetworkSettingViewModel();
-                        instance.ShortcutSettingVM = new ShortcutSettingViewModel();
-                        instance.VideoSettingVM = new VideoSettingViewModel();
-                        instance.AudioSettingVM = new AudioSettingViewModel();
-                        instance.FileDealVM = new FileDealViewModel();
+                        building.SettingVM = new SettingViewModel();
+                        building.AccountSettingVM = new AccountSettingViewModel();
+                        building.AboutAppVM = new AboutAppViewModel();
+                        building.NetworkSettingVM = new NetworkSettingViewModel();
+                        building.ShortcutSettingVM = new ShortcutSettingViewModel();
+                        building.VideoSettingVM = new VideoSettingViewModel();
+                        building.AudioSettingVM = new AudioSettingViewModel();
+                        building.FileDealVM = new FileDealViewModel();
+                        instance = building;
+                        building = null;
                     }
                 }
             }
