@@ -107,6 +107,7 @@ namespace NorriNor.Views
             var ms = new MemoryStream();
             // Encoding to BMP lets WPF decode the frame without GDI handles crossing threads.
             image.Save(ms, ImageFormat.Bmp);
+            image.Dispose();
             ms.Seek(0, System.IO.SeekOrigin.Begin);
 
             System.Windows.Media.Imaging.BitmapImage bi = new System.Windows.Media.Imaging.BitmapImage();
@@ -181,9 +182,9 @@ namespace NorriNor.Views
                     filters.Add(device.Name);
                 }
 
-                // When a camera was already chosen and the list is not showing the literal notice
+                // When a camera was already chosen and the list is not showing the no-device notice
                 // text, the current list and preview are kept unchanged.
-                if (PrevSelectedIndex != -1 && deviceComb?.Items?.CurrentItem?.ToString() != "未检测到设备")
+                if (PrevSelectedIndex != -1 && deviceComb?.Items?.CurrentItem?.ToString() != ResourceHelper.LoadLanFromKey("SettingView_NoDevice"))
                 {
 
                     return;
