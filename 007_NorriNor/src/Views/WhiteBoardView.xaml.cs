@@ -319,6 +319,8 @@ namespace NorriNor.Views
             SetTransparentHitThrough();
 
             var hwnd = new WindowInteropHelper(this).Handle;
+            if (_targetHwnd != IntPtr.Zero)
+                User32.SetWindowLongPtr(hwnd, (int)WindowLongField.GWL_HWNDPARENT, _targetHwnd);
             //只关注DPI变化
             _source = PresentationSource.FromVisual(this) as HwndSource;
             if (_source != null)
@@ -522,7 +524,7 @@ namespace NorriNor.Views
                 // The extended frame bounds leave out the invisible resize border, so the overlay
                 // lines up with the visible window edges.
                 var hr = WindowAPIHelper.DwmGetWindowAttribute(_targetHwnd, (int)DwmWindowAttribute.DWMWA_EXTENDED_FRAME_BOUNDS,
-                                    out WindowAPIHelper.Rect rc, Marshal.SizeOf(typeof(System.Windows.Rect)));
+                                    out WindowAPIHelper.Rect rc, Marshal.SizeOf(typeof(WindowAPIHelper.Rect)));
 
                 int x = rc.Left;
                 int y = rc.Top;
