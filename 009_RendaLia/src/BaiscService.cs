@@ -42,12 +42,12 @@ namespace RendaLia
                 //获取Cpu信息
                 System.Collections.Generic.List<string> CpuInfoList = CpuMemoryHelper.GetCPUInfo();
                 // Expects the first entry to hold the model and frequency separated by '@', and
-                // the second the core count; a name without '@' or a list shorter than two throws
-                // inside the task and leaves the fields partly set.
+                // the second the core count; a name without '@' leaves the frequency empty, and a
+                // list shorter than two throws inside the task and leaves the fields partly set.
                 string[] tempStr = CpuInfoList[0].Split('@');
                 DAL.LocalPCInfoData.Instance.CpuModel = tempStr[0];
                 DAL.LocalPCInfoData.Instance.CpuCores = CpuInfoList[1];
-                DAL.LocalPCInfoData.Instance.CpuFrequency = tempStr[1];
+                DAL.LocalPCInfoData.Instance.CpuFrequency = tempStr.Length > 1 ? tempStr[1] : "";
                 DAL.LocalPCInfoData.Instance.CpuDetail = "";
                 //获取内存信息
                 string MemorySingleFrequency = CpuMemoryHelper.GetMemoryinfo();
