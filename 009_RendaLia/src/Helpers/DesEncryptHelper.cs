@@ -36,7 +36,7 @@ namespace RendaLia.Helpers
             cStream.Write(bytes, 0, bytes.Length);
             cStream.FlushFinalBlock();
 
-            return Encoding.Default.GetString(mStream.ToArray());
+            return Encoding.UTF8.GetString(mStream.ToArray());
         }
 
         private static string Encrypt(string pToEncrypt, string sKey)
