@@ -451,8 +451,12 @@ namespace RendaLia.Models.Internal
             string source = Services.SubStringService.SubString(json, "\"source\":\"", "\"", out tt);
             string number = Services.SubStringService.SubString(json, "\"number\":\"", "\"", out tt);
             // Searches for lower-case "nickname". The JSON models spell it nickName, and the match
-            // is case-sensitive, so those messages may leave Nickname empty.
+            // is case-sensitive, so that spelling is tried next when the first search finds nothing.
             string nickname = Services.SubStringService.SubString(json, "\"nickname\":\"", "\"", out tt);
+            if (nickname == "")
+            {
+                nickname = Services.SubStringService.SubString(json, "\"nickName\":\"", "\"", out tt);
+            }
             string joinTime = Services.SubStringService.SubString(json, "\"joinTime\":\"", "\"", out tt);
             string leaveTime = Services.SubStringService.SubString(json, "\"leaveTime\":\"", "\"", out tt);
             // joinIdx can end with a comma, a brace, or the end of the text. The lookups try each
