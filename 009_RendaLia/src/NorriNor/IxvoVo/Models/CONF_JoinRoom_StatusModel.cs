@@ -128,7 +128,7 @@ namespace NorriNor.IxvoVo.Models
             // psLock is taken from its key to the end of the text, so this code expects it to be
             // the last member.
             string psltemp = SubStringService.SubStringToEnd(json, "\"psLock\":", out lastIndex, 0);
-            bool psLock = Convert.ToBoolean(psltemp);
+            bool psLock = Convert.ToBoolean(psltemp?.Trim().TrimEnd('}'));
             CopyData(sessionId, roomId, roomName, password, creator, creatorUsername, createWay, roomMode, kmsLevel, kms_url, personNumMax, publisherNumMax, winMode, host, maxWin, isHideWin, isCloseMic, isCloseInOutSound, hostAccessLock, joinLock, psLock);
         }
 
