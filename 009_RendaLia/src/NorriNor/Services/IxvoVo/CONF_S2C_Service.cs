@@ -28,6 +28,10 @@ namespace NorriNor.Services.IxvoVo
         /// down the same call twice at once.
         /// </summary>
         static Object roomClose = new Object();
+        /// <summary>
+        /// Serialises room status notices so they do not change the member list at the same time.
+        /// </summary>
+        static Object roomStatusLock = new Object();
         //接收消息中心
         public static void _analyse_ONMESSAGE_CALLBACK__RECV_CONFERE_INFO(string input)
         {
@@ -214,7 +218,10 @@ namespace NorriNor.Services.IxvoVo
             {
                 Thread th = new Thread(() =>
                 {
-                    msg_room_status(return_code, result_code, content);
+                    lock (roomStatusLock)
+                    {
+                        msg_room_status(return_code, result_code, content);
+                    }
                 });
                 th.Start();
             }
@@ -1238,7 +1245,7 @@ namespace NorriNor.Services.IxvoVo
 
         /// <summary>
         /// Removes the first member with this number. Then every JoinIdx greater than the removed
-        /// list position is shifted down by one. For example, removing the entry at position 2
+        /// member's JoinIdx is shifted down by one. For example, removing the entry with JoinIdx 2
         /// turns JoinIdx 3 and 4 into 2 and 3. Nothing changes if the number is not in the list.
         /// </summary>
         static private void DeleteRoomMember(string number)
@@ -1249,10 +1256,9 @@ namespace NorriNor.Services.IxvoVo
             {
                 if (RendaLiaDAL.m_confere_member[i].Number == number)
                 {
+                    // The compare uses the JoinIdx of the removed entry.
+                    jj = RendaLiaDAL.m_confere_member[i].JoinIdx;
                     RendaLiaDAL.m_confere_member.RemoveAt(i);
-                    // The compare uses the list position of the removed entry, not its JoinIdx.
-                    // The two match only while JoinIdx follows list order.
-                    jj = i;
                     break;
                 }
             }
