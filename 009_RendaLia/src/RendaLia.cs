@@ -69,7 +69,7 @@ namespace RendaLia
                     }
                     Ip = IPAddress.Parse(fomat_Ip);
                 }
-                int port = short.Parse(IpAddress.Split(':')[1]);
+                int port = int.Parse(IpAddress.Split(':')[1]);
                 libary.Init(new IPEndPoint(Ip, port));
                 // Each handler is removed before it is added, so calling InitTCP again does not
                 // register it twice and raise duplicate events.
