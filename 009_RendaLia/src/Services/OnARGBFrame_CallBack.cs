@@ -83,7 +83,7 @@ namespace RendaLia.Services
                     fr.Width = width;
                     fr.Height = height;
                 }
-                if (!StopDrawing) return;
+                if (StopDrawing) return;
                 (fr.Image as WriteableBitmap).WritePixels(new Int32Rect(0, 0, width, height), data_argb, size_argb, width * 4);
 
                 EventAggregator<VideoPreviewARGBEventArg>.Instance.Publish(null, new VideoPreviewARGBEventArg()
