@@ -25,13 +25,13 @@ namespace RendaLia.Services
                     // The sharer's number goes in SrcScreenNumber, and ScreenNumber is left empty.
                     EventAggregator<CONF_ScreenStatusChangedEventArg>.Instance.Publish(null,
                         new CONF_ScreenStatusChangedEventArg() { IsScreen = true, ScreenNumber = "", SrcScreenNumber = number, ScreenSrcType = "Other" });
-                    model.IsScreen = true;
+                    if (model != null) model.IsScreen = true;
                 }
                 else
                 {
                     EventAggregator<CONF_ScreenStatusChangedEventArg>.Instance.Publish(null,
                         new CONF_ScreenStatusChangedEventArg() { IsScreen = false, ScreenNumber = "", SrcScreenNumber = number});
-                    model.IsScreen = false;
+                    if (model != null) model.IsScreen = false;
                 }
                 RendaLiaDAL.UpdateAllMember(true);
             });
