@@ -104,7 +104,7 @@ namespace RendaLia.Services
                 case "screen_start":
                 case "screen_stop":
                     EventAggregator<P2P_MessageEventArgs>.Instance.Publish(null,
-                        new P2P_MessageEventArgs() { MessageType = P2P_MessageEnum.ScreenChange, Content = content.Contains("start")});
+                        new P2P_MessageEventArgs() { MessageType = P2P_MessageEnum.ScreenChange, Content = action == "screen_start"});
                     break;
 
             }
