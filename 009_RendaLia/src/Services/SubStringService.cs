@@ -40,9 +40,9 @@ namespace RendaLia.Services
             if (startPos != -1 && endPos != -1)
             {
                 string strResult = input.Substring(startPos + strFirst.Length, endPos - startPos - strFirst.Length);
-                // Points at the last character of strSecond. For example, "a[x]b" with "[" and "]"
-                // gives "x" and sets index to 3.
-                index = endPos + strSecond.Length - 1;
+                // Points just past strSecond. For example, "a[x]b" with "[" and "]"
+                // gives "x" and sets index to 4.
+                index = endPos + strSecond.Length;
                 return strResult;
             }
             else
