@@ -92,12 +92,18 @@ namespace XmppService.CallBackService {
                     }
                     break;
                 case "session-terminate":
-                    // Unlike the other cases, this parse has no try block, so bad content throws
-                    // out of the callback and IsP2Ping stays set.
-                    var reason = JsonConvert.DeserializeObject<P2PHungupReason>(content);
+                    // Content that cannot be parsed leaves the reason empty, and the hang-up is
+                    // still published and IsP2Ping cleared.
+                    P2PHungupReason reason = null;
+                    try {
+                        reason = JsonConvert.DeserializeObject<P2PHungupReason>(content);
+                    }
+                    catch (Exception ex) {
+                        LogsHelper.WriteLog($"session-terminate:{ex.Message}");
+                    }
                     EventAggregator<VideoCallMessageEventArgs>.Instance.Publish(null, new VideoCallMessageEventArgs() {
                         MessageType = VideoCallMessageEnum.Hungup,
-                        Content = reason.reason
+                        Content = reason?.reason ?? ""
 
 
                     });
