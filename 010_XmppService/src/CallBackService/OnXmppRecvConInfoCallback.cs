@@ -40,20 +40,14 @@ namespace XmppService.CallBackService
         
         internal static Queue<ConfMsg> ConfMsgs = new Queue<ConfMsg>();
         /// <summary>
-        /// This is the native receive callback. Every message is logged and queued, and it is also
-        /// dispatched at once on the caller's thread.
+        /// This is the native receive callback. Every message is logged and dispatched at once on
+        /// the caller's thread; nothing is queued.
         /// </summary>
         internal static OnXmppRecvConfInfo confInfo =
             new OnXmppRecvConfInfo(
                 (action, room, content) =>
                 {
                     LogsHelper.WriteLog($"RecvConfInfo:\r\nAction:{action}\r\nRoom:{room}\r\nContent:{content}");
-                    ConfMsgs.Enqueue(new ConfMsg()
-                    {
-                        Content = content,
-                        Room = room,
-                        Action = action
-                    });
                     GetConfMessage(action,room,content);
                 });
 
