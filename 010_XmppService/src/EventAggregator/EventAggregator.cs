@@ -17,10 +17,12 @@ namespace XmppService.EventAggregator {
         /// </summary>
         public static EventAggregator<TEvent> Instance {
             get {
-                // Lazy creation here has no lock, so two threads reading Instance at once on first
-                // use can each build an instance, and one of them keeps handlers that the other
-                // never publishes to.
-                return s_eventAggregator ?? ( s_eventAggregator = new EventAggregator<TEvent>());
+                // Lazy creation here keeps only the first instance stored, so threads reading
+                // Instance at once on first use all get the same instance.
+                if (s_eventAggregator == null) {
+                    System.Threading.Interlocked.CompareExchange(ref s_eventAggregator, new EventAggregator<TEvent>(), null);
+                }
+                return s_eventAggregator;
             }
             // Replacing the instance drops every subscription held by the old one, because the
             // handler lists are instance fields.
