@@ -200,7 +200,7 @@ namespace NorriNor.ViewModels.Services
                 }
 
                 LogHelper.LogInfo("LoadFun Base_Login begin...");
-                bool result = BaiscService.Login(ip, userName, password, GlobalModel.SoftWareVer.Split('(')[0]);
+                bool result = BaiscService.Login(ip, userName, password, GlobalModel.SoftWareVer.Split('(')[0], int.Parse(port));
                 LogHelper.LogInfo("LoadFun Base_Login end ..." + result.ToString());
                 LogHelper.LogInfo("LoadFun end...");
                 return result;

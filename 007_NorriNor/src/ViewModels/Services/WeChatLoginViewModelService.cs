@@ -430,7 +430,7 @@ namespace NorriNor.ViewModels.Services
                 }
 
                 LogHelper.LogInfo("LoadFun Base_Login begin...");
-                bool loginResult = BaiscService.Login(url, userName, password, GlobalModel.SoftWareVer.Split('(')[0], 0);
+                bool loginResult = BaiscService.Login(url, userName, password, GlobalModel.SoftWareVer.Split('(')[0], int.Parse(port));
                 LogHelper.LogInfo("LoadFun Base_Login end ..." + loginResult);
                 if (loginResult)
                 {
