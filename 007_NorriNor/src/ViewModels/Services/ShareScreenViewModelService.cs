@@ -146,8 +146,8 @@ namespace NorriNor.ViewModels.Services
         {
             ViewModelLocator.GetInstance().ShareScreenVM.TogIsChecked = false;
             ViewModelLocator.GetInstance().ShareScreenVM.DisplayCallRec.Clear();
-            // Deletes this user's "Wireless" records for the current server, while the loaded
-            // CallRecordList keeps its items.
+            ViewModelLocator.GetInstance().ShareScreenVM.CallRecordList.Clear();
+            // Deletes this user's "Wireless" records for the current server.
             CallRecordDPLService.DeleteCallRecord(UserInfoDPLService.GetCurrentInfoModel().Number, SoftwareInfoModel.Instance.GetSysConfigUrl, "Wireless");
         }
 
