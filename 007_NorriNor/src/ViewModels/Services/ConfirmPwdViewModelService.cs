@@ -59,7 +59,7 @@ namespace NorriNor.ViewModels.Services
                 {
                     string result = await HttpHelper.PostAsync(url, setPhoneNumber, null, null, 3, null, default(System.Threading.CancellationToken), "修改密码", "application/json");
                     var jsonResult = JsonConvert.DeserializeObject<ReSetPswRep>(result);
-                    switch (jsonResult.result)
+                    switch (jsonResult?.result)
                     {
                         case "0":
                             ForgotPasswordViewModel forgotvm = ViewModelLocator.GetInstance().ForgotPasswordVM;

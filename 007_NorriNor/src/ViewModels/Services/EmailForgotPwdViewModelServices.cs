@@ -67,7 +67,7 @@ namespace NorriNor.ViewModels.Services
                 string url = SoftwareInfoModel.Instance.GetSysConfigUrl + "/restapi/v1/user/" + phone;
                 string result = await HttpHelper.GetAsync(url, null, null, 1, null, default(System.Threading.CancellationToken), "忘记密码时通过邮箱验证，获取验证码");
                 var jsonResult = JsonConvert.DeserializeObject<ReSetPswRep>(result);
-                switch (jsonResult.result)
+                switch (jsonResult?.result)
                 {
                     case "0":
                         viewModel.CanGetVerification = false;
@@ -122,7 +122,7 @@ namespace NorriNor.ViewModels.Services
             string url = SoftwareInfoModel.Instance.GetSysConfigUrl + phone;
             string result = await HttpHelper.GetAsync(url, null, null, 1, null, default(System.Threading.CancellationToken), "忘记密码时通过邮箱验证，验证验证码");
             var jsonResult = JsonConvert.DeserializeObject<ReSetPswRep>(result);
-            if (jsonResult.result == "True")
+            if (jsonResult?.result == "True")
             {
                 ConfirmPwdViewModel confirmPwdViewModel = ViewModelLocator.GetInstance().ConfirmPwdVm;
                 confirmPwdViewModel.Account = viewModel.Email;
