@@ -141,7 +141,8 @@ namespace NorriNor.EventCenter
                     {
                         vm.ConSearchResults.Clear();
                         MainViewModelService.searchLocalContacts(vm.BindingContact[0], vm.CallNumber.ToUpper());
-                        MainViewModelService.SearchEnterpriseContact(vm.EnterpriseShowModels[0], vm.CallNumber.ToUpper());
+                        if (vm.EnterpriseShowModels != null && vm.EnterpriseShowModels.Count > 0)
+                            MainViewModelService.SearchEnterpriseContact(vm.EnterpriseShowModels[0], vm.CallNumber.ToUpper());
                     }
                 });
             });
@@ -182,7 +183,8 @@ namespace NorriNor.EventCenter
                     {
                         vm.ConSearchResults.Clear();
                         MainViewModelService.searchLocalContacts(vm.BindingContact[0], vm.CallNumber.ToUpper());
-                        MainViewModelService.SearchEnterpriseContact(vm.EnterpriseShowModels[0], vm.CallNumber.ToUpper());
+                        if (vm.EnterpriseShowModels != null && vm.EnterpriseShowModels.Count > 0)
+                            MainViewModelService.SearchEnterpriseContact(vm.EnterpriseShowModels[0], vm.CallNumber.ToUpper());
                     }
                 });
 
