@@ -341,6 +341,7 @@ namespace IxbeTor
                 Stream resstream = response.GetResponseStream();
                 StreamReader sm = new StreamReader(resstream, System.Text.Encoding.GetEncoding("utf-8"));
                 var rt = sm.ReadToEnd();
+                response.Close();
                 // Reads the code from the nested t object. If the response has no such object, the
                 // null dereference falls into the catch and the method returns empty.
                 var shareCode = JsonConvert.DeserializeObject<GetRespone<ShareCode>>(rt);
@@ -809,6 +810,7 @@ namespace IxbeTor
                 Stream s = resp.GetResponseStream();
                 StreamReader sr = new StreamReader(s, System.Text.Encoding.UTF8);
                 var result = sr.ReadToEnd();
+                resp.Close();
                 var response = JsonConvert.DeserializeObject<WeChatLoginModel>(result);
                 // code is compared with the integer 200 through Equals. If code is a string or a
                 // long, this is never true.
@@ -875,6 +877,7 @@ namespace IxbeTor
                 Stream s = resp.GetResponseStream();
                 StreamReader sr = new StreamReader(s, System.Text.Encoding.UTF8);
                 var result = sr.ReadToEnd();
+                resp.Close();
                 var response = JsonConvert.DeserializeObject<WeChatUserModel>(result);
                 if (response.code.Equals(200))
                 {
@@ -922,6 +925,7 @@ namespace IxbeTor
                 Stream s = resp.GetResponseStream();
                 StreamReader sr = new StreamReader(s, System.Text.Encoding.UTF8);
                 var result = sr.ReadToEnd();
+                resp.Close();
                 var response = JsonConvert.DeserializeObject<WeChatAccountModel>(result);
                 if (response.code.Equals(200))
                 {
@@ -964,6 +968,7 @@ namespace IxbeTor
                 Stream s = resp.GetResponseStream();
                 StreamReader sr = new StreamReader(s, System.Text.Encoding.UTF8);
                 var result = sr.ReadToEnd();
+                resp.Close();
                 // Success is judged only by code 200, just as in the other login calls.
                 var response = JsonConvert.DeserializeObject<WeChatAccountModel>(result);
                 if (response.code.Equals(200))

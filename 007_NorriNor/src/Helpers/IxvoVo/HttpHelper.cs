@@ -46,6 +46,7 @@ namespace NorriNor.Helpers.IxvoVo
 
                 StreamReader sr = new StreamReader(sm, Encoding.UTF8);
                 string value = sr.ReadToEnd();
+                response.Close();
                 // The full response body is written to the info log on every successful call.
                 LogHelper.LogInfo(value);
                 return value;

@@ -131,6 +131,7 @@ namespace NorriNor.ViewModels.Services
                                             Stream stream = response.GetResponseStream();
                                             StreamReader reader = new StreamReader(stream, Encoding.UTF8);
                                             string content = reader.ReadToEnd();
+                                            response.Close();
 
                                             if (ScanUrl != hadScanUrl) return;
                                             if (stopGetScanResult) return;
@@ -164,6 +165,7 @@ namespace NorriNor.ViewModels.Services
                                                 Stream stream1 = response1.GetResponseStream();
                                                 StreamReader reader1 = new StreamReader(stream1, Encoding.UTF8);
                                                 string content1 = reader1.ReadToEnd();
+                                                response1.Close();
 
                                                 GetUserInfo(QRCode.data.sessionkey, Model);
                                                 stopGetScanResult = true;
