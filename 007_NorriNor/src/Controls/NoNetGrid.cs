@@ -194,11 +194,15 @@ namespace NorriNor.Controls
             }));
         }
 
-        private void ConnectTimer_Tick(object sender, EventArgs e)
+        private async void ConnectTimer_Tick(object sender, EventArgs e)
         {
-            // When the ping succeeds, both timers stop, the notice form closes and the count
-            // returns to 60 for the next time.
-            if (NetWorkHelper.PingNet())
+            // The ping runs off the UI thread; the timer waits for it, and a notice closed
+            // meanwhile is left closed. When the ping succeeds, both timers stop, the notice form
+            // closes and the count returns to 60 for the next time.
+            ConnectTimer.Stop();
+            bool isContent = await System.Threading.Tasks.Task.Run(() => NetWorkHelper.PingNet());
+            if (NotifyIconManager.form == null) return;
+            if (isContent)
             {
                 //ping成功
                 ConnectTimer.Stop();
