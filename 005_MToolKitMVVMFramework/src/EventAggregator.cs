@@ -18,7 +18,7 @@ namespace MToolKit.MVVM.Framework
 			{
 				if (s_eventAggregator == null)
 				{
-					s_eventAggregator = new EventAggregator<TEvent>();
+					System.Threading.Interlocked.CompareExchange(ref s_eventAggregator, new EventAggregator<TEvent>(), null);
 				}
 				return s_eventAggregator;
 			}
