@@ -83,10 +83,19 @@ namespace RendaLia.Services
                         new P2P_MessageEventArgs() { MessageType = P2P_MessageEnum.Answer, Content = con1 });
                     break;
                 case "session-terminate":
-                    // The hang-up reason text is passed on to the UI as the event content.
-                    P2PHungupReason reson = JsonConvert.DeserializeObject<P2PHungupReason>(content);
+                    // The hang-up reason text is passed on to the UI as the event content; content
+                    // that cannot be parsed passes an empty reason.
+                    P2PHungupReason reson = null;
+                    try
+                    {
+                        reson = JsonConvert.DeserializeObject<P2PHungupReason>(content);
+                    }
+                    catch (Exception ex)
+                    {
+                        LogsHelper.WriteLog("session-terminate:" + ex.Message);
+                    }
                     EventAggregator<P2P_MessageEventArgs>.Instance.Publish(null,
-                        new P2P_MessageEventArgs() { MessageType = P2P_MessageEnum.Hungup, Content = reson.reason });
+                        new P2P_MessageEventArgs() { MessageType = P2P_MessageEnum.Hungup, Content = reson?.reason ?? "" });
                     LogsHelper.WriteLog("对方已挂断");
                     break;
                 case "open-video":
