@@ -125,7 +125,14 @@ namespace NorriNor.ViewModels.PrivateCloud
                 code = "-1"
             });
             var result = await HttpHelper.PostAsync(url, content, null, null, 3, null, default(System.Threading.CancellationToken), "私有云登录绑定手机号");
-            BindingAccountModel model = JsonConvert.DeserializeObject<BindingAccountModel>(result);
+            BindingAccountModel model = null;
+            try
+            {
+                model = JsonConvert.DeserializeObject<BindingAccountModel>(result);
+            }
+            catch (JsonException)
+            {
+            }
             // The request counts as bound only with a parsed reply, status true and code 200.
             if (model != null && model.status && model.code == 200)
             {

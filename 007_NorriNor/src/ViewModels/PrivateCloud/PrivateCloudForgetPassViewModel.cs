@@ -107,7 +107,14 @@ namespace NorriNor.ViewModels.PrivateCloud
             {
                 string result = await HttpHelper.PostAsync(url, content, null, null, 3, null, default(System.Threading.CancellationToken),
                     "私有云登录，重设密码", "application/json");
-                var jsonResult = JsonConvert.DeserializeObject<ReSetPswRep>(result);
+                ReSetPswRep jsonResult = null;
+                try
+                {
+                    jsonResult = JsonConvert.DeserializeObject<ReSetPswRep>(result);
+                }
+                catch (JsonException)
+                {
+                }
                 switch (jsonResult?.result)
                 {
                     case "0":
