@@ -170,6 +170,7 @@ namespace NorriNor.Helpers
                 var encoder = new PngBitmapEncoder();
                 encoder.Frames.Add(BitmapFrame.Create(wbm));
                 encoder.Save(ms);
+                ms.Position = 0;
 
                 bmp.BeginInit();
                 bmp.CacheOption = BitmapCacheOption.OnLoad;

@@ -90,6 +90,7 @@ namespace NorriNor.ViewModels.Services
             using (MemoryStream stream = new MemoryStream())
             {
                 bitmap.Save(stream, ImageFormat.Png);
+                stream.Position = 0;
                 bitmapimage.BeginInit();
                 bitmapimage.StreamSource = stream;
                 bitmapimage.CacheOption = BitmapCacheOption.OnLoad;
