@@ -229,6 +229,24 @@ namespace NorriNor.Tests.CallService
         }
 
         [Fact]
+        public async Task AWirelessShareToAnOfflineTargetFailsWithItsPresence()
+        {
+            ShareData.Instance.ClearShareData();
+            ShareData.Instance.IsWirelessShare = true;
+            P2PData.Instance.IsCall = false;
+
+            // The target allows a direct share but is offline.
+            var e = await XmppCallbackTests.Next<WirelessShareEventArg>(x => true,
+                () => OnXmppRecvUserInfoCallback.userInfo("query_user", "{\"userinfo\":[{\"mzNum\":\"2002\",\"jid\":\"2002@host/pc\",\"state\":\"1\",\"pst\":\"offline\"," +
+                    "\"moreInfo\":{\"shareScreen\":\"1\",\"canP2P\":\"1\",\"roomID\":\"\"}}]}"));
+
+            Assert.False(e.Result);
+            Assert.Equal("offline", e.Reason);
+            Assert.False(ShareData.Instance.IsWirelessShare);
+            Assert.False(P2PData.Instance.IsCall);
+        }
+
+        [Fact]
         public async Task CallAfterAnEndedWirelessShareGoesDownTheCallPath()
         {
             // A share into a room device's room.

@@ -218,6 +218,55 @@ namespace NorriNor.Tests.Screens
         }
 
         [Fact]
+        public void TheSignedInUserSavedTwiceKeepsAPasswordTheReconnectCanUse()
+        {
+            string user = "7" + Guid.NewGuid().ToString("N").Substring(0, 9);
+            UserInfoDPLService.CurrentService = "http://127.0.0.1";
+            UserInfoDPLService.SetCurrentInfoModel(user);
+            UserInfoDPLService.GetCurrentInfoModel().Password = "secret1";
+            string folder = PathHelper.GetApplicationDataPath() + "\\IxvoVoData\\" + user + "\\127.0.0.1\\";
+            try
+            {
+                UserInfoDPLService.Save(user, "http://127.0.0.1");
+                UserInfoDPLService.Save(user, "http://127.0.0.1");
+
+                Assert.Equal("secret1", UserInfoDPLService.GetCurrentInfoModel().Password);
+                Assert.Equal("secret1", Md5Helper.Md5Decrypt(XmlHelper.Read<UserInfoModel>(folder + "UserInfo.data").Password));
+            }
+            finally
+            {
+                File.Delete(folder + "UserInfo.data");
+                if (Directory.Exists(folder))
+                    Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void TheDataServerIsReachedOnAPortAbove32767()
+        {
+            var listener = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            if (port <= short.MaxValue)
+            {
+                listener.Stop();
+                listener = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 45678);
+                listener.Start();
+                port = 45678;
+            }
+            try
+            {
+                Assert.True(AppApi.InitTCP("127.0.0.1:" + port));
+                Assert.True(listener.Server.Poll(2000000, System.Net.Sockets.SelectMode.SelectRead));
+            }
+            finally
+            {
+                AppApi.UninitSocket();
+                listener.Stop();
+            }
+        }
+
+        [Fact]
         public async Task TheHostsChatRulesReachTheMeetingScreenAsTheRulesTheChatSwitchesOn()
         {
             var joined = await Bus.Next<ConferenceMessageEventArg>(e => e.MessageType == ConferenceMessageEnum.JoinroomResult,

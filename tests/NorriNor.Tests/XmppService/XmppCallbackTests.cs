@@ -70,6 +70,17 @@ namespace NorriNor.Tests.XmppService
         }
 
         [Fact]
+        public async Task HangupWhoseReasonCannotBeReadStillEndsTheCall()
+        {
+            XmppSendInfoHelper.Instance.IsP2Ping = true;
+            var e = await Next<VideoCallMessageEventArgs>(x => x.MessageType == VideoCallMessageEnum.Hungup,
+                () => OnXmppRecvCallInfoCallback.callInfo("session-terminate", "1002@host", "s1", "3", ""));
+
+            Assert.Equal("", e.Content);
+            Assert.False(XmppSendInfoHelper.Instance.IsP2Ping);
+        }
+
+        [Fact]
         public async Task ContactChangeNoticePublishesAnOptionalMessage()
         {
             string notice = "{\"ver\":\"7\"}";
