@@ -59,7 +59,7 @@ namespace NorriNor.Tests.ViewsA
         public void EveryBindingOfAView_NamesAMemberOfItsViewModel()
         {
             var app = AppFolder();
-            var locator = File.ReadAllText(Path.Combine(app, "src", "ViewModels", "ViewModelLocator.2.cs"));
+            var locator = File.ReadAllText(Path.Combine(app, "src", "ViewModels", "ViewModelLocator.cs"));
             var locatorTypes = Regex.Matches(locator, @"public\s+([\w.]+)\s+(\w+)\s*\{(?:\s*//[^\n]*)*\s*get")
                 .ToDictionary(m => m.Groups[2].Value, m => m.Groups[1].Value.Split('.').Last());
             var views = RegisteredViews(app);
