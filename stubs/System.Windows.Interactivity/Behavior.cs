@@ -1,5 +1,5 @@
 // Stand-in for the Blend SDK's System.Windows.Interactivity.dll (not served by any registry here):
-// the behaviour base class that 007_NorriNor/src/Behaviors builds on. Written from its callers.
+// the behaviour base class that NorriNor/src/Behaviors builds on. Written from its callers.
 using System;
 using System.Windows;
 

@@ -30,7 +30,7 @@ namespace NorriNor.Tests.Languages
             return dir.FullName;
         }
 
-        private static string AppFolder => Path.Combine(RepoRoot(), "007_NorriNor");
+        private static string AppFolder => Path.Combine(RepoRoot(), "NorriNor");
 
         private static HashSet<string> KeysInSources(string pattern)
         {

@@ -21,7 +21,7 @@ namespace NorriNor.Tests.ViewsA
             while (dir != null && !File.Exists(Path.Combine(dir.FullName, "NorriNor.slnx")))
                 dir = dir.Parent;
             Assert.NotNull(dir);
-            return Path.Combine(dir.FullName, "007_NorriNor");
+            return Path.Combine(dir.FullName, "NorriNor");
         }
 
         /// <summary>The views App.RegisterViewsA registers, by class name.</summary>
