@@ -28,12 +28,11 @@ namespace CallService.MediaHelper
                 if (!string.IsNullOrEmpty(vwt)) request.Headers.Add("vwt", vwt);
                 // GetResponse throws on non-success status codes, and that lands in the catch and
                 // returns an empty string.
-                using (System.Net.WebResponse webResponse = (System.Net.HttpWebResponse)request.GetResponse())
+                using (System.Net.WebResponse webResponse = request.GetResponse())
                 using (System.IO.Stream myResponseStream = webResponse.GetResponseStream()) //得到回写的字节流  
                 using (System.IO.StreamReader myStreamReader = new System.IO.StreamReader(myResponseStream, System.Text.Encoding.UTF8))
                 {
-                    string retString = myStreamReader.ReadToEnd();
-                    return retString;
+                    return myStreamReader.ReadToEnd();
                 }
             }
             catch (Exception ex)
