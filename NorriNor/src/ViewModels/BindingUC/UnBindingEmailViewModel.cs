@@ -86,6 +86,12 @@ namespace NorriNor.ViewModels.BindingUC
         /// <param name="obj"></param>
         private async void UnBinding(object obj)
         {
+            // The password the screen asks for must be the account's, as the binding screens check.
+            if (PasswordValue != UserInfoDPLService.UserAccount.Password)
+            {
+                IsShowErrorTip = true;
+                return;
+            }
             // Phone and e-mail unlinking share this endpoint; the e-mail address is sent in the
             // request's phone field.
             string requestUri = SoftwareInfoModel.Instance.GetSysConfigUrl + "/restapi/account/unBindPhoneOrEmail";

@@ -82,6 +82,12 @@ namespace NorriNor.ViewModels.BindingUC
         /// <param name="obj"></param>
         private async void UnBinding(object obj)
         {
+            // The password the screen asks for must be the account's, as the binding screens check.
+            if (PasswordValue != UserInfoDPLService.UserAccount.Password)
+            {
+                IsShowErrorTip = true;
+                return;
+            }
             string requestUri = SoftwareInfoModel.Instance.GetSysConfigUrl + "/restapi/account/unBindPhoneOrEmail";
 
             // The shared unbind endpoint reads the value to remove from the phone field.
