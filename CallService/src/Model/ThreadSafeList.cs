@@ -11,7 +11,7 @@ namespace CallService.Model
     /// 线程安全的 List
     /// 封装了线程同步, 当然, 乱写一通还是有可能出错的
     /// 目前是只保证了 Items 的线程安全,
-    /// 我们通过该属性获取的 IReadOnlyList<T> 是对象本身的只读引用
+    /// 我们通过该属性获取的 IReadOnlyList<T> 是当前内容副本的只读视图
     /// </summary>
     /// <typeparam name="T"></typeparam>
     public class ThreadSafeList<T>
@@ -38,7 +38,7 @@ namespace CallService.Model
         {
             _items.AddRange(items);
         }
-        // 返回包装原始集合的只读视图
+        // 返回包装集合副本的只读视图
         public IReadOnlyList<T> Items
         {
             get
@@ -46,10 +46,9 @@ namespace CallService.Model
                 _lock.EnterReadLock();
                 try
                 {
-                    // This wraps the live list rather than copying it. Reading it after the getter
-                    // returns is outside the lock, so concurrent writes can break enumeration. Use
-                    // Snapshot for a stable copy.
-                    return new ReadOnlyCollection<T>(_items);
+                    // A copy taken under the read lock is wrapped, so later writes cannot break
+                    // its enumeration.
+                    return new ReadOnlyCollection<T>(new List<T>(_items));
                 }
                 catch (Exception ex)
                 {

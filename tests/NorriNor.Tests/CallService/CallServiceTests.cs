@@ -229,6 +229,16 @@ namespace NorriNor.Tests.CallService
         }
 
         [Fact]
+        public void AThreadSafeListsItemsCanBeWalkedWhileTheListChanges()
+        {
+            var list = new ThreadSafeList<int>(1, 2);
+            foreach (int item in list.Items)
+                list.Add(item + 10);
+
+            Assert.Equal(new[] { 1, 2, 11, 12 }, list.Snapshot());
+        }
+
+        [Fact]
         public async Task AWirelessShareToAnOfflineTargetFailsWithItsPresence()
         {
             ShareData.Instance.ClearShareData();
