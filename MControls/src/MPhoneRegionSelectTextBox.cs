@@ -194,7 +194,8 @@ namespace MControls.Controls
             cb.SelectionChanged += Cb_SelectionChanged;
         }
         /// <summary>
-        /// Last valid index in the ComboBox, restored when the user leaves the box with empty text.
+        /// Index in the full list of the last valid choice, restored when the user leaves the box
+        /// with empty text (which brings back the full list).
         /// </summary>
         int lastSelect = 0;
 
@@ -205,7 +206,7 @@ namespace MControls.Controls
             // the last real choice is kept.
             if (cb.SelectedIndex > -1)
             {
-                lastSelect = cb.SelectedIndex;
+                lastSelect = RegionList.IndexOf((AreaSource)cb.SelectedItem);
             }
         }
 

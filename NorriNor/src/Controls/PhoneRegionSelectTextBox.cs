@@ -22,7 +22,8 @@ namespace NorriNor.Controls
         /// </summary>
         private List<AreaSource> RegionList = new List<AreaSource>();
         /// <summary>
-        /// Index of the last real selection, used to restore the picker when its text is cleared.
+        /// Index in the full list of the last real selection, used to restore the picker when its
+        /// text is cleared (which brings back the full list).
         /// </summary>
         private int lastSelect = 0;
 
@@ -107,7 +108,7 @@ namespace NorriNor.Controls
             // choice.
             if (cb.SelectedIndex > -1)
             {
-                lastSelect = cb.SelectedIndex;
+                lastSelect = RegionList.IndexOf((AreaSource)cb.SelectedItem);
             }
         }
 
