@@ -43,12 +43,12 @@ namespace NorriNor.Converters
                 //视频长宽高比大于表格长宽高比  按高度缩小
                 if (h / y > w / x) 
                 {
-                    return x / w;
+                    return y / h;
                 }
                 //视频长宽高比小于表格长宽高比  按宽度缩小
                 else
                 {
-                    return y / h;
+                    return x / w;
                 }
             }
             //否则 视频宽高小于表格宽高
@@ -76,14 +76,14 @@ namespace NorriNor.Converters
                 else if (y > h && x > w)
                 {
                     //按照高度放大
-                    if (x / w > y / h)  //表示在宽度放大前提下，高度小于表格高度
-                    {
-                        return x / w;
-                    }
-                    //按照宽度放大
-                    else  //表示在高度放大的前提下，宽度小于表格宽度
+                    if (x / w > y / h)  //表示在宽度放大前提下，高度大于表格高度
                     {
                         return y / h;
+                    }
+                    //按照宽度放大
+                    else  //表示在高度放大的前提下，宽度大于表格宽度
+                    {
+                        return x / w;
                     }
                 }
                 else
