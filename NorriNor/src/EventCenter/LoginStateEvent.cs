@@ -111,7 +111,7 @@ namespace NorriNor.EventCenter
                                         // isAutoLogin makes sure only one AutoLogin task is
                                         // started per outage. Repeated failure events during
                                         // retries fall through here. The flag is cleared on
-                                        // Success.
+                                        // every Open, a fresh login's too.
                                         if (!isAutoLogin)
                                         {
                                             MainNetErr(mainVm);
@@ -121,6 +121,8 @@ namespace NorriNor.EventCenter
                                 }
                                 break;
                             case LoginErrorEnum.StreamConflict:
+                                // Signed in elsewhere: a running reconnect loop stops, as on Cancel.
+                                StopAutoLogin();
                                 App.Current.Dispatcher.Invoke(new Action(() =>
                                 {
                                     LogHelper.LogInfo("have IxvoVo app count:" + Process.GetProcessesByName("IxvoVo").Length);
@@ -161,6 +163,7 @@ namespace NorriNor.EventCenter
                         // 重置提示标志位
                         isReconnectPrompted = false;
                         isExitPrompted = false;
+                        isAutoLogin = false;
 
                         // With no main window this is a fresh login. With one, it is a reconnect,
                         // and the outage banner is cleared and TCP reporting restarted.
@@ -171,7 +174,6 @@ namespace NorriNor.EventCenter
                         }
                         else
                         {
-                            isAutoLogin = false;
                             AutoLoginSuc(mainVm);
                         }
                         Services.RendaLia.GetWebToken();
