@@ -63,7 +63,7 @@ namespace NorriNor.ViewModels.Services
                 {
                     lang = "zh_CN";
                 }
-                string phone = string.Format("authcode?phone={0}&type=2&language={1}", viewModel.Email, lang);
+                string phone = string.Format("authcode?phone={0}&type=2&language={1}", Uri.EscapeDataString(viewModel.Email), lang);
                 string url = SoftwareInfoModel.Instance.GetSysConfigUrl + "/restapi/v1/user/" + phone;
                 string result = await HttpHelper.GetAsync(url, null, null, 1, null, default(System.Threading.CancellationToken), "忘记密码时通过邮箱验证，获取验证码");
                 var jsonResult = JsonConvert.DeserializeObject<ReSetPswRep>(result);
@@ -118,7 +118,7 @@ namespace NorriNor.ViewModels.Services
         public static async void NextStep(EmailForgotPwdViewModel viewModel)
         {
             LoginViewModel loginViewModel = ViewModelLocator.GetInstance().LoginVM;
-            string phone = string.Format("/restapi/v1/user/authcodeCheck?phone={0}&type=2&authCode={1}", viewModel.Email, viewModel.AuthCode);
+            string phone = string.Format("/restapi/v1/user/authcodeCheck?phone={0}&type=2&authCode={1}", Uri.EscapeDataString(viewModel.Email), viewModel.AuthCode);
             string url = SoftwareInfoModel.Instance.GetSysConfigUrl + phone;
             string result = await HttpHelper.GetAsync(url, null, null, 1, null, default(System.Threading.CancellationToken), "忘记密码时通过邮箱验证，验证验证码");
             var jsonResult = JsonConvert.DeserializeObject<ReSetPswRep>(result);

@@ -55,9 +55,9 @@ namespace NorriNor.ViewModels.Services
         public static async void NextSetp(RegisterEmailViewModel viewModel)
         {
             var model = ViewModelLocator.GetInstance().LoginVM;
-            // The email goes in the phone parameter with type=0; the values are not URL-encoded,
-            // so an address with '+' or '&' reaches the server altered.
-            var content = string.Format("authcodeCheck?phone={0}&type=0&authCode={1}", viewModel.Email, viewModel.AuthCode);
+            // The email goes in the phone parameter with type=0, encoded so that an address with
+            // '+' or '&' reaches the server as typed.
+            var content = string.Format("authcodeCheck?phone={0}&type=0&authCode={1}", Uri.EscapeDataString(viewModel.Email), viewModel.AuthCode);
             // Unlike Loaded, this URL uses the configured address as it stands, with no scheme
             // added.
             var url = SoftwareInfoModel.Instance.GetSysConfigUrl + "/restapi/v1/user/" + content;
@@ -98,7 +98,7 @@ namespace NorriNor.ViewModels.Services
                     lang = "en";
                 else
                     lang = "zh_CN";
-                var content = string.Format("authcode?phone={0}&type={1}&language={2}", viewModel.Email, 0, lang);
+                var content = string.Format("authcode?phone={0}&type={1}&language={2}", Uri.EscapeDataString(viewModel.Email), 0, lang);
                 var url = SoftwareInfoModel.Instance.GetSysConfigUrl + "/restapi/v1/user/" + content;
                 var restr = await HttpHelper.GetAsync(url, null, null, 1, null, default(System.Threading.CancellationToken), "通过邮箱注册账号时获取验证码");
                 var json = JsonConvert.DeserializeObject<ReSetPswRep>(restr);

@@ -56,7 +56,7 @@ namespace NorriNor.ViewModels.Services.BindingUC
                     lang = "zh_CN";
                 }
 
-                string content = string.Format("authcode?phone={0}&type={1}&language={2}", viewModel.Email, 11, lang);
+                string content = string.Format("authcode?phone={0}&type={1}&language={2}", System.Uri.EscapeDataString(viewModel.Email), 11, lang);
                 string url = SoftwareInfoModel.Instance.GetSysConfigUrl + "/restapi/v1/user/" + content;
                 string result = await HttpHelper.GetAsync(url, null, null, 1, null, default(System.Threading.CancellationToken), "绑定邮箱时获取验证码");
                 ReSetPswRep json = JsonConvert.DeserializeObject<ReSetPswRep>(result);
