@@ -24,7 +24,7 @@ namespace CallService.MediaHelper
 
 		///获取高级音频的参数
 		[DllImport("ixvovo_media.dll", EntryPoint = "Media_GetAudioProcessingParam", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
-		internal static extern bool Media_GetAudioProcessingParam(int peer_connection_id, MediaAudioProcessingParam mediaAudioProcessingParam);
+		internal static extern bool Media_GetAudioProcessingParam(int peer_connection_id, ref MediaAudioProcessingParam mediaAudioProcessingParam);
 
 		///设置高级音频的参数（NS，AGC、)
 		[DllImport("ixvovo_media.dll", EntryPoint = "Media_SetAudioProcessingParam", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]

@@ -20,11 +20,11 @@ namespace RendaLia.Helpers.MediaHelper
         internal static extern bool Media_SetMaxCapture(int peer_connection_id, int width, int height, int fps);
 
         /// <summary>
-        /// The param struct is passed by value with no ref or out, so values the native side writes
-        /// into it may not come back to the caller.
+        /// The param struct is passed by ref, so the values the native side writes into it come
+        /// back to the caller.
         /// </summary>
         [System.Runtime.InteropServices.DllImport(SDK_PATH, EntryPoint = "Media_GetAudioProcessingParam", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl, CharSet = System.Runtime.InteropServices.CharSet.Unicode)]
-        internal static extern bool Media_GetAudioProcessingParam(int peer_connection_id, MediaAudioProcessingParam mediaAudioProcessingParam);
+        internal static extern bool Media_GetAudioProcessingParam(int peer_connection_id, ref MediaAudioProcessingParam mediaAudioProcessingParam);
 
         [System.Runtime.InteropServices.DllImport(SDK_PATH, EntryPoint = "Media_SetAudioProcessingParam", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl, CharSet = System.Runtime.InteropServices.CharSet.Unicode)]
         internal static extern bool Media_SetAudioProcessingParam(int peer_connection_id, MediaAudioProcessingParam config);
