@@ -107,13 +107,11 @@ namespace RendaLia.Services
                                         IsCloseVideo = member.isCloseVideo,
                                         IsCloseSpeaker = member.isCloseSpeaker
                                     });
-                                    // Both download connections are created once per existing
-                                    // member inside the loop. With three members already present,
-                                    // three video and three audio connections are requested with
-                                    // the same coturn settings.
-                                    ConferenceService.CreateVideoDownLoadConnection(jsonObj.coturn.turn, jsonObj.coturn.stun, jsonObj.coturn.connectType);
-                                    ConferenceService.CreateAudioDownLoadConnection(jsonObj.coturn.turn, jsonObj.coturn.stun, jsonObj.coturn.connectType);
                                 }
+                                // One pair of download connections for the members already
+                                // present, however many there are.
+                                ConferenceService.CreateVideoDownLoadConnection(jsonObj.coturn.turn, jsonObj.coturn.stun, jsonObj.coturn.connectType);
+                                ConferenceService.CreateAudioDownLoadConnection(jsonObj.coturn.turn, jsonObj.coturn.stun, jsonObj.coturn.connectType);
 
                             }
                             // A MemberJoin event is published even when the local user is alone,
