@@ -378,7 +378,8 @@ namespace NorriNor.ViewModels.Services
 
         private static void InitChatPersonList()
         {
-            if (ViewModelLocator.GetInstance().VideoVM.ChatPermissionLevel == 0)
+            // A host's list is the free one whatever the rule, as GetHostAccess builds it.
+            if (ViewModelLocator.GetInstance().VideoVM.ChatPermissionLevel == 0 || ViewModelLocator.GetInstance().VideoVM.RoomInfo.IsHostAccess == true)
             {
                 ViewModelLocator.GetInstance().ConferenceChatVM.ChatPermissionToFree();
             }
