@@ -330,7 +330,7 @@ namespace XmppService.Helpers
                                                 // A share leave is sent with "109" prefixed to the
                                                 // local number, and it keeps Roominfo. Only the
                                                 // other leave types clear Roominfo after sending.
-                                                XmppConferenceHelper<object>.SendConferenceInfo(list[0], ConferenceData.Instance.Roominfo.roomInfo.room_status.roomId, null, "109" + SelfData.Instance.SelfInfo.mzNum);
+                                                XmppConferenceHelper<object>.SendConferenceInfo(list[0], roomId5, null, "109" + SelfData.Instance.SelfInfo.mzNum);
                                             }
                                             else
                                             {
@@ -365,10 +365,10 @@ namespace XmppService.Helpers
                                             if (list[1] == "ShareLeave")
                                             {
                                                 // On a share leave, roomInfo is used when present;
-                                                // otherwise the bare SRS roomId is used.
-                                                if (ConferenceData.Instance.SRSRoominfo.roomInfo == null)
+                                                // otherwise the id worked out above.
+                                                if (ConferenceData.Instance.SRSRoominfo?.roomInfo == null)
                                                 {
-                                                    XmppConferenceHelper<object>.SendConferenceInfo(list[0], ConferenceData.Instance.SRSRoominfo.roomId, null, "109" + SelfData.Instance.SelfInfo.mzNum);
+                                                    XmppConferenceHelper<object>.SendConferenceInfo(list[0], roomId6, null, "109" + SelfData.Instance.SelfInfo.mzNum);
                                                 }
                                                 else
                                                 {
