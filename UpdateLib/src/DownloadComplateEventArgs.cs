@@ -8,7 +8,7 @@ namespace UpdateLib
     public class DownloadComplateEventArgs : EventArgs
     {
         /// <summary>
-        /// 更新包保存路径
+        /// 更新包保存路径; null when the download failed
         /// </summary>
         public string UpdatePackPath { get; set; }
     }

@@ -86,6 +86,9 @@ namespace UpdateLib
             catch(Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                // A failed or cancelled download, or a file that could not be written, is reported
+                // with no path.
+                DownloadComplate?.Invoke(null, new UpdateLib.DownloadComplateEventArgs { UpdatePackPath = null });
             }
         }
     }

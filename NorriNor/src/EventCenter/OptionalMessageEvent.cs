@@ -127,10 +127,17 @@ namespace NorriNor.EventCenter
                 vm.FadeTipText = ResourceHelper.LoadLanFromKey("MainView_UpdateContactSuc");
                 vm.FadeTipVisibility = Visibility.Visible;
                 // Only the first display group, BindingContact[0], is searched. The item is edited
-                // in place rather than replaced.
+                // in place rather than replaced, and so is the saved list's entry, which is a
+                // separate instance for a contact that ContactAdd added.
                 ContactItemModel item = vm.BindingContact[0].Contactcollection.FirstOrDefault(p => p.MzNumber == contact.Number);
+                ContactItemModel saved = MainViewModelService.LocalUserContact.Contacts.FirstOrDefault(p => p.MzNumber == contact.Number);
                 item.MzNumber = UserInfoDPLService.GetCurrentInfoModel().ModifyUserInfo.NewNumber;
                 item.Name = UserInfoDPLService.GetCurrentInfoModel().ModifyUserInfo.Name;
+                if (saved != null)
+                {
+                    saved.MzNumber = item.MzNumber;
+                    saved.Name = item.Name;
+                }
                 vm.BindingContact[0].IsExplane = true;
                 // This is already running on the UI thread, so the nested Invoke runs inline
                 // before the outer one returns.

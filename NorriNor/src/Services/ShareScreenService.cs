@@ -583,11 +583,13 @@ namespace NorriNor.Services
                 {
                     //切换前先将准备投屏的窗口设置成桌面层级最顶层，以便不会切换到桌面窗口
                     currentShareApp = hwnd;
+                    // As in Start, the new target is shared as Normal with no slideshow followed
+                    // until it is found to be a PowerPoint editor frame or a "wps" process.
+                    pptShareApp = IntPtr.Zero;
+                    isShareOtherWin = false;
+                    ShareType = ShareTypeEnum.Normal;
                     displayName = targetDisplayName;
                     bool targetIsPPTScreen = false;
-                    // ShareType is set only for PowerPoint editor frames, "wps" processes and
-                    // empty class names. A window of any other process keeps the type of the
-                    // previous target.
                     if (currentShareApp != IntPtr.Zero)
                     {
                         User32Helper.ShowWindow(currentShareApp, 8);

@@ -83,5 +83,27 @@ namespace NorriNor.Tests.UpdateLib
                 HttpHelper.DownloadComplate -= onDone;
             }
         }
+
+        [Fact]
+        public async Task AFailedDownloadIsReportedWithNoPath()
+        {
+            using var server = new LocalHttpServer(request => (404, ""));
+            var target = Path.Combine(NewFolder(), "update.zip");
+            var done = new TaskCompletionSource<string>();
+            HttpHelper.OnDownloadComplate onDone = (s, e) => done.TrySetResult(e.UpdatePackPath);
+            HttpHelper.DownloadComplate += onDone;
+            try
+            {
+                HttpHelper.DownLoadFile(server.Address + "/update.zip", target);
+
+                Assert.Same(done.Task, await Task.WhenAny(done.Task, Task.Delay(10000)));
+                Assert.Null(done.Task.Result);
+                Assert.False(File.Exists(target));
+            }
+            finally
+            {
+                HttpHelper.DownloadComplate -= onDone;
+            }
+        }
     }
 }
